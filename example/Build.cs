@@ -216,7 +216,7 @@ namespace Example
         /// <summary>A pupil's empty answer sheet, with as many entries per activity as it has scored items.</summary>
         static test NewAnswers()
         {
-            T[] Items<T>(int n) where T : new() => Enumerable.Range(0, n).Select(_ => new T()).ToArray();
+            T[] Items<T>(int n) where T : new() => Enumerable.Range(0, n).Select(i => { var o = new T(); typeof(T).GetField("item").SetValue(o, i + 1); return o; }).ToArray();
             return new test
             {
                 binding = new[]

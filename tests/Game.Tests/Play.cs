@@ -47,6 +47,11 @@ namespace Game.Tests
         public void SignIn(string user = Researcher, string password = ResearcherPassword) =>
             Run("type InputUser " + user, "type InputPassword " + password, "call Login onClickEnterButton", "wait 1");
 
+        /// <summary>From the main menu: a course test ("Kinder", "Primero", ...) for a pupil typed into the form, up to the map.</summary>
+        public void StartPupil(string course, string code, string name) =>
+            Run("call Manager checkIncompleteTestporCurso", "call Seleccion setTest" + course, "call Seleccion Curso" + course,
+                "call Manager startFormularioPorCurso", "type InputCodigo " + code, "type InputNombre " + name, "call Login checkCamposObligatorios");
+
         public void Dispose()
         {
             Offline = false;

@@ -1,0 +1,261 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MenuTests
+    {
+        static readonly string[] Buttons = { "BotonCF", "BotonCO", "BotonCLT", "BotonCLF", "BotonLP", "BotonRG", "BotonFL", "BotonCL", "BotonVD" };
+
+        string[] MapButtons(Play play) => Buttons.Where(play.Shown).ToArray();
+
+        [Fact]
+        public void ConsentWarnsOpensTermsAndPrivacyByLinkAndThenTheMainMenu()
+        {
+            using var play = new Play();
+            play.SignIn(Play.Teacher, Play.TeacherPassword);
+
+            play.Run("call GartatorConsent CheckConsentAnswer");
+            Assert.StartsWith("Debe aceptar", play.Scene.Find("WarningText").GetComponent<TMPro.TMP_Text>().text);
+            Assert.False(play.Shown("MainMenu"));
+
+            play.Run("click ConsentText 12");
+            Assert.True(play.Shown("TermsOfServicesText"));
+            Assert.False(play.Shown("PrivacyPolicyText"));
+            play.Run("call GartatorConsent CloseScrollablePanel", "click ConsentText 40");
+            Assert.True(play.Shown("PrivacyPolicyText"));
+            Assert.False(play.Shown("TermsOfServicesText"));
+            play.Run("call GartatorConsent CloseScrollablePanel", "click ConsentText 3");
+            Assert.False(play.Shown("ScrollableInfoPanel"));
+
+            play.Run("toggle AcceptToggle on", "call GartatorConsent CheckConsentAnswer");
+            Assert.True(play.Shown("MainMenu"));
+            Assert.False(play.Shown("GartatorConsent"));
+        }
+
+        [Fact]
+        public void LabelsShowTheVersionAndTheSignedInUser()
+        {
+            using var play = new Play();
+            Assert.Equal("v1.0.0", play.Scene.Find("VersionText").GetComponent<TMPro.TMP_Text>().text);
+            play.SignIn();
+            Assert.Equal("Sesión iniciada como: Ana Investigadora\nTestCorrector", play.Scene.Find("UsernameLabel").GetComponent<TMPro.TMP_Text>().text);
+        }
+
+        [Theory]
+        [InlineData("PreKinder", 0, "BotonCF BotonCO BotonRG BotonCL BotonVD")]
+        [InlineData("Kinder", 1, "BotonCF BotonCO BotonRG BotonCL BotonVD")]
+        [InlineData("Primero", 2, "BotonCF BotonCO BotonCLT BotonCLF BotonLP BotonRG BotonFL BotonCL BotonVD")]
+        [InlineData("Segundo", 3, "BotonCO BotonCLT BotonCLF BotonLP BotonFL BotonVD")]
+        [InlineData("Tercero", 4, "BotonCO BotonCLT BotonCLF BotonLP BotonFL")]
+        [InlineData("Cuarto", 5, "BotonCO BotonCLT BotonCLF BotonLP BotonFL")]
+        public void CourseTestSetsTheCourseAndItsMapLayout(string course, int curso, string buttons)
+        {
+            using var play = new Play();
+            play.SignIn();
+            play.StartPupil(course, "7", "Ana");
+
+            Assert.True(play.Shown("WorldMap"));
+            Assert.Equal(curso, play.Scene.Manager.listaRespuestas.binding[0].curso);
+            Assert.Equal(buttons.Split(' '), MapButtons(play));
+        }
+
+        [Fact]
+        public void CustomTestShowsEveryActivityAndNotReadyCancels()
+        {
+            using var play = new Play();
+            play.SignIn();
+            play.Run("call Manager checkIncompleteTestPersonalizado", "call Personalizado3 setCursoPersonalizado", "call Manager notReadyToStart",
+                "call Manager startFormularioPersonalizado");
+            Assert.False(play.Shown("Formulario"));
+
+            play.Run("call Personalizado3 setCursoPersonalizado", "call Manager startFormularioPersonalizado");
+            Assert.True(play.Shown("Formulario"));
+            Assert.Equal("Personalizada", play.Scene.Manager.ModoClase);
+            Assert.Equal(3, play.Scene.Manager.listaRespuestas.binding[0].curso);
+            play.Run("type InputCodigo 9", "type InputNombre Eva", "call Login checkCamposObligatorios");
+            Assert.Equal(Buttons, MapButtons(play));
+        }
+
+        [Fact]
+        public void FormNeedsCodeAndNameAndEmptiesOutOfRangeDates()
+        {
+            using var play = new Play();
+            play.SignIn();
+            play.Run("call Manager checkIncompleteTestporCurso", "call Seleccion setTestKinder", "call Manager startFormularioPorCurso",
+                "type InputCodigo 55", "type InputNombre ", "call Login checkCamposObligatorios");
+            Assert.True(play.Shown("PopUpCamposObligatorios"));
+            Assert.False(play.Shown("WorldMap"));
+
+            play.Run("type InputDia 32", "type InputMes 13", "type InputYear 1900");
+            Assert.Equal(new[] { "", "", "" }, new[] { "InputDia", "InputMes", "InputYear" }.Select(f => play.Scene.Find(f).GetComponent<TMPro.TMP_InputField>().text));
+            play.Run("type InputDia 7", "type InputMes 3", "type InputYear 2018", "type InputColegio Escuela Uno");
+            Assert.Equal("7-3-2018", play.Scene.Manager.listaRespuestas.binding[0].fechaNacimiento);
+            play.Run("type InputDia ", "call Manager saveFecha");
+            Assert.Equal("", play.Scene.Manager.listaRespuestas.binding[0].fechaNacimiento);
+
+            play.Run("type InputNombre Rosa", "call Login checkCamposObligatorios");
+            Assert.True(play.Shown("WorldMap"));
+            Assert.Equal(("55", "Rosa", "Escuela Uno"), (play.Scene.Manager.codigo, play.Scene.Manager.nombre, play.Scene.Manager.listaRespuestas.binding[0].colegio));
+        }
+
+        [Fact]
+        public void DemoOpensTheMapReturnsToLoginAndWritesNothing()
+        {
+            using var play = new Play();
+            play.Run("call Manager startDemo");
+            Assert.True(play.Shown("WorldMap"));
+            Assert.False(play.Shown("LoginScreen"));
+
+            play.Run("call Manager GuardarTestTemporal", "call Manager startDemo", "call Manager VolverDemoBackButton");
+            Assert.True(play.Shown("LoginScreen"));
+            Assert.False(play.Shown("WorldMap"));
+            Assert.False(play.Exists("TemporalFiles"));
+            Assert.False(play.Exists("ABCEDETIUserSavedData.json"));
+        }
+
+        [Fact]
+        public void SaveAndLeaveThenResumeAfterARestart()
+        {
+            using var play = new Play();
+            play.SignIn();
+            play.StartPupil("Kinder", "31", "Ana");
+            play.Scene.Manager.CO = true;
+            play.Scene.Manager.StarsCounter = 4;
+            play.Scene.Manager.listaRespuestas.binding[0].RegistroPuntajeActividades.ComprensionOralPuntaje = 6;
+            play.Run("call Manager VolverDemoBackButton");
+            Assert.True(play.Shown("BackButtonConfirm"));
+            play.Run("call Manager GuardarTestTemporal");
+            Assert.True(play.Shown("MainMenu"));
+            Assert.Contains("\"code\":\"31\"", play.File("TemporalFiles/TemporalData.json"));
+
+            play.Restart();
+            play.Run("wait 1");
+            Assert.True(play.Shown("ReanudarGO"));
+            Assert.Equal("31", play.Scene.Find("ReanudarAlumnoCodigo").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal("Kinder", play.Scene.Find("ReanudarAlumnoTipoTest").GetComponent<TMPro.TMP_Text>().text);
+
+            play.Run("call Login ReanudarTest");
+            var manager = play.Scene.Manager;
+            Assert.True(play.Shown("WorldMap"));
+            Assert.True(manager.CO);
+            Assert.Equal("4", manager.StarsCounterText.text);
+            Assert.Equal(("31", "Ana", 6), (manager.codigo, manager.nombre, manager.listaRespuestas.binding[0].RegistroPuntajeActividades.ComprensionOralPuntaje));
+            Assert.Equal("listo", play.Scene.Find("BotonCO").GetComponent<UnityEngine.UI.Button>().image.sprite.name);
+            Assert.Equal("BotonCF BotonCO BotonRG BotonCL BotonVD".Split(' '), MapButtons(play));
+
+            play.Run("call Seleccion CursoPrimero", "call Manager ReanudarTest");
+            Assert.Equal("BotonCF BotonCO BotonRG BotonCL BotonVD".Split(' '), MapButtons(play));
+        }
+
+        [Theory]
+        [InlineData("Kinder", "CF CO RG VD", false)]
+        [InlineData("Kinder", "CF CO RG VD CL", true)]
+        [InlineData("Primero Básico", "CF CO RG VD CL LP CLF CLT", false)]
+        [InlineData("Primero Básico", "CF CO RG VD CL LP CLF CLT FL", true)]
+        [InlineData("Segundo Básico", "CO FL CLT LP CLF VD", true)]
+        [InlineData("Cuarto Básico", "CO FL CLT LP", false)]
+        [InlineData("Personalizada", "LP", true)]
+        [InlineData("Personalizada", "", false)]
+        public void FinishButtonFollowsTheCourseRules(string mode, string flags, bool shown)
+        {
+            using var play = new Play();
+            var manager = play.Scene.Manager;
+            manager.ModoClase = mode;
+            foreach (var flag in flags.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) typeof(ManagerRespuestas).GetField(flag).SetValue(manager, true);
+            play.Run("call Manager CheckUploadTest");
+            Assert.Equal(shown, manager.TerminarTestButton.gameObject.activeSelf);
+
+            manager.inDemo = true;
+            play.Run("call Manager CheckUploadTest");
+            Assert.False(manager.TerminarTestButton.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void FinishWritesTheResultFileAndResetsForTheNextPupil()
+        {
+            using var play = new Play();
+            play.SignIn();
+            play.StartPupil("Kinder", "A-1", "José Ñuñez");
+            play.Run("call Manager TerminarTest");
+
+            var file = Assert.Single(play.Uploads);
+            Assert.Matches(@"^respuestasAlumno_A1_Josuez_\d{14}\.json$", file);
+            var data = JsonUtility.FromJson<DatatoSave>(play.File("FilesToUpload/" + file));
+            Assert.Equal(("A-1", "José Ñuñez", "Computer", 12, 1), (data.code, data.name, data.device, data.test_id, data.assesment.binding[0].curso));
+            Assert.False(play.Exists("TemporalFiles"));
+            Assert.True(play.Shown("MainMenu"));
+            Assert.True(play.Shown("SyncButton"));
+
+            play.Run("call Manager startFormularioPorCurso", "call Seleccion setTestKinder", "call Manager startFormularioPorCurso", "call Login checkCamposObligatorios");
+            Assert.True(play.Shown("PopUpCamposObligatorios"));
+            Assert.Equal("", play.Scene.Manager.inputCodigo.text);
+
+            play.Run("type InputCodigo B-2", "type InputNombre Eva", "call Login checkCamposObligatorios", "call Manager TerminarTestsinCompletar");
+            Assert.Equal(2, play.Uploads.Length);
+        }
+
+        static void WriteResult(Play play, string code) =>
+            File.WriteAllText(Path.Combine(play.Data, "FilesToUpload", $"respuestasAlumno_{code}_X_20260101000000.json"),
+                JsonUtility.ToJson(new DatatoSave(code, "X", "2026-01-01", 12, "Tablet", play.Scene.Manager.listaRespuestas)));
+
+        static void WriteBroken(Play play, string name) => File.WriteAllText(Path.Combine(play.Data, "FilesToUpload", name), "not a result");
+
+        [Theory]
+        [InlineData(2, 0, false, "PopUpSincronizacion")]
+        [InlineData(0, 2, false, "PopUpSincronizacionFallida")]
+        [InlineData(2, 0, true, "PopUpSincronizacionNoNet")]
+        [InlineData(2, 1, false, "PopUpSincronizacionMixta")]
+        public void SyncSendsEveryFileAndShowsItsOutcome(int results, int broken, bool platformDown, string popup)
+        {
+            using var play = new Play();
+            play.SignIn();
+            string code = System.Guid.NewGuid().ToString("N");
+            for (int i = 0; i < results; i++) WriteResult(play, code + i);
+            for (int i = 0; i < broken; i++) WriteBroken(play, $"broken{i}.json");
+            play.Run("call Login checkFilestoUpload");
+            if (platformDown) play.Scene.Web.GetType().GetField("_zentavelUrl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(play.Scene.Web, "http://127.0.0.1:9");
+
+            play.Run("call Login uploadJson", "wait 1");
+
+            Assert.True(play.Shown(popup));
+            int accepted = Play.Server.Received.Count(r => JsonUtility.FromJson<DatatoSave>(r.body).code.StartsWith(code));
+            Assert.Equal(platformDown ? 0 : results, accepted);
+            Assert.Equal(platformDown ? results : broken, play.Uploads.Length);
+            if (popup == "PopUpSincronizacionMixta")
+                Assert.Equal("Se sincronizaron con éxito 2 evaluaciones.\n1 evaluación no fue sincronizada. Inténtelo más tarde.", play.Scene.Login.SincronizacionMixtaTxT.text);
+        }
+
+        [Fact]
+        public void SignOutWithoutAnUnfinishedTestClearsTheSession()
+        {
+            using var play = new Play();
+            play.SignIn();
+            play.Run("call Manager checkIncompleteTestCerrarSesion");
+
+            Assert.True(play.Shown("LoginScreen"));
+            Assert.False(play.Shown("MainMenu"));
+            Assert.False(play.Exists("ABCEDETIUserSavedData.json"));
+            Assert.Equal("", PlayerPrefs.GetString("token"));
+
+            play.Run("call Login QuitApp");
+            Assert.True(play.Scene.Quit);
+        }
+
+        [Fact]
+        public void SignOutWithAnUnfinishedTestOffersToResumeIt()
+        {
+            using var play = new Play();
+            play.SignIn();
+            play.StartPupil("Segundo", "77", "Leo");
+            play.Run("call Manager GuardarTestTemporal", "call Manager checkIncompleteTestCerrarSesion");
+
+            Assert.True(play.Shown("ReanudarCerrarSesionGO"));
+            Assert.True(play.Shown("MainMenu"));
+            Assert.Equal("77", play.Scene.Login.ReanudarCerrarSesionAlumnoCodigo.text);
+            Assert.Equal("Segundo Básico", play.Scene.Login.ReanudarCerrarSesionAlumnoTipoTest.text);
+        }
+    }
+}
