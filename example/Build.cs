@@ -181,7 +181,10 @@ namespace Example
             {
                 var script = Objects[type.Name].GetComponents<Component>().First(c => c.GetType() == type);
                 Share(script);
-                Set(script, "ScreenMapButtonImage", Seleccion.BotonesMapa[Array.IndexOf(MapCodes, code)].BotonMapa.image);
+                var mapButton = Seleccion.BotonesMapa[Array.IndexOf(MapCodes, code)].BotonMapa;
+                Set(script, "ScreenMapButtonImage", mapButton.image);
+                Set(script, "ScreenMapFinishSprite", mapButton.spriteState.disabledSprite);
+                Set(script, "ScreenMapUnfinishSprite", mapButton.spriteState.highlightedSprite);
                 BuildActivity(script);
                 Fill(script);
             }

@@ -128,6 +128,17 @@ namespace Example
             ["ComprensionLectoraFrasesButtons.imagenesFondo"] = 3,
             ["ComprensionLectoraFrases.PreguntasGO"] = 10, ["ComprensionLectoraTexto.PreguntasGO"] = 8,
             ["ReconocimientoGrafema.Preguntas"] = 12,
+            ["SegmentacionSilabica.audiosPreguntas"] = 7, ["SegmentacionSilabica.BaquetasImage"] = 4,
+            ["SilabaInicial.imagenesAlternativasBotonIzquierda"] = 7, ["SilabaInicial.imagenesAlternativasBotonCentro"] = 7, ["SilabaInicial.imagenesAlternativasBotonDerecha"] = 7,
+            ["SilabaInicial.audiosBotonIzquierda"] = 7, ["SilabaInicial.audiosBotonCentro"] = 7, ["SilabaInicial.audiosBotonDerecha"] = 7, ["SilabaInicial.audiosInstrucciones"] = 7,
+            ["SilabaFinal.imagenesAlternativasBotonIzquierda"] = 7, ["SilabaFinal.imagenesAlternativasBotonCentro"] = 7, ["SilabaFinal.imagenesAlternativasBotonDerecha"] = 7,
+            ["SilabaFinal.audiosBotonIzquierda"] = 7, ["SilabaFinal.audiosBotonCentro"] = 7, ["SilabaFinal.audiosBotonDerecha"] = 7, ["SilabaFinal.audiosInstrucciones"] = 7,
+            ["SonidoInicial.imagenesAlternativasBotonIzquierda"] = 7, ["SonidoInicial.imagenesAlternativasBotonCentro"] = 7, ["SonidoInicial.imagenesAlternativasBotonDerecha"] = 7,
+            ["SonidoInicial.audiosBotonIzquierda"] = 7, ["SonidoInicial.audiosBotonCentro"] = 7, ["SonidoInicial.audiosBotonDerecha"] = 7, ["SonidoInicial.audiosInstrucciones"] = 7,
+            ["SonidoFinal.imagenesAlternativasBotonIzquierda"] = 7, ["SonidoFinal.imagenesAlternativasBotonCentro"] = 7, ["SonidoFinal.imagenesAlternativasBotonDerecha"] = 7,
+            ["SonidoFinal.audiosBotonIzquierda"] = 7, ["SonidoFinal.audiosBotonCentro"] = 7, ["SonidoFinal.audiosBotonDerecha"] = 7, ["SonidoFinal.audiosInstrucciones"] = 7,
+            ["SintesisFonemica.imagenesAlternativasBotonIzquierda"] = 7, ["SintesisFonemica.imagenesAlternativasBotonCentro"] = 7, ["SintesisFonemica.imagenesAlternativasBotonDerecha"] = 7,
+            ["SintesisFonemica.audiosBotonIzquierda"] = 7, ["SintesisFonemica.audiosBotonCentro"] = 7, ["SintesisFonemica.audiosBotonDerecha"] = 7, ["SintesisFonemica.audiosInstrucciones"] = 7,
         };
 
         // ---- running ----
@@ -146,7 +157,7 @@ namespace Example
         public void Call(string objectName, string method, string argument = null)
         {
             var go = Find(objectName);
-            foreach (var c in go.GetComponents<Component>())
+            foreach (var c in go.GetComponents<Component>().Cast<object>().Append(go))
             {
                 var m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));
                 if (m == null) continue;

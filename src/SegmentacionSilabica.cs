@@ -221,6 +221,7 @@ public class SegmentacionSilabica : MonoBehaviour
         if (textButtonPopUp.text == textoPopUp[0])
         {
             currentPregunta++;
+            silabasPreguntaActual = silabasPregunta[currentPregunta];
             audioManager.isPlaying = false;
             audioManager.currentAudio.Stop();
             audioManager.isPlaying = true;

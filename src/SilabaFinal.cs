@@ -657,7 +657,7 @@ public class SilabaFinal : MonoBehaviour
     public void EndItem()
     {
         popUpBien.SetActive(false);
-        popUpBien.SetActive(false);
+        popUpMal.SetActive(false);
 
         WorldMap.SetActive(true);
 

@@ -543,8 +543,7 @@ public class SonidoFinal : MonoBehaviour
 
     /// <summary>
     /// If the correct popup is showing, closing it starts the stopwatch for the scored items. If
-    /// neither popup is showing, only the audio is stopped. While the wrong popup is showing,
-    /// nothing happens.
+    /// the wrong popup is showing, only the audio is stopped.
     /// </summary>
     public void changePaginaEjemplo()
     {
@@ -554,7 +553,7 @@ public class SonidoFinal : MonoBehaviour
             this.audioManager.isPlaying = false;
             this.audioManager.currentAudio.Stop();
         }
-        else if (!this.popUpMal.activeInHierarchy)
+        else if (this.popUpMal.activeInHierarchy)
         {
             this.audioManager.isPlaying = false;
             this.audioManager.currentAudio.Stop();

@@ -1,0 +1,186 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The phonological awareness chain (map button CF): syllable counting, then the five three-option activities.</summary>
+    public class PhonologicalTests
+    {
+        static readonly string[] Chain = { "SilabaInicial", "SilabaFinal", "SonidoInicial", "SonidoFinal", "SintesisFonemica" };
+        // The scene's answer key for items 0 to 6 of every three-option activity.
+        static readonly string[] Key = { "Centro", "Izquierda", "Derecho", "Centro", "Derecho", "Izquierda", "Centro" };
+
+        static Play Pupil()
+        {
+            var play = new Play();
+            play.SignIn();
+            play.StartPupil("Kinder", "301", "Tomás");
+            return play;
+        }
+
+        static string[] Taps(string activity, int n) => Enumerable.Repeat($"call {activity} contarSilaba", n).ToArray();
+
+        /// <summary>Opens syllable counting from the map and answers the example right.</summary>
+        static void OpenSegmentacion(Play play) => play.Run(new[]
+        {
+            "call SegmentacionSilabica confirmRestartItem", "call SegmentacionSilabica.PrePantalla SetActive False",
+            "call SegmentacionSilabica.Juego SetActive True", "call SegmentacionSilabica StartItem", "wait 2",
+        }.Concat(Taps("SegmentacionSilabica", 2)).Concat(new[]
+        {
+            "call SegmentacionSilabica checkCorrecta", "call SegmentacionSilabica changePaginaEjemplo", "call SegmentacionSilabica.popUpEjemploBien SetActive False",
+        }).ToArray());
+
+        /// <summary>Items 1 to 6 with these tap counts (the key is 3 3 1 2 3 4).</summary>
+        static void CountSyllables(Play play, params int[] taps)
+        {
+            foreach (int n in taps) play.Run(Taps("SegmentacionSilabica", n).Append("call SegmentacionSilabica checkCorrecta").ToArray());
+        }
+
+        /// <summary>Opens a three-option activity from its place on the map and waits out the instruction and the three previews.</summary>
+        static void OpenThree(Play play, string activity) => play.Run($"call {activity}.Actividad SetActive True", "call WorldMap SetActive False",
+            $"call {activity}.PrePantalla SetActive False", $"call {activity}.Juego SetActive True", $"call {activity} OnClickBotonInstruccion", "wait 8");
+
+        static void Choose(Play play, string activity, string side) => play.Run($"call {activity} onClickBoton{side}", $"call {activity} checkCorrecta");
+
+        /// <summary>The example answered right, its popup closed, then items 1 to 6 with the given right (true) or wrong answers.</summary>
+        static void PlayThree(Play play, string activity, params bool[] right)
+        {
+            OpenThree(play, activity);
+            Choose(play, activity, Key[0]);
+            play.Run($"call {activity} changePaginaEjemplo", $"call {activity}.popUpBien SetActive False", $"call {activity} cambioSiguientePregunta", "wait 8");
+            for (int i = 1; i <= 6; i++)
+            {
+                Choose(play, activity, right[i - 1] ? Key[i] : Key[i] == "Centro" ? "Izquierda" : "Centro");
+                play.Run("wait 10");
+            }
+        }
+
+        static readonly bool[] Mixed = { true, false, true, true, false, true };
+
+        [Fact]
+        public void SyllableCountingScoresSixItemsAndHandsOnToInitialSyllable()
+        {
+            using var play = Pupil();
+            OpenSegmentacion(play);
+            Assert.Equal(3, play.Scene.Find("SegmentacionSilabica").GetComponent<SegmentacionSilabica>().silabasPreguntaActual);
+            CountSyllables(play, 3, 1, 1, 2, 3, 2);
+
+            var manager = play.Scene.Manager;
+            var answers = manager.listaRespuestas.binding[0];
+            Assert.Equal("1 0 1 1 1 0", string.Join(" ", answers.ListaRespuestasSegmentacionSilabica.Select(a => a.respuestaCorrecta)));
+            Assert.Equal("3 1 1 2 3 2", string.Join(" ", answers.ListaRespuestasSegmentacionSilabica.Select(a => a.contadorSilabas)));
+            Assert.Equal(4, answers.RegistroPuntajeActividades.SegmentacionSilabicaPuntaje);
+            Assert.NotEqual("", answers.RegistroTiempoActividades.SegmentacionSilabicaTiempo);
+            Assert.True(manager.CF && manager.SegmentSilabica);
+            Assert.Equal(4, manager.StarsCounter);
+            Assert.True(play.Shown("WorldMap") && play.Shown("SilabaInicial"));
+            Assert.False(play.Shown("SegmentacionSilabica.screenSegmentacionSilabica"));
+            Assert.Contains("\"SegmentacionSilabicaPuntaje\":4", play.File("TemporalFiles/TemporalData.json"));
+            play.Run("call Manager TerminarTest");
+            Assert.Contains("\"contadorSilabas\":\"3\",\"respuestaCorrecta\":\"1\"", play.File("FilesToUpload/" + play.Uploads.Single()));
+        }
+
+        [Fact]
+        public void SyllableCountingExampleRetriesAfterAWrongCount()
+        {
+            using var play = Pupil();
+            play.Run("call SegmentacionSilabica confirmRestartItem", "call SegmentacionSilabica StartItem", "wait 2",
+                "call SegmentacionSilabica contarSilaba", "call SegmentacionSilabica checkCorrecta");
+            Assert.True(play.Shown("SegmentacionSilabica.popUpEjemploMal"));
+            play.Run("call SegmentacionSilabica changePaginaEjemplo", "call SegmentacionSilabica.popUpEjemploMal SetActive False");
+            var ss = play.Scene.Find("SegmentacionSilabica").GetComponent<SegmentacionSilabica>();
+            Assert.Equal((0, 0), (ss.currentPregunta, ss.contadorSilabas));
+            Assert.Equal("", string.Concat(play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasSegmentacionSilabica.Select(a => a.respuestaCorrecta)));
+        }
+
+        [Fact]
+        public void SyllableCountingLeftHalfWayErasesItsAnswersAndAFinishedOneAsksToRestart()
+        {
+            using var play = Pupil();
+            OpenSegmentacion(play);
+            CountSyllables(play, 3, 3);
+            play.Run("call SegmentacionSilabica BackToMap");
+            var manager = play.Scene.Manager;
+            Assert.True(play.Shown("WorldMap"));
+            Assert.False(manager.CF);
+            Assert.All(manager.listaRespuestas.binding[0].ListaRespuestasSegmentacionSilabica, a => Assert.Equal("", a.respuestaCorrecta));
+
+            OpenSegmentacion(play);
+            CountSyllables(play, 3, 3, 1, 2, 3, 4);
+            play.Run("call SegmentacionSilabica confirmRestartItem");
+            Assert.True(play.Shown("SegmentacionSilabica.ConfirmRestartGO"));
+            Assert.False(play.Shown("SegmentacionSilabica.screenSegmentacionSilabica"));
+        }
+
+        [Theory]
+        [InlineData("SilabaInicial")]
+        [InlineData("SilabaFinal")]
+        [InlineData("SonidoInicial")]
+        [InlineData("SonidoFinal")]
+        [InlineData("SintesisFonemica")]
+        public void ThreeOptionActivityScoresItsItemsAndHandsOn(string activity)
+        {
+            using var play = Pupil();
+            play.Run($"call {activity} SetActive True");
+            PlayThree(play, activity, Mixed);
+
+            var answers = play.Scene.Manager.listaRespuestas.binding[0];
+            var list = (System.Collections.IEnumerable)typeof(item).GetField("ListaRespuestas" + activity).GetValue(answers);
+            Assert.Equal("1 0 1 1 0 1", string.Join(" ", list.Cast<object>().Select(a => a.GetType().GetField("respuestaCorrecta").GetValue(a))));
+            Assert.All(list.Cast<object>(), a => Assert.NotEqual("", a.GetType().GetField("alternativaMarcada").GetValue(a)));
+            Assert.Equal(4, typeof(puntajesActividades).GetField(activity + "Puntaje").GetValue(answers.RegistroPuntajeActividades));
+            Assert.NotEqual("", typeof(tiemposActividades).GetField(activity + "Tiempo").GetValue(answers.RegistroTiempoActividades));
+            Assert.True((bool)typeof(ManagerRespuestas).GetField(activity).GetValue(play.Scene.Manager));
+            Assert.True(play.Shown("WorldMap"));
+            Assert.False(play.Shown(activity + ".Actividad"));
+            int next = System.Array.IndexOf(Chain, activity) + 1;
+            if (next < Chain.Length) Assert.True(play.Shown(Chain[next]));
+            Assert.Equal("listo", play.Scene.Find("BotonCF").GetComponent<UnityEngine.UI.Button>().image.sprite.name);
+        }
+
+        [Theory]
+        [InlineData("SilabaInicial", "BackToMap")]
+        [InlineData("SilabaFinal", "EndItem")]
+        [InlineData("SonidoInicial", "EndItem")]
+        [InlineData("SonidoFinal", "EndItem")]
+        [InlineData("SintesisFonemica", "EndItem")]
+        public void ThreeOptionExampleRetriesAndLeavingHalfWayErasesTheAnswers(string activity, string leave)
+        {
+            using var play = Pupil();
+            play.Run($"call {activity} SetActive True");
+            OpenThree(play, activity);
+            Choose(play, activity, "Izquierda");
+            Assert.True(play.Shown(activity + ".popUpMal"));
+            play.Run($"call {activity} changePaginaEjemplo");
+            Assert.False(play.Scene.Audio.currentAudio.isPlaying);
+            play.Run($"call {activity} EndItem");
+            Assert.False(play.Scene.Find(activity + ".popUpMal").activeSelf);
+            Assert.True(play.Shown("WorldMap"));
+
+            play.Run($"call {activity} SetActive True");
+            OpenThree(play, activity);
+            Choose(play, activity, Key[0]);
+            play.Run($"call {activity} changePaginaEjemplo", $"call {activity}.popUpBien SetActive False", $"call {activity} cambioSiguientePregunta", "wait 8");
+            Choose(play, activity, Key[1]);
+            play.Run("wait 10", $"call {activity} {leave}");
+
+            var list = (System.Collections.IEnumerable)typeof(item).GetField("ListaRespuestas" + activity).GetValue(play.Scene.Manager.listaRespuestas.binding[0]);
+            Assert.All(list.Cast<object>(), a => Assert.Equal("", a.GetType().GetField("respuestaCorrecta").GetValue(a)));
+            Assert.False((bool)typeof(ManagerRespuestas).GetField(activity).GetValue(play.Scene.Manager));
+            Assert.True(play.Shown("WorldMap"));
+        }
+
+        [Fact]
+        public void ADemoRunWritesNothing()
+        {
+            using var play = new Play();
+            play.Run("call Manager startDemo");
+            OpenSegmentacion(play);
+            CountSyllables(play, 3, 3, 1, 2, 3, 4);
+            Assert.True(play.Scene.Manager.CF);
+            Assert.False(play.Exists("TemporalFiles"));
+            Assert.False(play.Exists("ABCEDETIUserSavedData.json"));
+        }
+    }
+}
