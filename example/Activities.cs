@@ -16,6 +16,55 @@ namespace Example
             {
                 case ConocimientoLetras cl:
                     cl.Letras = "a e i o u m p s l t d n".Split(' ');
+                    cl.ActividadGO = Page(cl, "ActividadGO", null);
+                    Reiniciar.CLPrePantalla = Page(cl, "PrePantalla", cl.ActividadGO, true);
+                    var ejemploCL = Page(cl, "Ejemplo", cl.ActividadGO);
+                    var juegoCL = Page(cl, "Juego", cl.ActividadGO);
+                    (cl.BotonNomCorrectoEJ, cl.BotonNomIncorrectoEJ) = YesNo(cl, "BotonNom", "EJ", "nombre", ejemploCL);
+                    (cl.BotonSonCorrectoEJ, cl.BotonSonIncorrectoEJ) = YesNo(cl, "BotonSon", "EJ", "sonido", ejemploCL);
+                    (cl.BotonNomCorrecto, cl.BotonNomIncorrecto) = YesNo(cl, "BotonNom", "", "nombre", juegoCL);
+                    (cl.BotonSonCorrecto, cl.BotonSonIncorrecto) = YesNo(cl, "BotonSon", "", "sonido", juegoCL);
+                    cl.BotonesActividad = new[] { cl.BotonNomCorrecto, cl.BotonNomIncorrecto, cl.BotonSonCorrecto, cl.BotonSonIncorrecto };
+                    cl.ButtonActividad = cl.BotonesActividad.Select(b => b.ThisBoton).ToArray();
+                    cl.ButtonEJ = new[] { cl.BotonNomCorrectoEJ, cl.BotonNomIncorrectoEJ, cl.BotonSonCorrectoEJ, cl.BotonSonIncorrectoEJ }.Select(b => b.ThisBoton).ToArray();
+                    Fill(cl, cl.ActividadGO);
+                    cl.botonAudioRetroalimentacion.SetActive(true);
+                    cl.ConfirmRestartGO.transform.parent = WorldMap.transform;
+                    (cl.inEjemplo, cl.numCorrecto, cl.numIncorrecto, cl.PuntajeDescontadoNombres, cl.PuntajeDescontadoSonidos) = (true, 2, 2, 12, 12);
+                    Reiniciar.CLDesactivarGO = new[] { juegoCL, ejemploCL, cl.CorrecionTxT1, cl.CorrecionTxT2, cl.NombreSelectedGO, cl.SonidoSelectedGO }
+                        .Concat(Enumerable.Range(1, 4).Select(i => Page(cl, "Pagina" + i, cl.ActividadGO))).Append(cl.botonAudioRetroalimentacion).ToArray();
+                    break;
+                case ReconocimientoGrafema rg:
+                    rg.gameObject.tag = "ReconocimientoGrafema";
+                    rg.ActividadGO = Page(rg, "ActividadGO", null);
+                    Reiniciar.RCGPrePantalla = Page(rg, "PrePantalla", rg.ActividadGO, true);
+                    rg.EjemploGO = Page(rg, "EjemploGO", rg.ActividadGO);
+                    rg.PreguntasGO = Page(rg, "PreguntasGO", rg.ActividadGO);
+                    var ejemploRG = Letters(rg.EjemploGO, "Ejemplo", "a e i", "a");
+                    rg.BotonesEJ = ejemploRG.Append(With<Button>("ReconocimientoGrafema.Ejemplo.Siguiente", rg.EjemploGO)).Append(With<Button>("ReconocimientoGrafema.Ejemplo.Audio", rg.EjemploGO)).ToArray();
+                    rg.TextoBotonesEj = ejemploRG.Select(b => With<TextMeshProUGUI>(b.gameObject.name + ".Texto", b.gameObject)).ToArray<TMP_Text>();
+                    rg.Preguntas = new GameObject[12];
+                    var options = new System.Collections.Generic.List<Button>();
+                    for (int i = 0; i < 12; i++)
+                    {
+                        rg.Preguntas[i] = Page(rg, "Pregunta" + i, rg.PreguntasGO, i == 0);
+                        options.AddRange(Letters(rg.Preguntas[i], "Pregunta" + i, GraphemeOptions(i), GraphemeKey[i]));
+                    }
+                    rg.BotonesActividad = options.ToArray();
+                    Fill(rg, rg.ActividadGO);
+                    rg.ConfirmRestartGO.transform.parent = WorldMap.transform;
+                    (rg.inEjemplo, rg.PuntajeDescontado) = (true, 12);
+                    Reiniciar.RCGDesactivarGO = new[] { rg.EjemploGO, rg.PreguntasGO, rg.CorrecionTxT1, rg.CorrecionTxT2, Page(rg, "Pagina1", rg.ActividadGO) };
+                    break;
+                case VelocidadDenominacion vd:
+                    vd.ScreenVelocidadDenominacion = Page(vd, "Screen", null);
+                    Reiniciar.VDPrePantalla = Page(vd, "PrePantalla", vd.ScreenVelocidadDenominacion, true);
+                    Fill(vd, vd.ScreenVelocidadDenominacion);
+                    vd.textosInstrucciones = Numbered("instrucciones ", 6);
+                    vd.idActividad = "objetos";
+                    vd.ConfirmRestartGO.transform.parent = WorldMap.transform;
+                    (Reiniciar.VDBotones, Reiniciar.VDImgEj, Reiniciar.VDImgAct, Reiniciar.VDEj2) = (vd.botonesActividadGO, vd.ImagenesEjemploGO, vd.ImagenesActividadGO, vd.ImagenesEjemplo2GO);
+                    (Reiniciar.VDMarco, Reiniciar.VDMenuvolver) = (Page(vd, "Marco", vd.ScreenVelocidadDenominacion), Page(vd, "MenuVolver", vd.ScreenVelocidadDenominacion));
                     break;
                 case LecturaPalabras lp:
                     lp.Palabras = Numbered("palabra", 46);
@@ -48,6 +97,35 @@ namespace Example
                     break;
             }
         }
+
+        /// <summary>A yes/no pair of letter-knowledge buttons ("…Correcto…" and "…Incorrecto…"), each the other's pair.</summary>
+        (ConocimientoLetrasButtons, ConocimientoLetrasButtons) YesNo(ConocimientoLetras cl, string name, string suffix, string kind, GameObject page)
+        {
+            ConocimientoLetrasButtons Make(string n)
+            {
+                var button = With<Button>("ConocimientoLetras." + n, page);
+                var script = button.gameObject.AddComponent<ConocimientoLetrasButtons>();
+                (script.ManagerActividad, script.TipoRespuesta, script.ThisBoton) = (cl, kind, button);
+                button.spriteState = new SpriteState { highlightedSprite = new Sprite { name = "normal" }, pressedSprite = new Sprite { name = "presionado" } };
+                return script;
+            }
+            var (yes, no) = (Make(name + "Correcto" + suffix), Make(name + "Incorrecto" + suffix));
+            (yes.OtroBoton, no.OtroBoton) = (no, yes);
+            return (yes, no);
+        }
+
+        /// <summary>The grapheme activity's right letter for questions 0 to 11.</summary>
+        public static readonly string[] GraphemeKey = "m s p l t n d f r b c g".Split(' ');
+        static string GraphemeOptions(int i) => $"{GraphemeKey[i]} {GraphemeKey[(i + 1) % 12]} {GraphemeKey[(i + 2) % 12]}";
+
+        /// <summary>Letter option buttons "ReconocimientoGrafema.page.letter"; only the key's letter is right.</summary>
+        Button[] Letters(GameObject page, string pageName, string letters, string right) => letters.Split(' ').Select(letter =>
+        {
+            var button = With<Button>($"ReconocimientoGrafema.{pageName}.{letter}", page);
+            var script = button.gameObject.AddComponent<ReconocimientoGrafemaButtons>();
+            (script.nombreLetra, script.Correcta) = (letter, letter == right);
+            return button;
+        }).ToArray();
 
         /// <summary>The prefix of each activity's fields in ReiniciarTestsScript.</summary>
         static readonly System.Collections.Generic.Dictionary<string, string> ResetPrefix = new System.Collections.Generic.Dictionary<string, string>

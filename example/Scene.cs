@@ -128,6 +128,11 @@ namespace Example
             ["ComprensionLectoraFrasesButtons.imagenesFondo"] = 3,
             ["ComprensionLectoraFrases.PreguntasGO"] = 10, ["ComprensionLectoraTexto.PreguntasGO"] = 8,
             ["ReconocimientoGrafema.Preguntas"] = 12,
+            ["ConocimientoLetras.audiosRetroalimentacionNombre"] = 12, ["ConocimientoLetras.audiosRetroalimentacionSonido"] = 12,
+            ["ReconocimientoGrafema.audiosPreguntas"] = 12,
+            ["VelocidadDenominacion.ConfirmSkipGO"] = 5, ["VelocidadDenominacion.holderEjemplos"] = 5, ["VelocidadDenominacion.imagenesEjemplos"] = 15,
+            ["VelocidadDenominacion.holderImagenesActividad"] = 20, ["VelocidadDenominacion.texturasImagenesActividad"] = 15,
+            ["VelocidadDenominacion.holderEjemplos2"] = 3, ["VelocidadDenominacion.AudiosInstrucciones"] = 6,
             ["SegmentacionSilabica.audiosPreguntas"] = 7, ["SegmentacionSilabica.BaquetasImage"] = 4,
             ["SilabaInicial.imagenesAlternativasBotonIzquierda"] = 7, ["SilabaInicial.imagenesAlternativasBotonCentro"] = 7, ["SilabaInicial.imagenesAlternativasBotonDerecha"] = 7,
             ["SilabaInicial.audiosBotonIzquierda"] = 7, ["SilabaInicial.audiosBotonCentro"] = 7, ["SilabaInicial.audiosBotonDerecha"] = 7, ["SilabaInicial.audiosInstrucciones"] = 7,
@@ -157,6 +162,11 @@ namespace Example
         public void Call(string objectName, string method, string argument = null)
         {
             var go = Find(objectName);
+            if (go.GetComponent<Selectable>() is Selectable control && !(go.activeInHierarchy && control.enabled && control.interactable))
+            {
+                Console.WriteLine($"{objectName} does not respond: it is hidden or disabled");
+                return;
+            }
             foreach (var c in go.GetComponents<Component>().Cast<object>().Append(go))
             {
                 var m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));

@@ -360,6 +360,8 @@ public class ConocimientoLetras : MonoBehaviour
 		BotonesActividad[2].respondido = false;
 		BotonesActividad[3].respondido = false;
 		SetRespondidoFalse();
+		EnableButtonActividad();
+		EnableButtonEjemplo();
 		MainMenu.SetActive(true);
 		ActividadGO.SetActive(false);
 		ManagerActividadGO.SetActive(false);

@@ -297,7 +297,7 @@ public class ReconocimientoGrafema : MonoBehaviour
             
             // Blocks further clicks while SiguientePregunta is pending, so one question cannot be
             // answered twice.
-            DisableButtonsActividad();
+            if (respondido) DisableButtonsActividad();
         }
     }
 

@@ -610,6 +610,7 @@ public class VelocidadDenominacion : MonoBehaviour
     /// </summary>
     public void EndItem()
     {
+        ResetStopWatch();
         ScreenVelocidadDenominacion.SetActive(false);
         ScreenWorldMap.SetActive(true);
 
@@ -626,6 +627,7 @@ public class VelocidadDenominacion : MonoBehaviour
 
     public void BackToMenu()
     {
+        ResetStopWatch();
         ScreenVelocidadDenominacion.SetActive(false);
         ScreenWorldMap.SetActive(true);
 

@@ -1,0 +1,188 @@
+using System.Linq;
+using Example;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Letter knowledge (CL), grapheme recognition (RG) and naming speed (VD).</summary>
+    public class LettersTests
+    {
+        static Play Pupil()
+        {
+            var play = new Play();
+            play.SignIn();
+            play.StartPupil("Kinder", "401", "Rosa");
+            return play;
+        }
+
+        const string CL = "ConocimientoLetras", RG = "ReconocimientoGrafema", VD = "VelocidadDenominacion";
+
+        static void OpenLetters(Play play) => play.Run($"call {CL} confirmRestartItem", $"call {CL}.PrePantalla SetActive False",
+            $"call {CL}.Ejemplo SetActive True", $"call {CL} startItem", "wait 1.5");
+
+        static void LettersExample(Play play) => play.Run($"call {CL}.BotonNomCorrectoEJ RegistrarRespuestaEjemploCorrecto",
+            $"call {CL}.BotonSonCorrectoEJ RegistrarRespuestaEjemploCorrecto", $"call {CL} SalirEjemplo", $"call {CL}.CorrecionTxT1 SetActive False",
+            $"call {CL}.Ejemplo SetActive False", $"call {CL}.Juego SetActive True", "call Stopwatch StartStopwatch");
+
+        static void Letter(Play play, bool name, bool sound) => play.Run(
+            name ? $"call {CL}.BotonNomCorrecto RegistrarRespuestaActividad" : $"call {CL}.BotonNomIncorrecto RegistrarRespuestaIncorrecta",
+            sound ? $"call {CL}.BotonSonCorrecto RegistrarRespuestaActividad" : $"call {CL}.BotonSonIncorrecto RegistrarRespuestaIncorrecta", "wait 2");
+
+        [Fact]
+        public void LetterKnowledgeRetriesTheExampleAndScoresTwelveLetters()
+        {
+            using var play = Pupil();
+            OpenLetters(play);
+            play.Run($"call {CL}.BotonNomCorrectoEJ RegistrarRespuestaEjemploCorrecto", $"call {CL}.BotonSonIncorrectoEJ RegistrarRespuestaEjemploIncorrecto", $"call {CL} SalirEjemplo");
+            Assert.True(play.Shown($"{CL}.CorrecionTxT2"));
+            play.Run($"call {CL}.CorrecionTxT2 SetActive False", $"call {CL} SetRespondidoFalse", $"call {CL} EnableButtonEjemplo");
+            LettersExample(play);
+            for (int i = 0; i < 12; i++) Letter(play, i % 3 != 0, i % 4 != 0);
+
+            var manager = play.Scene.Manager;
+            var answers = manager.listaRespuestas.binding[0];
+            Assert.Equal("Puntaje Sonidos =9 Puntaje Nombres =8", answers.RegistroPuntajeActividades.ConocimientoNombreSonidoPuntaje);
+            Assert.Equal(string.Join(" ", play.Scene.Find(CL).GetComponent<ConocimientoLetras>().Letras), string.Join(" ", answers.ListaRespuestasConocimientoNombreSonidos.Select(a => a.Letra)));
+            Assert.Equal("0110110110", string.Concat(answers.ListaRespuestasConocimientoNombreSonidos.Take(10).Select(a => a.nombreCorrecto)));
+            Assert.NotEqual("", answers.RegistroTiempoActividades.ConocimientoNombreSonidoTiempo);
+            Assert.True(manager.CL);
+            Assert.True(play.Shown("WorldMap"));
+            Assert.Equal("listo", play.Scene.Find("BotonCL").GetComponent<UnityEngine.UI.Button>().image.sprite.name);
+            Assert.Contains("Puntaje Nombres =8", play.File("TemporalFiles/TemporalData.json"));
+
+            play.Run($"call {CL} confirmRestartItem");
+            Assert.True(play.Shown($"{CL}.ConfirmRestartGO"));
+            play.Run("call Manager TerminarTest");
+            Assert.Contains("Puntaje Sonidos =9", play.File("FilesToUpload/" + play.Uploads.Single()));
+        }
+
+        [Fact]
+        public void LetterKnowledgeLeftAfterHalfAPairErasesAndCanBeAnsweredAgain()
+        {
+            using var play = Pupil();
+            OpenLetters(play);
+            LettersExample(play);
+            Letter(play, true, true);
+            play.Run($"call {CL}.BotonNomCorrecto RegistrarRespuestaActividad", $"call {CL} EndItem");
+            var manager = play.Scene.Manager;
+            Assert.False(manager.CL);
+            Assert.All(manager.listaRespuestas.binding[0].ListaRespuestasConocimientoNombreSonidos, a => Assert.Equal("", a.Letra));
+            Assert.True(play.Shown("WorldMap"));
+
+            OpenLetters(play);
+            LettersExample(play);
+            play.Run($"call {CL}.BotonNomIncorrecto RegistrarRespuestaIncorrecta");
+            Assert.Equal("0", manager.listaRespuestas.binding[0].ListaRespuestasConocimientoNombreSonidos[0].nombreCorrecto);
+        }
+
+        static void OpenGrapheme(Play play) => play.Run($"call {RG} confirmRestartItem", $"call {RG}.PrePantalla SetActive False",
+            $"call {RG}.EjemploGO SetActive True", $"call {RG} StartItem", "wait 2.5");
+
+        static void GraphemeExample(Play play) => play.Run($"call {RG}.Ejemplo.a AlternativaEjemplo", $"call {RG} SalirEjemplo",
+            $"call {RG}.CorrecionTxT1 SetActive False", $"call {RG}.EjemploGO SetActive False", $"call {RG}.PreguntasGO SetActive True",
+            "call Stopwatch StartStopwatch", $"call {RG} automaticLetterSound");
+
+        static void Grapheme(Play play, int question, bool right) => play.Run(
+            $"call {RG}.Pregunta{question}.{(right ? Scene.GraphemeKey[question] : Scene.GraphemeKey[(question + 1) % 12])} AlternativaSeleccionada", $"call {RG} Respuesta", "wait 2");
+
+        [Fact]
+        public void GraphemeRecognitionRetriesTheExampleAndScoresTwelveQuestions()
+        {
+            using var play = Pupil();
+            OpenGrapheme(play);
+            play.Run($"call {RG}.Ejemplo.e AlternativaEjemplo", $"call {RG} SalirEjemplo");
+            Assert.True(play.Shown($"{RG}.CorrecionTxT2"));
+            play.Run($"call {RG}.CorrecionTxT2 SetActive False", $"call {RG} enableButtons");
+            GraphemeExample(play);
+            for (int i = 0; i < 12; i++) Grapheme(play, i, i % 4 != 1);
+
+            var manager = play.Scene.Manager;
+            var answers = manager.listaRespuestas.binding[0];
+            Assert.Equal("101110111011", string.Concat(answers.ListaRespuestasReconocimientoGrafema.Select(a => a.respuestaCorrecta)));
+            Assert.Equal(("m", "p"), (answers.ListaRespuestasReconocimientoGrafema[0].LetraSeleccionada, answers.ListaRespuestasReconocimientoGrafema[1].LetraSeleccionada));
+            Assert.Equal(9, answers.RegistroPuntajeActividades.ReconocimientoGrafemaPuntaje);
+            Assert.NotEqual("", answers.RegistroTiempoActividades.ReconocimientoGrafemaTiempo);
+            Assert.True(manager.RG);
+            Assert.True(play.Shown("WorldMap"));
+            Assert.Contains("\"ReconocimientoGrafemaPuntaje\":9", play.File("TemporalFiles/TemporalData.json"));
+        }
+
+        [Fact]
+        public void GraphemeNextWithoutALetterKeepsTheQuestionAnswerableAndLeavingErases()
+        {
+            using var play = Pupil();
+            OpenGrapheme(play);
+            GraphemeExample(play);
+            play.Run($"call {RG} Respuesta");
+            Grapheme(play, 0, true);
+            Assert.Equal("1", play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasReconocimientoGrafema[0].respuestaCorrecta);
+
+            play.Run($"call {RG} EndItem");
+            Assert.False(play.Scene.Manager.RG);
+            Assert.All(play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasReconocimientoGrafema, a => Assert.Equal("", a.respuestaCorrecta));
+            Assert.True(play.Shown("WorldMap"));
+        }
+
+        static void Next(Play play) => play.Run($"call {VD} AvanzarPagina", $"call {VD} RegistrarTiempo", "wait 1.5");
+
+        /// <summary>One part from its first instruction page: the second page, then the grid, timed, with the examiner's error taps.</summary>
+        static void Grid(Play play, int errors)
+        {
+            Next(play);
+            Next(play);
+            play.Run(Enumerable.Repeat($"call {VD} registrarError", errors).Append("wait 5").ToArray());
+        }
+
+        /// <summary>A whole part; the last next records its time and opens the next part (or ends the activity).</summary>
+        static void Part(Play play, int errors)
+        {
+            Grid(play, errors);
+            Next(play);
+        }
+
+        [Fact]
+        public void NamingSpeedTimesThreePartsAndCountsTheirErrors()
+        {
+            using var play = Pupil();
+            play.Run($"call {VD} confirmRestartItem", $"call {VD}.PrePantalla SetActive False", $"call {VD} startItem", "wait 1.5");
+            Part(play, 2);
+            Part(play, 0);
+            Part(play, 3);
+
+            var manager = play.Scene.Manager;
+            var answers = manager.listaRespuestas.binding[0];
+            Assert.Equal((2, 0, 3), (answers.RegistroPuntajeActividades.ErroresFigurasVelocidadDeDenominacion,
+                answers.RegistroPuntajeActividades.ErroresColoresVelocidadDeDenominacion, answers.RegistroPuntajeActividades.ErroresNumerosVelocidadDeDenominacion));
+            foreach (var time in new[] { answers.RegistroTiempoActividades.TiempoFigurasVelocidadDeDenominacion,
+                answers.RegistroTiempoActividades.TiempoColoresVelocidadDeDenominacion, answers.RegistroTiempoActividades.TiempoNumerosVelocidadDeDenominacion })
+                Assert.InRange(int.Parse(time), 5000, 8000);
+            Assert.True(manager.VD && manager.VelDenObjetos && manager.VelDenColores && manager.VelDenNumeros);
+            Assert.True(play.Shown("WorldMap"));
+            Assert.False(play.Scene.Stopwatch.stopwatchActive);
+            Assert.Contains("\"ErroresNumerosVelocidadDeDenominacion\":3", play.File("TemporalFiles/TemporalData.json"));
+        }
+
+        [Fact]
+        public void NamingSpeedSkippedOrLeftStopsTheStopwatchAndErasesAnUnfinishedPart()
+        {
+            using var play = Pupil();
+            play.Run($"call {VD} confirmRestartItem", $"call {VD} startItem", "wait 1.5");
+            Grid(play, 1);
+            play.Run($"call {VD} BackToMenu");
+            var manager = play.Scene.Manager;
+            Assert.False(manager.VD);
+            Assert.Equal(0, manager.listaRespuestas.binding[0].RegistroPuntajeActividades.ErroresFigurasVelocidadDeDenominacion);
+            Assert.False(play.Scene.Stopwatch.stopwatchActive);
+
+            play.Run($"call {VD} confirmRestartItem", $"call {VD} startItem", "wait 1.5");
+            Part(play, 1);
+            Part(play, 0);
+            Grid(play, 2);
+            play.Run($"call {VD} siguienteSubItem");
+            Assert.True(manager.VelDenObjetos && manager.VelDenColores);
+            Assert.False(manager.VelDenNumeros);
+            Assert.False(play.Scene.Stopwatch.stopwatchActive);
+            Assert.True(play.Shown("WorldMap"));
+        }
+    }
+}
