@@ -1,6 +1,8 @@
+using System;
 using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Example
@@ -68,12 +70,49 @@ namespace Example
                     break;
                 case LecturaPalabras lp:
                     lp.Palabras = Numbered("palabra", 46);
+                    lp.ActividadGO = Page(lp, "ActividadGO", null);
+                    Reiniciar.LPPrePantalla = Page(lp, "PrePantalla", lp.ActividadGO, true);
+                    Fill(lp, lp.ActividadGO);
+                    lp.ConfirmRestartGO.transform.parent = WorldMap.transform;
+                    Reiniciar.LPDesactivarGO = new[] { Page(lp, "Juego", lp.ActividadGO), lp.CorrecionTxT1, lp.CorrecionTxT2, lp.ConfirmRestartGO, Page(lp, "Pagina1", lp.ActividadGO) };
                     break;
                 case LecturaPseudopalabras lpp:
                     lpp.Palabras = Numbered("pseudopalabra", 46);
+                    lpp.ActividadGO = Page(lpp, "ActividadGO", null);
+                    Reiniciar.LPPPrePantalla = Page(lpp, "PrePantalla", lpp.ActividadGO, true);
+                    Fill(lpp, lpp.ActividadGO);
+                    lpp.ConfirmRestartGO.transform.parent = WorldMap.transform;
+                    Reiniciar.LPPDesactivarGO = new[] { Page(lpp, "Juego", lpp.ActividadGO), lpp.CorrecionTxT1, lpp.CorrecionTxT2, lpp.ConfirmRestartGO, Page(lpp, "Pagina1", lpp.ActividadGO) };
                     break;
                 case FluidezDragDrop fl:
                     fl.Palabras = Numbered("palabra", 34);
+                    fl.ActividadGO = Page(fl, "ActividadGO", null);
+                    Reiniciar.FLPrePantalla = Page(fl, "PrePantalla", fl.ActividadGO, true);
+                    var juegoFL = Page(fl, "Juego", fl.ActividadGO);
+                    fl.Cofres = new Image[3];
+                    fl.CofresAbiertos = new GameObject[3];
+                    foreach (var (kind, i) in new[] { ("Animales", 0), ("Comida", 1), ("Persona", 2), ("Trampa", 3) })
+                    {
+                        var target = Obj("Cofre." + kind, juegoFL);
+                        (target.tag, target.transform.position) = (kind, new Vector3(100 * (i + 1), 0));
+                        target.AddComponent<Collider2D>();
+                        if (kind == "Trampa") continue;
+                        fl.Cofres[i] = target.AddComponent<Image>();
+                        fl.CofresAbiertos[i] = Obj("Cofre." + kind + ".Abierto", target, false);
+                    }
+                    fl.PalabraDrag = Obj("FluidezDragDrop.PalabraDrag", juegoFL);
+                    var home = Obj("FluidezDragDrop.PalabraDrag.Inicio", juegoFL).transform;
+                    home.position = fl.PalabraDrag.transform.position = new Vector3(0, -100);
+                    fl.CollisionerSize = fl.PalabraDrag.AddComponent<CollisionerSize>();
+                    (fl.CollisionerSize.ScriptFluidez, fl.CollisionerSize.StartPosition, fl.CollisionerSize.Collider) = (fl, home, fl.PalabraDrag.AddComponent<Collider2D>());
+                    var drag = fl.PalabraDrag.AddComponent<DragAndDropUIElements>();
+                    (drag.ManagerActividad, drag.startPosition) = (fl, home);
+                    Set(drag, "canvas", Objects["Canvas"].GetComponent<Canvas>());
+                    fl.PalabraDrag.AddComponent<Draggable>();
+                    Fill(fl, fl.ActividadGO);
+                    fl.ConfirmRestartGO.transform.parent = WorldMap.transform;
+                    fl.inEjemplo = true;
+                    Reiniciar.FLDesactivarGO = new[] { juegoFL, fl.CorrecionTxT1, fl.CorrecionTxT2, fl.ConfirmRestartGO };
                     break;
                 case SegmentacionSilabica ss:
                     ss.screenSegmentacionSilabica = Page(ss, "screenSegmentacionSilabica", null);
@@ -159,9 +198,29 @@ namespace Example
             Reiniciar.CLFButtons = Obj("ComprensionLectoraFrasesButtons", Objects["ComprensionLectoraFrases"]).AddComponent<ComprensionLectoraFrasesButtons>();
             Share(Reiniciar.CLFButtons);
             Objects["SegmentacionSilabica"].GetComponent<SegmentacionSilabica>().silabainicialPrePantalla = Reiniciar.SiIPrePantalla;
+            var lp = Objects["LecturaPalabras"].GetComponent<LecturaPalabras>();
+            (lp.ScreenPseudopalabras, lp.ManagerPseudopalabrasGO) = (Reiniciar.LPPManager.ActividadGO, Reiniciar.LPPManager.gameObject);
             Fill(Reiniciar.CLFButtons);
         }
 
-        public void Drag(string piece, string target) { }
+        /// <summary>
+        /// What the engine delivers for a drag of a piece onto a target and a drop: the begin-drag to the drag controller,
+        /// the pointer drag to the piece's DragHandler, the trigger enter when the piece reaches the target, the drop to
+        /// onDrop, and the trigger exit once the piece has gone back.
+        /// </summary>
+        public void Drag(string pieceName, string targetName)
+        {
+            GameObject piece = Find(pieceName), target = Find(targetName);
+            var data = new PointerEventData { pointerDrag = piece, position = new Vector2(target.transform.position.x, target.transform.position.y) };
+            if (piece.GetComponent<Draggable>() != null) UnityEngine.Object.FindObjectOfType<DragController>()?.OnBeginDrag(data);
+            foreach (var handler in piece.GetComponents<DragAndDropUIElements>()) handler.DragHandler(data);
+            Collider2D pieceCollider = piece.GetComponent<Collider2D>(), targetCollider = target.GetComponent<Collider2D>();
+            bool Over() => Math.Abs(piece.transform.position.x - target.transform.position.x) < (pieceCollider.size.x + targetCollider.size.x) / 2
+                && Math.Abs(piece.transform.position.y - target.transform.position.y) < (pieceCollider.size.y + targetCollider.size.y) / 2;
+            bool entered = Over();
+            if (entered) Engine.Trigger(pieceCollider, targetCollider, true);
+            foreach (var drop in piece.GetComponents<CollisionerSize>()) drop.onDrop();
+            if (entered && !Over()) Engine.Trigger(pieceCollider, targetCollider, false);
+        }
     }
 }

@@ -133,6 +133,7 @@ namespace Example
             ["VelocidadDenominacion.ConfirmSkipGO"] = 5, ["VelocidadDenominacion.holderEjemplos"] = 5, ["VelocidadDenominacion.imagenesEjemplos"] = 15,
             ["VelocidadDenominacion.holderImagenesActividad"] = 20, ["VelocidadDenominacion.texturasImagenesActividad"] = 15,
             ["VelocidadDenominacion.holderEjemplos2"] = 3, ["VelocidadDenominacion.AudiosInstrucciones"] = 6,
+            ["FluidezDragDrop.audiosCorreccion"] = 3,
             ["SegmentacionSilabica.audiosPreguntas"] = 7, ["SegmentacionSilabica.BaquetasImage"] = 4,
             ["SilabaInicial.imagenesAlternativasBotonIzquierda"] = 7, ["SilabaInicial.imagenesAlternativasBotonCentro"] = 7, ["SilabaInicial.imagenesAlternativasBotonDerecha"] = 7,
             ["SilabaInicial.audiosBotonIzquierda"] = 7, ["SilabaInicial.audiosBotonCentro"] = 7, ["SilabaInicial.audiosBotonDerecha"] = 7, ["SilabaInicial.audiosInstrucciones"] = 7,

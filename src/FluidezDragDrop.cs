@@ -115,12 +115,13 @@ public class FluidezDragDrop : MonoBehaviour
     }
     /// <summary>
     /// Leaving the practice advances PalabraActual from 0 to 1, which shows the first scored word.
-    /// The per-word timer only starts running after that.
+    /// The per-word timer and the 180 s countdown only start running after that.
     /// </summary>
     public void salirEjemplo(){
         this.inEjemplo = false;
         this.SiguientePalabra();
         this.stopwatchActive = true;
+        this.StopwatchScript.StartCountdown();
     }
 
     /// <summary>

@@ -145,8 +145,9 @@ public class LecturaPalabras : MonoBehaviour
         RespuestasIncorrectas = RespuestasIncorrectas + 1;
 
         registrarError();
-        // Advances first. On the last word this runs the whole finish path before the picture and
-        // button changes below.
+        // The unlock is queued before advancing, so on the last word the finish path clears it and
+        // it cannot clear the tasks of the activity that starts next.
+        tareas.Nueva(0.5f, LoroShutUp);
         SiguientePalabra();
 
         Loro.texture = LoroIMGS[0];
@@ -155,8 +156,6 @@ public class LecturaPalabras : MonoBehaviour
         // twice by a double tap.
         BotonCorrecto.interactable = false;
         BotonIncorrecto.interactable = false;
-
-        tareas.Nueva(0.5f, LoroShutUp);
     }
 
     public void RespuestaCorrecta()
@@ -172,14 +171,13 @@ public class LecturaPalabras : MonoBehaviour
         // One point per word marked right; there is no partial credit.
         PuntajeRespuestas = PuntajeRespuestas + 1;
 
+        tareas.Nueva(0.5f, LoroShutUp);
         SiguientePalabra();
 
         Loro.texture = LoroIMGS[0];
 
         BotonCorrecto.interactable = false;
         BotonIncorrecto.interactable = false;
-
-        tareas.Nueva(0.5f, LoroShutUp);
     }
 
     /// <summary>
