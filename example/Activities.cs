@@ -126,6 +126,70 @@ namespace Example
                     Reiniciar.SSDesactivarGO = new[] { Page(ss, "Juego", ss.screenSegmentacionSilabica), ss.popUpEjemploBien, ss.popUpEjemploMal,
                         ss.ConfirmRestartGO, ss.BaquetaAnim2, Page(ss, "Ejemplo", ss.screenSegmentacionSilabica) };
                     break;
+                case ComprensionLectoraFrases clf:
+                    clf.ActividadGO = Page(clf, "ActividadGO", null);
+                    Reiniciar.CLFPrePantalla = Page(clf, "PrePantalla", clf.ActividadGO, true);
+                    (clf.EjemploGO, clf.PreguntasGO2) = (Page(clf, "EjemploGO", clf.ActividadGO), Page(clf, "PreguntasGO2", clf.ActividadGO));
+                    var fondos = Sides.Select(side => With<Button>("ComprensionLectoraFrases.Fondo." + side, clf.ActividadGO)).ToArray();
+                    foreach (var fondo in fondos) fondo.spriteState = new SpriteState { selectedSprite = new Sprite { name = "seleccionado" } };
+                    clf.FondoBlanco = new Sprite { name = "blanco" };
+                    ComprensionLectoraFrasesButtons[] SentenceOptions(GameObject page, string pageName, string right) => Sides.Select(side =>
+                    {
+                        var button = With<Button>($"ComprensionLectoraFrases.{pageName}.{side}", page);
+                        var option = button.gameObject.AddComponent<ComprensionLectoraFrasesButtons>();
+                        (option.CLFScript, option.Boton, option.imagenesFondo, option.posicionBoton) = (clf, button, fondos, side);
+                        (option.correcto, option.nombreAlternativa) = (side == right, pageName + " " + side);
+                        return option;
+                    }).ToArray();
+                    clf.EJButtons = SentenceOptions(clf.EjemploGO, "Ejemplo", "centro").Select(o => o.Boton).ToArray();
+                    clf.PreguntasGO = new GameObject[10];
+                    for (int i = 0; i < 10; i++)
+                    {
+                        clf.PreguntasGO[i] = Page(clf, "Pregunta" + i, clf.PreguntasGO2, i == 0);
+                        var sentence = SentenceOptions(clf.PreguntasGO[i], "Pregunta" + i, Sides[i % 3]);
+                        if (i == 0) clf.ButtonsScript = Reiniciar.CLFButtons = sentence[0];
+                    }
+                    Fill(clf, clf.ActividadGO);
+                    clf.ConfirmRestartGO.transform.parent = WorldMap.transform;
+                    (clf.inEjemplo, clf.Responder, clf.PuntajeDescontado) = (true, true, 10);
+                    Reiniciar.CLFDesactivarGO = new[] { clf.EjemploGO, clf.PreguntasGO2, clf.CorrecionTxT1, clf.CorrecionTxT2, clf.ConfirmRestartGO };
+                    break;
+                case ComprensionLectoraTexto clt:
+                    clt.ActividadGO = Page(clt, "ActividadGO", null);
+                    Reiniciar.CLTPrePantalla = Page(clt, "PrePantalla", clt.ActividadGO, true);
+                    clt.TextoGO = Page(clt, "TextoGO", clt.ActividadGO);
+                    clt.TextoaLeerGO = Page(clt, "TextoaLeerGO", clt.TextoGO);
+                    clt.MostrarTextoButton = With<Button>("ComprensionLectoraTexto.MostrarTextoButton", clt.TextoGO, false).gameObject;
+                    clt.TextButtons = new[] { "Error", "Terminar" }.Select(n => With<Button>("ComprensionLectoraTexto.TextButtons." + n, clt.TextoGO)).ToArray();
+                    clt.PreguntasActividadGO = Page(clt, "PreguntasActividadGO", clt.ActividadGO);
+                    clt.PreguntasGO = new GameObject[8];
+                    var answers = new System.Collections.Generic.List<Button>();
+                    for (int i = 0; i < 8; i++)
+                    {
+                        clt.PreguntasGO[i] = Page(clt, "Pregunta" + i, clt.PreguntasActividadGO, i == 0);
+                        foreach (var letter in new[] { "A", "B", "C" })
+                        {
+                            var button = With<Button>($"ComprensionLectoraTexto.Pregunta{i}.{letter}", clt.PreguntasGO[i]);
+                            var option = button.gameObject.AddComponent<ComprensionLectoraTextoButtons>();
+                            (option.CLTScript, option.correcto, option.nombreAlternativa) = (clt, letter == TextKey[i], letter);
+                            answers.Add(button);
+                        }
+                    }
+                    clt.allButtons = answers.ToArray();
+                    Fill(clt, clt.ActividadGO);
+                    clt.ConfirmRestartGO.transform.parent = WorldMap.transform;
+                    (clt.reading, clt.Responder, clt.PuntajeDescontado) = (true, true, 8);
+                    Reiniciar.CLTDesactivarGO = new[] { clt.PreguntasActividadGO, clt.TextoGO, clt.TextoaLeerGO };
+                    break;
+                case FluidezNivelPalabraScript co:
+                    co.ScreenCompOral = Page(co, "Screen", null);
+                    Reiniciar.COPrePantalla = Page(co, "PrePantalla", co.ScreenCompOral, true);
+                    Fill(co, co.ScreenCompOral);
+                    co.textosInstrucciones = Numbered("pregunta ", 9);
+                    co.ConfirmRestartGO.transform.parent = WorldMap.transform;
+                    co.PuntajeDescontado = 9;
+                    Reiniciar.CODesactivarGO = new[] { co.screenRespuestas, co.screenHistoria, co.InstruccionesPreguntas, co.popupEjemploBien, co.popupEjemploMal, co.ConfirmRestartGO };
+                    break;
                 case SilabaInicial or SilabaFinal or SonidoInicial or SonidoFinal or SintesisFonemica:
                     string name = script.GetType().Name, reset = ResetPrefix[name];
                     var intro = Page(script, "PrePantalla", null);
@@ -152,6 +216,11 @@ namespace Example
             (yes.OtroBoton, no.OtroBoton) = (no, yes);
             return (yes, no);
         }
+
+        public static readonly string[] Sides = { "izquierda", "centro", "derecha" };
+
+        /// <summary>The right answer (A, B or C) of the text comprehension's questions 0 to 7.</summary>
+        public static readonly string[] TextKey = "A B C A B C A B".Split(' ');
 
         /// <summary>The grapheme activity's right letter for questions 0 to 11.</summary>
         public static readonly string[] GraphemeKey = "m s p l t n d f r b c g".Split(' ');
@@ -195,12 +264,9 @@ namespace Example
         /// <summary>The reset script's own references.</summary>
         void BuildReiniciar()
         {
-            Reiniciar.CLFButtons = Obj("ComprensionLectoraFrasesButtons", Objects["ComprensionLectoraFrases"]).AddComponent<ComprensionLectoraFrasesButtons>();
-            Share(Reiniciar.CLFButtons);
             Objects["SegmentacionSilabica"].GetComponent<SegmentacionSilabica>().silabainicialPrePantalla = Reiniciar.SiIPrePantalla;
             var lp = Objects["LecturaPalabras"].GetComponent<LecturaPalabras>();
             (lp.ScreenPseudopalabras, lp.ManagerPseudopalabrasGO) = (Reiniciar.LPPManager.ActividadGO, Reiniciar.LPPManager.gameObject);
-            Fill(Reiniciar.CLFButtons);
         }
 
         /// <summary>

@@ -133,7 +133,10 @@ namespace Example
             ["VelocidadDenominacion.ConfirmSkipGO"] = 5, ["VelocidadDenominacion.holderEjemplos"] = 5, ["VelocidadDenominacion.imagenesEjemplos"] = 15,
             ["VelocidadDenominacion.holderImagenesActividad"] = 20, ["VelocidadDenominacion.texturasImagenesActividad"] = 15,
             ["VelocidadDenominacion.holderEjemplos2"] = 3, ["VelocidadDenominacion.AudiosInstrucciones"] = 6,
-            ["FluidezDragDrop.audiosCorreccion"] = 3,
+            ["FluidezDragDrop.audiosCorreccion"] = 3, ["ComprensionLectoraFrases.activityButtons"] = 6,
+            ["FluidezNivelPalabraScript.audiosPreguntas"] = 9, ["FluidezNivelPalabraScript.audiosBotonesIzq"] = 9, ["FluidezNivelPalabraScript.audiosBotonesCentro"] = 9,
+            ["FluidezNivelPalabraScript.audiosBotonesDerecha"] = 9, ["FluidezNivelPalabraScript.ImagenesIzq"] = 9, ["FluidezNivelPalabraScript.ImagenesCentro"] = 9,
+            ["FluidezNivelPalabraScript.ImagenesDer"] = 9, ["ComprensionLectoraTexto.ActivityButtons"] = 3,
             ["SegmentacionSilabica.audiosPreguntas"] = 7, ["SegmentacionSilabica.BaquetasImage"] = 4,
             ["SilabaInicial.imagenesAlternativasBotonIzquierda"] = 7, ["SilabaInicial.imagenesAlternativasBotonCentro"] = 7, ["SilabaInicial.imagenesAlternativasBotonDerecha"] = 7,
             ["SilabaInicial.audiosBotonIzquierda"] = 7, ["SilabaInicial.audiosBotonCentro"] = 7, ["SilabaInicial.audiosBotonDerecha"] = 7, ["SilabaInicial.audiosInstrucciones"] = 7,
@@ -163,15 +166,16 @@ namespace Example
         public void Call(string objectName, string method, string argument = null)
         {
             var go = Find(objectName);
-            if (go.GetComponent<Selectable>() is Selectable control && !(go.activeInHierarchy && control.enabled && control.interactable))
-            {
-                Console.WriteLine($"{objectName} does not respond: it is hidden or disabled");
-                return;
-            }
             foreach (var c in go.GetComponents<Component>().Cast<object>().Append(go))
             {
                 var m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));
                 if (m == null) continue;
+                // A tap on a button reaches its scripts only while the button is shown, enabled and interactable.
+                if (c is MonoBehaviour && go.GetComponent<Selectable>() is Selectable control && !(go.activeInHierarchy && control.enabled && control.interactable))
+                {
+                    Console.WriteLine($"{objectName} does not respond: it is hidden or disabled");
+                    return;
+                }
                 object[] args = argument == null ? null : new[] { Convert.ChangeType(argument, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
                 m.Invoke(c, args);
                 return;
@@ -226,6 +230,7 @@ namespace Example
                 case "call": Call(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); break;
                 case "type": Type(words[1], string.Join(" ", words.Skip(2))); break;
                 case "toggle": Find(words[1]).GetComponent<Toggle>().isOn = words[2] == "on"; break;
+                case "enable": Find(words[1]).GetComponent<Selectable>().enabled = words[2] == "on"; break;
                 case "click": Click(words[1], float.Parse(words[2], CultureInfo.InvariantCulture)); break;
                 case "drag": Drag(words[1], words[2]); break;
                 case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); return TakeChanges();

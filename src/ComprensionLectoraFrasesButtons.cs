@@ -27,6 +27,17 @@ public class ComprensionLectoraFrasesButtons : MonoBehaviour
     }
 
     /// <summary>
+    /// Only the example reads this, and the result is acted on by SalirEjemplo.
+    /// </summary>
+    public void AlternativaEjemplo()
+    {
+        if (CLFScript.inEjemplo)
+        {
+            CLFScript.ejemploCorrecto = correcto;
+        }
+    }
+
+    /// <summary>
     /// Responder is the guard against double answers. It is set to false straight after the first
     /// choice and only set back to true in cambiarPregunta.
     /// </summary>

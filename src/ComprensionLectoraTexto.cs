@@ -347,8 +347,8 @@ public class ComprensionLectoraTexto : MonoBehaviour
         TextButtons[1].image.color = ColorButtons[0];
         BotonInstruccion.image.color = ColorButtons[0];
 
-        // The text buttons unlock after the reading instruction clip. The stopwatch is not started
-        // here.
+        // The text buttons unlock after the reading instruction clip, and the reading is timed from
+        // then.
         TiempoEsperado = audioManager.currentAudio.clip.length;
         tareas.Nueva(TiempoEsperado, EnableTextButtons);
     }
@@ -363,6 +363,7 @@ public class ComprensionLectoraTexto : MonoBehaviour
         TextButtons[1].image.color = ColorButtons[1];
         BotonInstruccion.image.color = ColorButtons[1];
         MostrarTextoButton.gameObject.SetActive(true);
+        StopwatchScript.StartStopwatch();
         tareas.listaTareas.Clear();
     }
 
