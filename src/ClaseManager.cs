@@ -577,6 +577,8 @@ public class ManagerRespuestas : MonoBehaviour
         VelDenObjetos = false;
         VelDenColores = false;
         VelDenNumeros = false;
+        StarsCounter = 0;
+        StarsCounterText.text = "0";
 }
 
     public void checkIncompleteTestPersonalizado()

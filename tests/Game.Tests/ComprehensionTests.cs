@@ -7,23 +7,17 @@ namespace Game.Tests
     /// <summary>Sentence (CLF) and text (CLT) reading comprehension, and listening comprehension (CO).</summary>
     public class ComprehensionTests
     {
-        const string CLF = "ComprensionLectoraFrases", CLT = "ComprensionLectoraTexto", CO = "FluidezNivelPalabraScript";
+        internal const string CLF = "ComprensionLectoraFrases", CLT = "ComprensionLectoraTexto", CO = "FluidezNivelPalabraScript";
 
-        static Play Pupil()
-        {
-            var play = new Play();
-            play.SignIn();
-            play.StartPupil("Primero", "601", "Sofía");
-            return play;
-        }
+        static Play Pupil() => Play.Pupil("Primero", "601", "Sofía");
 
-        static void OpenSentences(Play play) => play.Run($"call {CLF} confirmRestartItem", $"call {CLF}.PrePantalla SetActive False",
+        internal static void OpenSentences(Play play) => play.Run($"call {CLF} confirmRestartItem", $"call {CLF}.PrePantalla SetActive False",
             $"call {CLF}.EjemploGO SetActive True", $"call {CLF} startItem", "wait 1.5");
 
-        static void SentencesExample(Play play) => play.Run($"call {CLF}.Ejemplo.centro AlternativaEjemplo", $"call {CLF} SalirEjemplo",
+        internal static void SentencesExample(Play play) => play.Run($"call {CLF}.Ejemplo.centro AlternativaEjemplo", $"call {CLF} SalirEjemplo",
             $"call {CLF}.CorrecionTxT1 SetActive False", $"call {CLF}.EjemploGO SetActive False", $"call {CLF}.PreguntasGO2 SetActive True");
 
-        static void Sentence(Play play, int i, bool right) =>
+        internal static void Sentence(Play play, int i, bool right) =>
             play.Run($"call {CLF}.Pregunta{i}.{Scene.Sides[(i + (right ? 0 : 1)) % 3]} escogerAlternativa", "wait 2");
 
         [Fact]
@@ -69,7 +63,7 @@ namespace Game.Tests
             Assert.True(play.Shown($"{CLF}.ConfirmRestartGO"));
         }
 
-        static void ReadText(Play play, int errors) => play.Run(new[] { $"call {CLT} confirmRestartItem", $"call {CLT}.PrePantalla SetActive False",
+        internal static void ReadText(Play play, int errors) => play.Run(new[] { $"call {CLT} confirmRestartItem", $"call {CLT}.PrePantalla SetActive False",
             $"call {CLT}.TextoGO SetActive True", $"call {CLT} StartItem", "wait 1.5", $"call {CLT}.TextoaLeerGO SetActive True" }
             .Concat(Enumerable.Repeat($"call {CLT} RegistrarErrores", errors)).Concat(new[] { "wait 10", $"call {CLT} FinishReading", "wait 1.5" }).ToArray());
 
@@ -105,12 +99,12 @@ namespace Game.Tests
         }
 
         // The listening comprehension's key, from its code: the right picture of questions 0 to 8.
-        static readonly string[] ListeningKey = "Derecha Izquierda Centro Centro Izquierda Derecha Izquierda Centro Izquierda".Split(' ');
-        static string Short(string side) => side == "Izquierda" ? "Izq" : side == "Centro" ? "Cen" : "Der";
+        internal static readonly string[] ListeningKey = "Derecha Izquierda Centro Centro Izquierda Derecha Izquierda Centro Izquierda".Split(' ');
+        internal static string Short(string side) => side == "Izquierda" ? "Izq" : side == "Centro" ? "Cen" : "Der";
 
-        static void Listen(Play play, string side) => play.Run($"call {CO} OnPress{side}SaveRespuestas", $"call {CO} selectedAnswer{Short(side)}", "wait 6");
+        internal static void Listen(Play play, string side) => play.Run($"call {CO} OnPress{side}SaveRespuestas", $"call {CO} selectedAnswer{Short(side)}", "wait 6");
 
-        static void OpenListening(Play play) => play.Run($"call {CO} confirmRestartItem", $"call {CO}.PrePantalla SetActive False",
+        internal static void OpenListening(Play play) => play.Run($"call {CO} confirmRestartItem", $"call {CO}.PrePantalla SetActive False",
             $"call {CO}.screenHistoria SetActive True", $"call {CO} StartItem", "wait 10");
 
         [Fact]

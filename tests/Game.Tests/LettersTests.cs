@@ -7,24 +7,18 @@ namespace Game.Tests
     /// <summary>Letter knowledge (CL), grapheme recognition (RG) and naming speed (VD).</summary>
     public class LettersTests
     {
-        static Play Pupil()
-        {
-            var play = new Play();
-            play.SignIn();
-            play.StartPupil("Kinder", "401", "Rosa");
-            return play;
-        }
+        static Play Pupil() => Play.Pupil("Kinder", "401", "Rosa");
 
-        const string CL = "ConocimientoLetras", RG = "ReconocimientoGrafema", VD = "VelocidadDenominacion";
+        internal const string CL = "ConocimientoLetras", RG = "ReconocimientoGrafema", VD = "VelocidadDenominacion";
 
-        static void OpenLetters(Play play) => play.Run($"call {CL} confirmRestartItem", $"call {CL}.PrePantalla SetActive False",
+        internal static void OpenLetters(Play play) => play.Run($"call {CL} confirmRestartItem", $"call {CL}.PrePantalla SetActive False",
             $"call {CL}.Ejemplo SetActive True", $"call {CL} startItem", "wait 1.5");
 
-        static void LettersExample(Play play) => play.Run($"call {CL}.BotonNomCorrectoEJ RegistrarRespuestaEjemploCorrecto",
+        internal static void LettersExample(Play play) => play.Run($"call {CL}.BotonNomCorrectoEJ RegistrarRespuestaEjemploCorrecto",
             $"call {CL}.BotonSonCorrectoEJ RegistrarRespuestaEjemploCorrecto", $"call {CL} SalirEjemplo", $"call {CL}.CorrecionTxT1 SetActive False",
             $"call {CL}.Ejemplo SetActive False", $"call {CL}.Juego SetActive True", "call Stopwatch StartStopwatch");
 
-        static void Letter(Play play, bool name, bool sound) => play.Run(
+        internal static void Letter(Play play, bool name, bool sound) => play.Run(
             name ? $"call {CL}.BotonNomCorrecto RegistrarRespuestaActividad" : $"call {CL}.BotonNomIncorrecto RegistrarRespuestaIncorrecta",
             sound ? $"call {CL}.BotonSonCorrecto RegistrarRespuestaActividad" : $"call {CL}.BotonSonIncorrecto RegistrarRespuestaIncorrecta", "wait 2");
 
@@ -75,14 +69,14 @@ namespace Game.Tests
             Assert.Equal("0", manager.listaRespuestas.binding[0].ListaRespuestasConocimientoNombreSonidos[0].nombreCorrecto);
         }
 
-        static void OpenGrapheme(Play play) => play.Run($"call {RG} confirmRestartItem", $"call {RG}.PrePantalla SetActive False",
+        internal static void OpenGrapheme(Play play) => play.Run($"call {RG} confirmRestartItem", $"call {RG}.PrePantalla SetActive False",
             $"call {RG}.EjemploGO SetActive True", $"call {RG} StartItem", "wait 2.5");
 
-        static void GraphemeExample(Play play) => play.Run($"call {RG}.Ejemplo.a AlternativaEjemplo", $"call {RG} SalirEjemplo",
+        internal static void GraphemeExample(Play play) => play.Run($"call {RG}.Ejemplo.a AlternativaEjemplo", $"call {RG} SalirEjemplo",
             $"call {RG}.CorrecionTxT1 SetActive False", $"call {RG}.EjemploGO SetActive False", $"call {RG}.PreguntasGO SetActive True",
             "call Stopwatch StartStopwatch", $"call {RG} automaticLetterSound");
 
-        static void Grapheme(Play play, int question, bool right) => play.Run(
+        internal static void Grapheme(Play play, int question, bool right) => play.Run(
             $"call {RG}.Pregunta{question}.{(right ? Scene.GraphemeKey[question] : Scene.GraphemeKey[(question + 1) % 12])} AlternativaSeleccionada", $"call {RG} Respuesta", "wait 2");
 
         [Fact]
@@ -123,10 +117,10 @@ namespace Game.Tests
             Assert.True(play.Shown("WorldMap"));
         }
 
-        static void Next(Play play) => play.Run($"call {VD} AvanzarPagina", $"call {VD} RegistrarTiempo", "wait 1.5");
+        internal static void Next(Play play) => play.Run($"call {VD} AvanzarPagina", $"call {VD} RegistrarTiempo", "wait 1.5");
 
         /// <summary>One part from its first instruction page: the second page, then the grid, timed, with the examiner's error taps.</summary>
-        static void Grid(Play play, int errors)
+        internal static void Grid(Play play, int errors)
         {
             Next(play);
             Next(play);
@@ -134,7 +128,7 @@ namespace Game.Tests
         }
 
         /// <summary>A whole part; the last next records its time and opens the next part (or ends the activity).</summary>
-        static void Part(Play play, int errors)
+        internal static void Part(Play play, int errors)
         {
             Grid(play, errors);
             Next(play);

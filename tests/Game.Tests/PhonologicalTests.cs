@@ -7,22 +7,16 @@ namespace Game.Tests
     /// <summary>The phonological awareness chain (map button CF): syllable counting, then the five three-option activities.</summary>
     public class PhonologicalTests
     {
-        static readonly string[] Chain = { "SilabaInicial", "SilabaFinal", "SonidoInicial", "SonidoFinal", "SintesisFonemica" };
+        internal static readonly string[] Chain = { "SilabaInicial", "SilabaFinal", "SonidoInicial", "SonidoFinal", "SintesisFonemica" };
         // The scene's answer key for items 0 to 6 of every three-option activity.
-        static readonly string[] Key = { "Centro", "Izquierda", "Derecho", "Centro", "Derecho", "Izquierda", "Centro" };
+        internal static readonly string[] Key = { "Centro", "Izquierda", "Derecho", "Centro", "Derecho", "Izquierda", "Centro" };
 
-        static Play Pupil()
-        {
-            var play = new Play();
-            play.SignIn();
-            play.StartPupil("Kinder", "301", "Tomás");
-            return play;
-        }
+        static Play Pupil() => Play.Pupil("Kinder", "301", "Tomás");
 
-        static string[] Taps(string activity, int n) => Enumerable.Repeat($"call {activity} contarSilaba", n).ToArray();
+        internal static string[] Taps(string activity, int n) => Enumerable.Repeat($"call {activity} contarSilaba", n).ToArray();
 
         /// <summary>Opens syllable counting from the map and answers the example right.</summary>
-        static void OpenSegmentacion(Play play) => play.Run(new[]
+        internal static void OpenSegmentacion(Play play) => play.Run(new[]
         {
             "call SegmentacionSilabica confirmRestartItem", "call SegmentacionSilabica.PrePantalla SetActive False",
             "call SegmentacionSilabica.Juego SetActive True", "call SegmentacionSilabica StartItem", "wait 2",
@@ -32,19 +26,19 @@ namespace Game.Tests
         }).ToArray());
 
         /// <summary>Items 1 to 6 with these tap counts (the key is 3 3 1 2 3 4).</summary>
-        static void CountSyllables(Play play, params int[] taps)
+        internal static void CountSyllables(Play play, params int[] taps)
         {
             foreach (int n in taps) play.Run(Taps("SegmentacionSilabica", n).Append("call SegmentacionSilabica checkCorrecta").ToArray());
         }
 
         /// <summary>Opens a three-option activity from its place on the map and waits out the instruction and the three previews.</summary>
-        static void OpenThree(Play play, string activity) => play.Run($"call {activity}.Actividad SetActive True", "call WorldMap SetActive False",
+        internal static void OpenThree(Play play, string activity) => play.Run($"call {activity}.Actividad SetActive True", "call WorldMap SetActive False",
             $"call {activity}.PrePantalla SetActive False", $"call {activity}.Juego SetActive True", $"call {activity} OnClickBotonInstruccion", "wait 8");
 
-        static void Choose(Play play, string activity, string side) => play.Run($"call {activity} onClickBoton{side}", $"call {activity} checkCorrecta");
+        internal static void Choose(Play play, string activity, string side) => play.Run($"call {activity} onClickBoton{side}", $"call {activity} checkCorrecta");
 
         /// <summary>The example answered right, its popup closed, then items 1 to 6 with the given right (true) or wrong answers.</summary>
-        static void PlayThree(Play play, string activity, params bool[] right)
+        internal static void PlayThree(Play play, string activity, params bool[] right)
         {
             OpenThree(play, activity);
             Choose(play, activity, Key[0]);
@@ -56,7 +50,7 @@ namespace Game.Tests
             }
         }
 
-        static readonly bool[] Mixed = { true, false, true, true, false, true };
+        internal static readonly bool[] Mixed = { true, false, true, true, false, true };
 
         [Fact]
         public void SyllableCountingScoresSixItemsAndHandsOnToInitialSyllable()

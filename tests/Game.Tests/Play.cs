@@ -52,6 +52,15 @@ namespace Game.Tests
             Run("call Manager checkIncompleteTestporCurso", "call Seleccion setTest" + course, "call Seleccion Curso" + course,
                 "call Manager startFormularioPorCurso", "type InputCodigo " + code, "type InputNombre " + name, "call Login checkCamposObligatorios");
 
+        /// <summary>A new run, signed in, with a pupil's course test open on the map.</summary>
+        public static Play Pupil(string course, string code, string name)
+        {
+            var play = new Play();
+            play.SignIn();
+            play.StartPupil(course, code, name);
+            return play;
+        }
+
         public void Dispose()
         {
             Offline = false;

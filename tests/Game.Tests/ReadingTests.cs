@@ -7,19 +7,13 @@ namespace Game.Tests
     /// <summary>Word and pseudoword reading (LP) and reading fluency by drag and drop (FL).</summary>
     public class ReadingTests
     {
-        const string LP = "LecturaPalabras", LPP = "LecturaPseudopalabras", FL = "FluidezDragDrop";
+        internal const string LP = "LecturaPalabras", LPP = "LecturaPseudopalabras", FL = "FluidezDragDrop";
 
-        static Play Pupil()
-        {
-            var play = new Play();
-            play.SignIn();
-            play.StartPupil("Primero", "501", "Iván");
-            return play;
-        }
+        static Play Pupil() => Play.Pupil("Primero", "501", "Iván");
 
-        static void Start(Play play, string activity) => play.Run($"call {activity}.PrePantalla SetActive False", $"call {activity}.Juego SetActive True", $"call {activity} StartItem", "wait 1.5");
+        internal static void Start(Play play, string activity) => play.Run($"call {activity}.PrePantalla SetActive False", $"call {activity}.Juego SetActive True", $"call {activity} StartItem", "wait 1.5");
 
-        static void Words(Play play, string activity, int n, int wrongEvery) =>
+        internal static void Words(Play play, string activity, int n, int wrongEvery) =>
             play.Run(Enumerable.Range(0, n).SelectMany(i => new[] { $"call {activity} {(i % wrongEvery == 0 ? "RespuestaIncorrecta" : "RespuestaCorrecta")}", "wait 0.6" }).ToArray());
 
         [Fact]
@@ -84,12 +78,12 @@ namespace Game.Tests
         }
 
         // The kind of each word 0 to 33, as checkAnswer scores them.
-        static readonly string[] Chests = ("Comida Persona Comida Comida Persona Animales Persona Animales Comida Animales Animales Persona Animales Comida " +
+        internal static readonly string[] Chests = ("Comida Persona Comida Comida Persona Animales Persona Animales Comida Animales Animales Persona Animales Comida " +
             "Persona Comida Animales Animales Comida Persona Animales Comida Persona Animales Animales Comida Persona Comida Comida Animales Animales Animales Comida Animales").Split(' ');
 
-        static string Wrong(string chest) => chest == "Comida" ? "Persona" : "Comida";
+        internal static string Wrong(string chest) => chest == "Comida" ? "Persona" : "Comida";
 
-        static void FluencyExample(Play play) => play.Run($"call {FL} confirmRestartItem", $"call {FL}.PrePantalla SetActive False", $"call {FL}.Juego SetActive True",
+        internal static void FluencyExample(Play play) => play.Run($"call {FL} confirmRestartItem", $"call {FL}.PrePantalla SetActive False", $"call {FL}.Juego SetActive True",
             $"call {FL} StartItem", "wait 1.5", $"drag {FL}.PalabraDrag Cofre.Comida", $"call {FL}.CorrecionTxT1 SetActive False", $"call {FL}.PalabraDrag SetActive True", $"call {FL} salirEjemplo");
 
         [Fact]
