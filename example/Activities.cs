@@ -68,21 +68,16 @@ namespace Example
                     (Reiniciar.VDBotones, Reiniciar.VDImgEj, Reiniciar.VDImgAct, Reiniciar.VDEj2) = (vd.botonesActividadGO, vd.ImagenesEjemploGO, vd.ImagenesActividadGO, vd.ImagenesEjemplo2GO);
                     (Reiniciar.VDMarco, Reiniciar.VDMenuvolver) = (Page(vd, "Marco", vd.ScreenVelocidadDenominacion), Page(vd, "MenuVolver", vd.ScreenVelocidadDenominacion));
                     break;
-                case LecturaPalabras lp:
-                    lp.Palabras = Numbered("palabra", 46);
-                    lp.ActividadGO = Page(lp, "ActividadGO", null);
-                    Reiniciar.LPPrePantalla = Page(lp, "PrePantalla", lp.ActividadGO, true);
-                    Fill(lp, lp.ActividadGO);
-                    lp.ConfirmRestartGO.transform.parent = WorldMap.transform;
-                    Reiniciar.LPDesactivarGO = new[] { Page(lp, "Juego", lp.ActividadGO), lp.CorrecionTxT1, lp.CorrecionTxT2, lp.ConfirmRestartGO, Page(lp, "Pagina1", lp.ActividadGO) };
-                    break;
-                case LecturaPseudopalabras lpp:
-                    lpp.Palabras = Numbered("pseudopalabra", 46);
-                    lpp.ActividadGO = Page(lpp, "ActividadGO", null);
-                    Reiniciar.LPPPrePantalla = Page(lpp, "PrePantalla", lpp.ActividadGO, true);
-                    Fill(lpp, lpp.ActividadGO);
-                    lpp.ConfirmRestartGO.transform.parent = WorldMap.transform;
-                    Reiniciar.LPPDesactivarGO = new[] { Page(lpp, "Juego", lpp.ActividadGO), lpp.CorrecionTxT1, lpp.CorrecionTxT2, lpp.ConfirmRestartGO, Page(lpp, "Pagina1", lpp.ActividadGO) };
+                case LecturaPalabras or LecturaPseudopalabras:
+                    string reading = script is LecturaPalabras ? "LP" : "LPP";
+                    Set(script, "Palabras", Numbered(reading == "LP" ? "palabra" : "pseudopalabra", 46));
+                    var screenLP = Page(script, "ActividadGO", null);
+                    Set(script, "ActividadGO", screenLP);
+                    Set(Reiniciar, reading + "PrePantalla", Page(script, "PrePantalla", screenLP, true));
+                    Fill(script, screenLP);
+                    Get(script, "ConfirmRestartGO").transform.parent = WorldMap.transform;
+                    Set(Reiniciar, reading + "DesactivarGO", new[] { Page(script, "Juego", screenLP), Get(script, "CorrecionTxT1"), Get(script, "CorrecionTxT2"),
+                        Get(script, "ConfirmRestartGO"), Page(script, "Pagina1", screenLP) });
                     break;
                 case FluidezDragDrop fl:
                     fl.Palabras = Numbered("palabra", 34);
@@ -241,6 +236,9 @@ namespace Example
             ["SilabaInicial"] = "SiI", ["SilabaFinal"] = "SiF", ["SonidoInicial"] = "SoI", ["SonidoFinal"] = "SoF", ["SintesisFonemica"] = "SinF",
         };
 
+        /// <summary>An object a script's field holds.</summary>
+        static GameObject Get(Component script, string field) => (GameObject)script.GetType().GetField(field).GetValue(script);
+
         /// <summary>A page of an activity's screen, named "Script.page"; hidden unless said.</summary>
         GameObject Page(Component script, string page, GameObject screen, bool active = false) => Obj(script.GetType().Name + "." + page, screen, active);
 
@@ -256,8 +254,7 @@ namespace Example
             Fill(script, screen);
             Set(script, "respuestasCorrectas", new[] { "centro", "izquierda", "derecha", "centro", "derecha", "izquierda", "centro" });
             var juego = Page(script, "Juego", screen);
-            var get = (System.Func<string, GameObject>)(f => (GameObject)script.GetType().GetField(f).GetValue(script));
-            hiddenOnReset = new[] { juego, get("popupEjemplo") }.Concat(Enumerable.Range(1, 7).Select(i => Page(script, "Pagina" + i, screen))).ToArray();
+            hiddenOnReset = new[] { juego, Get(script, "popupEjemplo") }.Concat(Enumerable.Range(1, 7).Select(i => Page(script, "Pagina" + i, screen))).ToArray();
             return screen;
         }
 
