@@ -31,7 +31,6 @@ namespace Example
                     cl.ButtonEJ = new[] { cl.BotonNomCorrectoEJ, cl.BotonNomIncorrectoEJ, cl.BotonSonCorrectoEJ, cl.BotonSonIncorrectoEJ }.Select(b => b.ThisBoton).ToArray();
                     Fill(cl, cl.ActividadGO);
                     cl.botonAudioRetroalimentacion.SetActive(true);
-                    cl.ConfirmRestartGO.transform.parent = WorldMap.transform;
                     (cl.inEjemplo, cl.numCorrecto, cl.numIncorrecto, cl.PuntajeDescontadoNombres, cl.PuntajeDescontadoSonidos) = (true, 2, 2, 12, 12);
                     Reiniciar.CLDesactivarGO = new[] { juegoCL, ejemploCL, cl.CorrecionTxT1, cl.CorrecionTxT2, cl.NombreSelectedGO, cl.SonidoSelectedGO }
                         .Concat(Enumerable.Range(1, 4).Select(i => Page(cl, "Pagina" + i, cl.ActividadGO))).Append(cl.botonAudioRetroalimentacion).ToArray();
@@ -54,7 +53,6 @@ namespace Example
                     }
                     rg.BotonesActividad = options.ToArray();
                     Fill(rg, rg.ActividadGO);
-                    rg.ConfirmRestartGO.transform.parent = WorldMap.transform;
                     (rg.inEjemplo, rg.PuntajeDescontado) = (true, 12);
                     Reiniciar.RCGDesactivarGO = new[] { rg.EjemploGO, rg.PreguntasGO, rg.CorrecionTxT1, rg.CorrecionTxT2, Page(rg, "Pagina1", rg.ActividadGO) };
                     break;
@@ -64,7 +62,6 @@ namespace Example
                     Fill(vd, vd.ScreenVelocidadDenominacion);
                     vd.textosInstrucciones = Numbered("instrucciones ", 6);
                     vd.idActividad = "objetos";
-                    vd.ConfirmRestartGO.transform.parent = WorldMap.transform;
                     (Reiniciar.VDBotones, Reiniciar.VDImgEj, Reiniciar.VDImgAct, Reiniciar.VDEj2) = (vd.botonesActividadGO, vd.ImagenesEjemploGO, vd.ImagenesActividadGO, vd.ImagenesEjemplo2GO);
                     (Reiniciar.VDMarco, Reiniciar.VDMenuvolver) = (Page(vd, "Marco", vd.ScreenVelocidadDenominacion), Page(vd, "MenuVolver", vd.ScreenVelocidadDenominacion));
                     break;
@@ -75,7 +72,6 @@ namespace Example
                     Set(script, "ActividadGO", screenLP);
                     Set(Reiniciar, reading + "PrePantalla", Page(script, "PrePantalla", screenLP, true));
                     Fill(script, screenLP);
-                    Get(script, "ConfirmRestartGO").transform.parent = WorldMap.transform;
                     Set(Reiniciar, reading + "DesactivarGO", new[] { Page(script, "Juego", screenLP), Get(script, "CorrecionTxT1"), Get(script, "CorrecionTxT2"),
                         Get(script, "ConfirmRestartGO"), Page(script, "Pagina1", screenLP) });
                     break;
@@ -105,7 +101,6 @@ namespace Example
                     Set(drag, "canvas", Objects["Canvas"].GetComponent<Canvas>());
                     fl.PalabraDrag.AddComponent<Draggable>();
                     Fill(fl, fl.ActividadGO);
-                    fl.ConfirmRestartGO.transform.parent = WorldMap.transform;
                     fl.inEjemplo = true;
                     Reiniciar.FLDesactivarGO = new[] { juegoFL, fl.CorrecionTxT1, fl.CorrecionTxT2, fl.ConfirmRestartGO };
                     break;
@@ -117,7 +112,6 @@ namespace Example
                     ss.silabasPregunta = new[] { 2, 3, 3, 1, 2, 3, 4 };
                     ss.textoPopUp = new[] { "¡Muy bien!", "Inténtalo otra vez" };
                     ss.BaquetaAnim1.SetActive(true);
-                    ss.ConfirmRestartGO.transform.parent = WorldMap.transform;
                     Reiniciar.SSDesactivarGO = new[] { Page(ss, "Juego", ss.screenSegmentacionSilabica), ss.popUpEjemploBien, ss.popUpEjemploMal,
                         ss.ConfirmRestartGO, ss.BaquetaAnim2, Page(ss, "Ejemplo", ss.screenSegmentacionSilabica) };
                     break;
@@ -145,7 +139,6 @@ namespace Example
                         if (i == 0) clf.ButtonsScript = Reiniciar.CLFButtons = sentence[0];
                     }
                     Fill(clf, clf.ActividadGO);
-                    clf.ConfirmRestartGO.transform.parent = WorldMap.transform;
                     (clf.inEjemplo, clf.Responder, clf.PuntajeDescontado) = (true, true, 10);
                     Reiniciar.CLFDesactivarGO = new[] { clf.EjemploGO, clf.PreguntasGO2, clf.CorrecionTxT1, clf.CorrecionTxT2, clf.ConfirmRestartGO };
                     break;
@@ -172,7 +165,6 @@ namespace Example
                     }
                     clt.allButtons = answers.ToArray();
                     Fill(clt, clt.ActividadGO);
-                    clt.ConfirmRestartGO.transform.parent = WorldMap.transform;
                     (clt.reading, clt.Responder, clt.PuntajeDescontado) = (true, true, 8);
                     Reiniciar.CLTDesactivarGO = new[] { clt.PreguntasActividadGO, clt.TextoGO, clt.TextoaLeerGO };
                     break;
@@ -181,7 +173,6 @@ namespace Example
                     Reiniciar.COPrePantalla = Page(co, "PrePantalla", co.ScreenCompOral, true);
                     Fill(co, co.ScreenCompOral);
                     co.textosInstrucciones = Numbered("pregunta ", 9);
-                    co.ConfirmRestartGO.transform.parent = WorldMap.transform;
                     co.PuntajeDescontado = 9;
                     Reiniciar.CODesactivarGO = new[] { co.screenRespuestas, co.screenHistoria, co.InstruccionesPreguntas, co.popupEjemploBien, co.popupEjemploMal, co.ConfirmRestartGO };
                     break;

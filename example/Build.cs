@@ -187,6 +187,8 @@ namespace Example
                 Set(script, "ScreenMapUnfinishSprite", mapButton.spriteState.highlightedSprite);
                 BuildActivity(script);
                 Fill(script);
+                // The restart confirmation is asked over the map, where the activity's button is.
+                if (script.GetType().GetField("ConfirmRestartGO")?.GetValue(script) is GameObject confirm) confirm.transform.parent = WorldMap.transform;
             }
             Share(Reiniciar);
             BuildReiniciar();

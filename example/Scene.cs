@@ -217,8 +217,14 @@ namespace Example
                 + (go.GetComponent<Selectable>() is Selectable s ? $", {(s.interactable && s.enabled ? "enabled" : "disabled")}" : "");
         }
 
-        static string Describe(object value) =>
-            value is UnityEngine.Object o ? o.name : value is System.Collections.IEnumerable e && !(value is string) ? "[" + string.Join(", ", e.Cast<object>().Select(Describe)) + "]" : JsonUtility.ToJson(value) is var json && value != null && !value.GetType().IsPrimitive && !(value is string) ? json : Convert.ToString(value, CultureInfo.InvariantCulture);
+        static string Describe(object value) => value switch
+        {
+            null => "null",
+            UnityEngine.Object o => o.name,
+            string or bool or int or float => Convert.ToString(value, CultureInfo.InvariantCulture),
+            System.Collections.IEnumerable e => "[" + string.Join(", ", e.Cast<object>().Select(Describe)) + "]",
+            _ => JsonUtility.ToJson(value),
+        };
 
         /// <summary>Runs one command line, then one frame; returns what changed on screen.</summary>
         public string Run(string line)
