@@ -240,6 +240,7 @@ public class ConocimientoLetras : MonoBehaviour
 				BotonesActividad[1].respondido = false;
 				BotonesActividad[2].respondido = false;
 				BotonesActividad[3].respondido = false;
+				SetRespondidoFalse();
 				EnableButtonActividad();
 				MainMenu.SetActive(true);
 				ActividadGO.SetActive(false);

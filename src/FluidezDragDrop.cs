@@ -665,6 +665,7 @@ public class FluidezDragDrop : MonoBehaviour
     private void ErraseData(){
         this.Manager.listaRespuestas.binding[0].RegistroTiempoActividades.EficaciaLectoraTiempo = "";
         this.Manager.listaRespuestas.binding[0].RegistroPuntajeActividades.EficaciaLectoraPuntaje = 0;
+        this.Manager.listaRespuestas.binding[0].RegistroPuntajeActividades.EficaciaLectoraCantidadPalabrasRespondidas = 0;
         foreach(itemFluidez item in this.Manager.listaRespuestas.binding[0].ListaRespuestasItemEficaciaLectora){
             item.palabra = "";
             item.respuestaCorrecta = "";

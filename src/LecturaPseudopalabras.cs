@@ -121,7 +121,9 @@ public class LecturaPseudopalabras : MonoBehaviour
         RespuestasIncorrectas = RespuestasIncorrectas + 1;
 
         registrarError();
-        // Advance before locking the buttons. On the last word the finish path runs here first.
+        // The unlock is queued before advancing, so on the last word the finish path clears it and
+        // it cannot clear the tasks of the activity that starts next.
+        tareas.Nueva(0.5f, LoroShutUp);
         SiguientePalabra();
 
         Loro.texture = LoroIMGS[0];
@@ -129,8 +131,6 @@ public class LecturaPseudopalabras : MonoBehaviour
         // Buttons stay locked for 0.5 s until LoroShutUp, so one word can't be marked twice.
         BotonCorrecto.interactable = false;
         BotonIncorrecto.interactable = false;
-
-        tareas.Nueva(0.5f, LoroShutUp);
     }
 
     public void RespuestaCorrecta()
@@ -145,14 +145,13 @@ public class LecturaPseudopalabras : MonoBehaviour
 
         PuntajeRespuestas = PuntajeRespuestas + 1;
 
+        tareas.Nueva(0.5f, LoroShutUp);
         SiguientePalabra();
 
         Loro.texture = LoroIMGS[0];
 
         BotonCorrecto.interactable = false;
         BotonIncorrecto.interactable = false;
-
-        tareas.Nueva(0.5f, LoroShutUp);
     }
 
     /// <summary>

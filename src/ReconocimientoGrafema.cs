@@ -309,6 +309,7 @@ public class ReconocimientoGrafema : MonoBehaviour
     {
         CorrecionTxT1.SetActive(false);
         CorrecionTxT2.SetActive(false);
+        EnableButtonsActividad();
         MainMenu.SetActive(true);
         ActividadGO.SetActive(false);
         ManagerActividadGO.SetActive(false);

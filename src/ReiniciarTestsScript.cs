@@ -614,6 +614,7 @@ public class ReiniciarTestsScript : MonoBehaviour
         CLFManager.PuntajeDescontado = 10;
         CLFManager.ActivityTime = 0;
         CLFManager.inEjemplo = true;
+        CLFManager.Responder = true;
     }
 
     //Función para reiniciar actividad Comprensión Lectora de Texto
@@ -640,6 +641,8 @@ public class ReiniciarTestsScript : MonoBehaviour
         // The start value here is 8, matching the bound of 8 used for PreguntaActual above.
         CLTManager.PuntajeDescontado = 8;
         CLTManager.reading = true;
+        CLTManager.Responder = true;
+        CLTManager.EnableNextQuestion();
     }
 
     //Función para reiniciar actividad Comprensión Oral

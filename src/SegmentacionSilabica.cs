@@ -270,8 +270,6 @@ public class SegmentacionSilabica : MonoBehaviour
         audioManager.currentAudio.Stop();
 
         silabaInicialScript.gameObject.SetActive(true);
-        Manager.SaveSessionTemporal();
-        Manager.LoginScript.SaveDataLogin();
 
         // Partial answers are erased unless the activity was already finished in this session. In
         // that case the earlier results and the finished map button are kept.
@@ -282,6 +280,9 @@ public class SegmentacionSilabica : MonoBehaviour
             SetScreenMapButtonAsFinish(false);
 
         }
+        // Saved after the erase, so the saved session holds no partial answers.
+        Manager.SaveSessionTemporal();
+        Manager.LoginScript.SaveDataLogin();
         ManagerActividadGO.SetActive(false);
         tamborActive = false;
         ReiniciarManager.ReiniciarSegmentacionSilabica();

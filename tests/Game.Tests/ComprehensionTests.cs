@@ -51,8 +51,7 @@ namespace Game.Tests
             using var play = Pupil();
             OpenSentences(play);
             SentencesExample(play);
-            Sentence(play, 0, true);
-            play.Run($"call {CLF} EndItem");
+            play.Run($"call {CLF}.Pregunta0.izquierda escogerAlternativa", $"call {CLF} EndItem");
             Assert.False(play.Scene.Manager.CLF);
             Assert.All(play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasComprensionLectoraFrases, a => Assert.Equal("", a.respuestaCorrecta));
 
@@ -91,11 +90,15 @@ namespace Game.Tests
         {
             using var play = Pupil();
             ReadText(play, 1);
-            play.Run($"call {CLT}.Pregunta0.A escogerAlternativa", "wait 1.5", $"call {CLT} EndItem");
+            play.Run($"call {CLT}.Pregunta0.A escogerAlternativa", $"call {CLT} EndItem");
             var answers = play.Scene.Manager.listaRespuestas.binding[0];
             Assert.False(play.Scene.Manager.CLT);
             Assert.Equal(("", 0), (answers.RegistroTiempoActividades.ComprensionLectoraTextosTiempoTexto, answers.RegistroPuntajeActividades.ComprensionLectoraTextoErroresLectura));
             Assert.All(answers.ListaRespuestasComprensionLectoraTexto, a => Assert.Equal("", a.respuestaCorrecta));
+
+            ReadText(play, 0);
+            play.Run($"call {CLT}.Pregunta0.A escogerAlternativa");
+            Assert.Equal("1", answers.ListaRespuestasComprensionLectoraTexto[0].respuestaCorrecta);
         }
 
         // The listening comprehension's key, from its code: the right picture of questions 0 to 8.

@@ -48,6 +48,11 @@ namespace Game.Tests
             Assert.True(play.Shown($"{CL}.ConfirmRestartGO"));
             play.Run("call Manager TerminarTest");
             Assert.Contains("Puntaje Sonidos =9", play.File("FilesToUpload/" + play.Uploads.Single()));
+
+            play.StartPupil("Kinder", "402", "Luis");
+            OpenLetters(play);
+            play.Run($"call {CL}.BotonNomCorrectoEJ RegistrarRespuestaEjemploCorrecto", $"call {CL}.BotonSonCorrectoEJ RegistrarRespuestaEjemploCorrecto", $"call {CL} SalirEjemplo");
+            Assert.True(play.Shown($"{CL}.CorrecionTxT1"));
         }
 
         [Fact]
@@ -111,10 +116,15 @@ namespace Game.Tests
             Grapheme(play, 0, true);
             Assert.Equal("1", play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasReconocimientoGrafema[0].respuestaCorrecta);
 
-            play.Run($"call {RG} EndItem");
+            play.Run($"call {RG}.Pregunta1.s AlternativaSeleccionada", $"call {RG} Respuesta", $"call {RG} EndItem");
             Assert.False(play.Scene.Manager.RG);
             Assert.All(play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasReconocimientoGrafema, a => Assert.Equal("", a.respuestaCorrecta));
             Assert.True(play.Shown("WorldMap"));
+
+            OpenGrapheme(play);
+            GraphemeExample(play);
+            Grapheme(play, 0, true);
+            Assert.Equal("1", play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasReconocimientoGrafema[0].respuestaCorrecta);
         }
 
         internal static void Next(Play play) => play.Run($"call {VD} AvanzarPagina", $"call {VD} RegistrarTiempo", "wait 1.5");

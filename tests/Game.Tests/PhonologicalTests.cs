@@ -101,6 +101,11 @@ namespace Game.Tests
             Assert.All(manager.listaRespuestas.binding[0].ListaRespuestasSegmentacionSilabica, a => Assert.Equal("", a.respuestaCorrecta));
 
             OpenSegmentacion(play);
+            CountSyllables(play, 3, 3);
+            play.Run("call SegmentacionSilabica EndItem");
+            Assert.DoesNotContain("\"respuestaCorrecta\":\"1\"", play.File("TemporalFiles/TemporalData.json"));
+
+            OpenSegmentacion(play);
             CountSyllables(play, 3, 3, 1, 2, 3, 4);
             play.Run("call SegmentacionSilabica confirmRestartItem");
             Assert.True(play.Shown("SegmentacionSilabica.ConfirmRestartGO"));

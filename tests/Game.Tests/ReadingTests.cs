@@ -28,7 +28,8 @@ namespace Game.Tests
             play.Run($"call {LPP}.PrePantalla SetActive False", $"call {LPP}.Juego SetActive True", $"call {LPP} StartItem", "wait 1");
             var pseudo = play.Scene.Find(LPP).GetComponent<LecturaPseudopalabras>();
             Assert.True(pseudo.BotonCorrecto.interactable);
-            Words(play, LPP, 46, 2);
+            Words(play, LPP, 45, 2);
+            play.Run($"call {LPP} RespuestaCorrecta");
 
             var manager = play.Scene.Manager;
             var scores = manager.listaRespuestas.binding[0].RegistroPuntajeActividades;
@@ -40,6 +41,10 @@ namespace Game.Tests
             Assert.True(play.Shown("WorldMap"));
             Assert.Equal("listo", play.Scene.Find("BotonLP").GetComponent<UnityEngine.UI.Button>().image.sprite.name);
             Assert.Contains("\"LecturaPseudopalabrasPuntaje\":23", play.File("TemporalFiles/TemporalData.json"));
+
+            FluencyExample(play);
+            play.Run("wait 5", $"drag {FL}.PalabraDrag Cofre.{Chests[1]}");
+            Assert.Equal(2, play.Scene.Find(FL).GetComponent<FluidezDragDrop>().PalabraActual);
         }
 
         [Fact]
@@ -140,6 +145,7 @@ namespace Game.Tests
             play.Run($"call {FL} EndItem");
             Assert.False(play.Scene.Manager.FL);
             Assert.All(play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasItemEficaciaLectora, a => Assert.Equal("", a.respuestaCorrecta));
+            Assert.Equal(0, play.Scene.Manager.listaRespuestas.binding[0].RegistroPuntajeActividades.EficaciaLectoraCantidadPalabrasRespondidas);
             Assert.True(play.Shown("WorldMap"));
         }
 
