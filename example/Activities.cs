@@ -163,7 +163,8 @@ namespace Example
                             answers.Add(button);
                         }
                     }
-                    clt.allButtons = answers.ToArray();
+                    // Question 0's options are the ones locked while the questions' instruction plays.
+                    (clt.allButtons, clt.ActivityButtons) = (answers.ToArray(), answers.Take(3).ToArray());
                     Fill(clt, clt.ActividadGO);
                     (clt.reading, clt.Responder, clt.PuntajeDescontado) = (true, true, 8);
                     Reiniciar.CLTDesactivarGO = new[] { clt.PreguntasActividadGO, clt.TextoGO, clt.TextoaLeerGO };

@@ -101,7 +101,7 @@ namespace Example
             Set(consent, "_acceptToggle", With<Toggle>("AcceptToggle", Consent));
             Set(consent, "_warningText", With<TextMeshProUGUI>("WarningText", Consent));
             Set(consent, "_errorMsg", "Debe aceptar los términos y la política de privacidad para continuar.");
-            var panel = Obj("ScrollableInfoPanel", Consent);
+            var panel = Obj("ScrollableInfoPanel", Consent, false);
             panel.AddComponent<ScrollRect>();
             Set(consent, "_scrollableInfoPanel", panel);
             Set(consent, "_termsOfServicesText", Obj("TermsOfServicesText", panel, false));
@@ -193,6 +193,7 @@ namespace Example
             Share(Reiniciar);
             BuildReiniciar();
             Fill(Reiniciar);
+            Wire();
         }
 
         /// <summary>Points a script's references to the scene's shared objects: the map, its own object, the one-instance scripts and the activities.</summary>

@@ -136,7 +136,7 @@ namespace Example
             ["FluidezDragDrop.audiosCorreccion"] = 3, ["ComprensionLectoraFrases.activityButtons"] = 6,
             ["FluidezNivelPalabraScript.audiosPreguntas"] = 9, ["FluidezNivelPalabraScript.audiosBotonesIzq"] = 9, ["FluidezNivelPalabraScript.audiosBotonesCentro"] = 9,
             ["FluidezNivelPalabraScript.audiosBotonesDerecha"] = 9, ["FluidezNivelPalabraScript.ImagenesIzq"] = 9, ["FluidezNivelPalabraScript.ImagenesCentro"] = 9,
-            ["FluidezNivelPalabraScript.ImagenesDer"] = 9, ["ComprensionLectoraTexto.ActivityButtons"] = 3,
+            ["FluidezNivelPalabraScript.ImagenesDer"] = 9,
             ["SegmentacionSilabica.audiosPreguntas"] = 7, ["SegmentacionSilabica.BaquetasImage"] = 4,
             ["SilabaInicial.imagenesAlternativasBotonIzquierda"] = 7, ["SilabaInicial.imagenesAlternativasBotonCentro"] = 7, ["SilabaInicial.imagenesAlternativasBotonDerecha"] = 7,
             ["SilabaInicial.audiosBotonIzquierda"] = 7, ["SilabaInicial.audiosBotonCentro"] = 7, ["SilabaInicial.audiosBotonDerecha"] = 7, ["SilabaInicial.audiosInstrucciones"] = 7,
@@ -162,20 +162,24 @@ namespace Example
         public GameObject Find(string name) =>
             Objects.TryGetValue(name, out var go) ? go : throw new ArgumentException("no object named " + name);
 
-        /// <summary>Calls a public method on the first script of the object that has it, as a button or event trigger does.</summary>
-        public void Call(string objectName, string method, string argument = null)
+        /// <summary>
+        /// With no method, a tap on a control: it calls what the control's onClick calls, only while the control is shown,
+        /// enabled and interactable. With a method, calls it on the first script of the object that has it, as a scene event does.
+        /// </summary>
+        public void Call(string objectName, string method = null, string argument = null)
         {
             var go = Find(objectName);
+            if (method == null)
+            {
+                var button = go.GetComponent<Button>() ?? throw new ArgumentException(objectName + " is not a button");
+                if (go.activeInHierarchy && button.enabled && button.interactable) button.onClick.Invoke();
+                else Console.WriteLine($"{objectName} does not respond: it is hidden or disabled");
+                return;
+            }
             foreach (var c in go.GetComponents<Component>().Cast<object>().Append(go))
             {
                 var m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));
                 if (m == null) continue;
-                // A tap on a button reaches its scripts only while the button is shown, enabled and interactable.
-                if (c is MonoBehaviour && go.GetComponent<Selectable>() is Selectable control && !(go.activeInHierarchy && control.enabled && control.interactable))
-                {
-                    Console.WriteLine($"{objectName} does not respond: it is hidden or disabled");
-                    return;
-                }
                 object[] args = argument == null ? null : new[] { Convert.ChangeType(argument, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
                 m.Invoke(c, args);
                 return;
@@ -230,22 +234,31 @@ namespace Example
         public string Run(string line)
         {
             var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            string extra = "";
             switch (words[0])
             {
-                case "call": Call(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); break;
-                case "type": Type(words[1], string.Join(" ", words.Skip(2))); break;
-                case "toggle": Find(words[1]).GetComponent<Toggle>().isOn = words[2] == "on"; break;
-                case "enable": Find(words[1]).GetComponent<Selectable>().enabled = words[2] == "on"; break;
-                case "click": Click(words[1], float.Parse(words[2], CultureInfo.InvariantCulture)); break;
-                case "drag": Drag(words[1], words[2]); break;
                 case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); return TakeChanges();
-                case "show": extra = Show(words[1], words.Length > 2 ? words[2] : null) + "\n"; break;
                 case "quit": Application.Quit(); return "";
-                default: throw new ArgumentException("unknown command " + words[0]);
             }
+            string extra = Do(words);
             Engine.Frame(Step);
             return extra + TakeChanges();
+        }
+
+        /// <summary>One command, also as a line of a control's onClick; returns what "show" prints.</summary>
+        string Do(string[] words)
+        {
+            switch (words[0])
+            {
+                case "call": Call(words[1], words.Length > 2 ? words[2] : null, words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); break;
+                case "type": Type(words[1], string.Join(" ", words.Skip(2))); break;
+                case "toggle": Find(words[1]).GetComponent<Toggle>().isOn = words[2] == "on"; break;
+                case "enable": var control = Find(words[1]).GetComponent<Selectable>(); control.enabled = control.interactable = words[2] == "on"; break;
+                case "click": Click(words[1], float.Parse(words[2], CultureInfo.InvariantCulture)); break;
+                case "drag": Drag(words[1], words[2]); break;
+                case "show": return Show(words[1], words.Length > 2 ? words[2] : null) + "\n";
+                default: throw new ArgumentException("unknown command " + words[0]);
+            }
+            return "";
         }
 
         /// <summary>The objects shown and hidden since the last call, one line each.</summary>

@@ -34,9 +34,9 @@ public class GartatorConsentController : MonoBehaviour
     #region Unity messages
     private void Awake()
     {
-        // Looked up once. GetComponentInChildren skips inactive objects by default, so the
-        // ScrollRect must be active when Awake runs.
-        _scrollRect = _scrollableInfoPanel.GetComponentInChildren<ScrollRect>();
+        // Looked up once, inactive objects included: the panel stays hidden until
+        // OpenScrollablePanel shows it.
+        _scrollRect = _scrollableInfoPanel.GetComponentInChildren<ScrollRect>(true);
     }
 
     #endregion

@@ -11,27 +11,22 @@ namespace Game.Tests
 
         static Play Pupil() => Play.Pupil("Primero", "601", "Sofía");
 
-        internal static void OpenSentences(Play play) => play.Run($"call {CLF} confirmRestartItem", $"call {CLF}.PrePantalla SetActive False",
-            $"call {CLF}.EjemploGO SetActive True", $"call {CLF} startItem", "wait 1.5");
+        internal static void OpenSentences(Play play) => play.Run("call BotonCLF", $"call {CLF}.PrePantalla.Empezar", "wait 1.5");
 
-        internal static void SentencesExample(Play play) => play.Run($"call {CLF}.Ejemplo.centro AlternativaEjemplo", $"call {CLF} SalirEjemplo",
-            $"call {CLF}.CorrecionTxT1 SetActive False", $"call {CLF}.EjemploGO SetActive False", $"call {CLF}.PreguntasGO2 SetActive True");
+        internal static void SentencesExample(Play play) => play.Run($"call {CLF}.Ejemplo.centro", $"call {CLF}.EjemploGO.Siguiente", $"call {CLF}.CorrecionTxT1.Continuar");
 
-        internal static void Sentence(Play play, int i, bool right) =>
-            play.Run($"call {CLF}.Pregunta{i}.{Scene.Sides[(i + (right ? 0 : 1)) % 3]} escogerAlternativa", "wait 2");
+        internal static void Sentence(Play play, int i, bool right) => play.Run($"call {CLF}.Pregunta{i}.{Scene.Sides[(i + (right ? 0 : 1)) % 3]}", "wait 2");
 
         [Fact]
         public void SentenceComprehensionGivesTheExampleItsFeedbackAndScoresTenSentences()
         {
             using var play = Pupil();
             OpenSentences(play);
-            play.Run($"call {CLF}.Ejemplo.izquierda AlternativaEjemplo", $"call {CLF} SalirEjemplo");
+            play.Run($"call {CLF}.Ejemplo.izquierda", $"call {CLF}.EjemploGO.Siguiente");
             Assert.True(play.Shown($"{CLF}.CorrecionTxT2"));
-            play.Run($"call {CLF}.CorrecionTxT2 SetActive False");
-            foreach (var side in Scene.Sides) play.Run($"enable {CLF}.Ejemplo.{side} on");
-            play.Run($"call {CLF}.Ejemplo.centro AlternativaEjemplo", $"call {CLF} SalirEjemplo");
+            play.Run($"call {CLF}.CorrecionTxT2.Continuar", $"call {CLF}.Ejemplo.centro", $"call {CLF}.EjemploGO.Siguiente");
             Assert.True(play.Shown($"{CLF}.CorrecionTxT1"));
-            play.Run($"call {CLF}.CorrecionTxT1 SetActive False", $"call {CLF}.EjemploGO SetActive False", $"call {CLF}.PreguntasGO2 SetActive True");
+            play.Run($"call {CLF}.CorrecionTxT1.Continuar");
             for (int i = 0; i < 10; i++) Sentence(play, i, i % 3 != 2);
 
             var manager = play.Scene.Manager;
@@ -51,20 +46,19 @@ namespace Game.Tests
             using var play = Pupil();
             OpenSentences(play);
             SentencesExample(play);
-            play.Run($"call {CLF}.Pregunta0.izquierda escogerAlternativa", $"call {CLF} EndItem");
+            play.Run($"call {CLF}.Pregunta0.izquierda", $"call {CLF}.ActividadGO.Volver");
             Assert.False(play.Scene.Manager.CLF);
             Assert.All(play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasComprensionLectoraFrases, a => Assert.Equal("", a.respuestaCorrecta));
 
             OpenSentences(play);
             SentencesExample(play);
             for (int i = 0; i < 10; i++) Sentence(play, i, true);
-            play.Run($"call {CLF} confirmRestartItem");
+            play.Run("call BotonCLF");
             Assert.True(play.Shown($"{CLF}.ConfirmRestartGO"));
         }
 
-        internal static void ReadText(Play play, int errors) => play.Run(new[] { $"call {CLT} confirmRestartItem", $"call {CLT}.PrePantalla SetActive False",
-            $"call {CLT}.TextoGO SetActive True", $"call {CLT} StartItem", "wait 1.5", $"call {CLT}.TextoaLeerGO SetActive True" }
-            .Concat(Enumerable.Repeat($"call {CLT} RegistrarErrores", errors)).Concat(new[] { "wait 10", $"call {CLT} FinishReading", "wait 1.5" }).ToArray());
+        internal static void ReadText(Play play, int errors) => play.Run(new[] { "call BotonCLT", $"call {CLT}.PrePantalla.Empezar", "wait 1.5", $"call {CLT}.MostrarTextoButton" }
+            .Concat(Enumerable.Repeat($"call {CLT}.TextButtons.Error", errors)).Concat(new[] { "wait 10", $"call {CLT}.TextButtons.Terminar", "wait 1.5" }).ToArray());
 
         [Fact]
         public void TextComprehensionTimesTheReadingAndScoresEightQuestions()
@@ -73,7 +67,7 @@ namespace Game.Tests
             ReadText(play, 3);
             Assert.True(play.Shown($"{CLT}.PreguntasActividadGO"));
             for (int i = 0; i < 8; i++)
-                play.Run($"call {CLT}.Pregunta{i}.{(i % 4 == 3 ? "C" : Scene.TextKey[i])} escogerAlternativa", "wait 1.5");
+                play.Run($"call {CLT}.Pregunta{i}.{(i % 4 == 3 ? "C" : Scene.TextKey[i])}", "wait 1.5");
 
             var manager = play.Scene.Manager;
             var answers = manager.listaRespuestas.binding[0];
@@ -90,25 +84,23 @@ namespace Game.Tests
         {
             using var play = Pupil();
             ReadText(play, 1);
-            play.Run($"call {CLT}.Pregunta0.A escogerAlternativa", $"call {CLT} EndItem");
+            play.Run($"call {CLT}.Pregunta0.A", $"call {CLT}.ActividadGO.Volver");
             var answers = play.Scene.Manager.listaRespuestas.binding[0];
             Assert.False(play.Scene.Manager.CLT);
             Assert.Equal(("", 0), (answers.RegistroTiempoActividades.ComprensionLectoraTextosTiempoTexto, answers.RegistroPuntajeActividades.ComprensionLectoraTextoErroresLectura));
             Assert.All(answers.ListaRespuestasComprensionLectoraTexto, a => Assert.Equal("", a.respuestaCorrecta));
 
             ReadText(play, 0);
-            play.Run($"call {CLT}.Pregunta0.A escogerAlternativa");
+            play.Run($"call {CLT}.Pregunta0.A");
             Assert.Equal("1", answers.ListaRespuestasComprensionLectoraTexto[0].respuestaCorrecta);
         }
 
         // The listening comprehension's key, from its code: the right picture of questions 0 to 8.
         internal static readonly string[] ListeningKey = "Derecha Izquierda Centro Centro Izquierda Derecha Izquierda Centro Izquierda".Split(' ');
-        internal static string Short(string side) => side == "Izquierda" ? "Izq" : side == "Centro" ? "Cen" : "Der";
 
-        internal static void Listen(Play play, string side) => play.Run($"call {CO} OnPress{side}SaveRespuestas", $"call {CO} selectedAnswer{Short(side)}", "wait 6");
+        internal static void Listen(Play play, string side) => play.Run($"call {CO}.Btn{side}", "wait 6");
 
-        internal static void OpenListening(Play play) => play.Run($"call {CO} confirmRestartItem", $"call {CO}.PrePantalla SetActive False",
-            $"call {CO}.screenHistoria SetActive True", $"call {CO} StartItem", "wait 10");
+        internal static void OpenListening(Play play) => play.Run("call BotonCO", $"call {CO}.PrePantalla.Empezar", "wait 10");
 
         [Fact]
         public void ListeningComprehensionPlaysTheStoryAndScoresNineQuestions()
@@ -135,7 +127,7 @@ namespace Game.Tests
             using var play = Pupil();
             OpenListening(play);
             Listen(play, "Derecha");
-            play.Run($"call {CO} EndItem");
+            play.Run($"call {CO}.Screen.Volver");
             Assert.False(play.Scene.Manager.CO);
             Assert.All(play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasComprensionOral, a => Assert.Equal("", a.respuestaCorrecta));
             Assert.True(play.Shown("WorldMap"));

@@ -11,25 +11,22 @@ namespace Game.Tests
 
         internal const string CL = "ConocimientoLetras", RG = "ReconocimientoGrafema", VD = "VelocidadDenominacion";
 
-        internal static void OpenLetters(Play play) => play.Run($"call {CL} confirmRestartItem", $"call {CL}.PrePantalla SetActive False",
-            $"call {CL}.Ejemplo SetActive True", $"call {CL} startItem", "wait 1.5");
+        internal static void OpenLetters(Play play) => play.Run("call BotonCL", $"call {CL}.PrePantalla.Empezar", "wait 1.5");
 
-        internal static void LettersExample(Play play) => play.Run($"call {CL}.BotonNomCorrectoEJ RegistrarRespuestaEjemploCorrecto",
-            $"call {CL}.BotonSonCorrectoEJ RegistrarRespuestaEjemploCorrecto", $"call {CL} SalirEjemplo", $"call {CL}.CorrecionTxT1 SetActive False",
-            $"call {CL}.Ejemplo SetActive False", $"call {CL}.Juego SetActive True", "call Stopwatch StartStopwatch");
+        internal static void LettersExample(Play play) => play.Run($"call {CL}.BotonNomCorrectoEJ", $"call {CL}.BotonSonCorrectoEJ", $"call {CL}.Ejemplo.Confirmar",
+            $"call {CL}.CorrecionTxT1.Continuar");
 
-        internal static void Letter(Play play, bool name, bool sound) => play.Run(
-            name ? $"call {CL}.BotonNomCorrecto RegistrarRespuestaActividad" : $"call {CL}.BotonNomIncorrecto RegistrarRespuestaIncorrecta",
-            sound ? $"call {CL}.BotonSonCorrecto RegistrarRespuestaActividad" : $"call {CL}.BotonSonIncorrecto RegistrarRespuestaIncorrecta", "wait 2");
+        internal static void Letter(Play play, bool name, bool sound) =>
+            play.Run($"call {CL}.BotonNom{(name ? "C" : "Inc")}orrecto", $"call {CL}.BotonSon{(sound ? "C" : "Inc")}orrecto", "wait 2");
 
         [Fact]
         public void LetterKnowledgeRetriesTheExampleAndScoresTwelveLetters()
         {
             using var play = Pupil();
             OpenLetters(play);
-            play.Run($"call {CL}.BotonNomCorrectoEJ RegistrarRespuestaEjemploCorrecto", $"call {CL}.BotonSonIncorrectoEJ RegistrarRespuestaEjemploIncorrecto", $"call {CL} SalirEjemplo");
+            play.Run($"call {CL}.BotonNomCorrectoEJ", $"call {CL}.BotonSonIncorrectoEJ", $"call {CL}.Ejemplo.Confirmar");
             Assert.True(play.Shown($"{CL}.CorrecionTxT2"));
-            play.Run($"call {CL}.CorrecionTxT2 SetActive False", $"call {CL} SetRespondidoFalse", $"call {CL} EnableButtonEjemplo");
+            play.Run($"call {CL}.CorrecionTxT2.Continuar");
             LettersExample(play);
             for (int i = 0; i < 12; i++) Letter(play, i % 3 != 0, i % 4 != 0);
 
@@ -44,14 +41,15 @@ namespace Game.Tests
             Assert.Equal("listo", play.Scene.Find("BotonCL").GetComponent<UnityEngine.UI.Button>().image.sprite.name);
             Assert.Contains("Puntaje Nombres =8", play.File("TemporalFiles/TemporalData.json"));
 
-            play.Run($"call {CL} confirmRestartItem");
+            play.Run("call BotonCL");
             Assert.True(play.Shown($"{CL}.ConfirmRestartGO"));
-            play.Run("call Manager TerminarTest");
+            play.Run($"call {CL}.ConfirmRestartGO.Cancelar");
+            play.FinishIncomplete();
             Assert.Contains("Puntaje Sonidos =9", play.File("FilesToUpload/" + play.Uploads.Single()));
 
             play.StartPupil("Kinder", "402", "Luis");
             OpenLetters(play);
-            play.Run($"call {CL}.BotonNomCorrectoEJ RegistrarRespuestaEjemploCorrecto", $"call {CL}.BotonSonCorrectoEJ RegistrarRespuestaEjemploCorrecto", $"call {CL} SalirEjemplo");
+            play.Run($"call {CL}.BotonNomCorrectoEJ", $"call {CL}.BotonSonCorrectoEJ", $"call {CL}.Ejemplo.Confirmar");
             Assert.True(play.Shown($"{CL}.CorrecionTxT1"));
         }
 
@@ -62,7 +60,7 @@ namespace Game.Tests
             OpenLetters(play);
             LettersExample(play);
             Letter(play, true, true);
-            play.Run($"call {CL}.BotonNomCorrecto RegistrarRespuestaActividad", $"call {CL} EndItem");
+            play.Run($"call {CL}.BotonNomCorrecto", $"call {CL}.ActividadGO.Volver");
             var manager = play.Scene.Manager;
             Assert.False(manager.CL);
             Assert.All(manager.listaRespuestas.binding[0].ListaRespuestasConocimientoNombreSonidos, a => Assert.Equal("", a.Letra));
@@ -70,28 +68,25 @@ namespace Game.Tests
 
             OpenLetters(play);
             LettersExample(play);
-            play.Run($"call {CL}.BotonNomIncorrecto RegistrarRespuestaIncorrecta");
+            play.Run($"call {CL}.BotonNomIncorrecto");
             Assert.Equal("0", manager.listaRespuestas.binding[0].ListaRespuestasConocimientoNombreSonidos[0].nombreCorrecto);
         }
 
-        internal static void OpenGrapheme(Play play) => play.Run($"call {RG} confirmRestartItem", $"call {RG}.PrePantalla SetActive False",
-            $"call {RG}.EjemploGO SetActive True", $"call {RG} StartItem", "wait 2.5");
+        internal static void OpenGrapheme(Play play) => play.Run("call BotonRG", $"call {RG}.PrePantalla.Empezar", "wait 2.5");
 
-        internal static void GraphemeExample(Play play) => play.Run($"call {RG}.Ejemplo.a AlternativaEjemplo", $"call {RG} SalirEjemplo",
-            $"call {RG}.CorrecionTxT1 SetActive False", $"call {RG}.EjemploGO SetActive False", $"call {RG}.PreguntasGO SetActive True",
-            "call Stopwatch StartStopwatch", $"call {RG} automaticLetterSound");
+        internal static void GraphemeExample(Play play) => play.Run($"call {RG}.Ejemplo.a", $"call {RG}.Ejemplo.Siguiente", $"call {RG}.CorrecionTxT1.Continuar");
 
         internal static void Grapheme(Play play, int question, bool right) => play.Run(
-            $"call {RG}.Pregunta{question}.{(right ? Scene.GraphemeKey[question] : Scene.GraphemeKey[(question + 1) % 12])} AlternativaSeleccionada", $"call {RG} Respuesta", "wait 2");
+            $"call {RG}.Pregunta{question}.{(right ? Scene.GraphemeKey[question] : Scene.GraphemeKey[(question + 1) % 12])}", $"call {RG}.PreguntasGO.Siguiente", "wait 2");
 
         [Fact]
         public void GraphemeRecognitionRetriesTheExampleAndScoresTwelveQuestions()
         {
             using var play = Pupil();
             OpenGrapheme(play);
-            play.Run($"call {RG}.Ejemplo.e AlternativaEjemplo", $"call {RG} SalirEjemplo");
+            play.Run($"call {RG}.Ejemplo.e", $"call {RG}.Ejemplo.Siguiente");
             Assert.True(play.Shown($"{RG}.CorrecionTxT2"));
-            play.Run($"call {RG}.CorrecionTxT2 SetActive False", $"call {RG} enableButtons");
+            play.Run($"call {RG}.CorrecionTxT2.Continuar");
             GraphemeExample(play);
             for (int i = 0; i < 12; i++) Grapheme(play, i, i % 4 != 1);
 
@@ -112,11 +107,11 @@ namespace Game.Tests
             using var play = Pupil();
             OpenGrapheme(play);
             GraphemeExample(play);
-            play.Run($"call {RG} Respuesta");
+            play.Run($"call {RG}.PreguntasGO.Siguiente");
             Grapheme(play, 0, true);
             Assert.Equal("1", play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasReconocimientoGrafema[0].respuestaCorrecta);
 
-            play.Run($"call {RG}.Pregunta1.s AlternativaSeleccionada", $"call {RG} Respuesta", $"call {RG} EndItem");
+            play.Run($"call {RG}.Pregunta1.s", $"call {RG}.PreguntasGO.Siguiente", $"call {RG}.ActividadGO.Volver");
             Assert.False(play.Scene.Manager.RG);
             Assert.All(play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasReconocimientoGrafema, a => Assert.Equal("", a.respuestaCorrecta));
             Assert.True(play.Shown("WorldMap"));
@@ -127,14 +122,16 @@ namespace Game.Tests
             Assert.Equal("1", play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasReconocimientoGrafema[0].respuestaCorrecta);
         }
 
-        internal static void Next(Play play) => play.Run($"call {VD} AvanzarPagina", $"call {VD} RegistrarTiempo", "wait 1.5");
+        internal static void Next(Play play) => play.Run($"call {VD}.NextPageButton", "wait 1.5");
+
+        internal static void OpenNaming(Play play) => play.Run("call BotonVD", $"call {VD}.PrePantalla.Empezar", "wait 1.5");
 
         /// <summary>One part from its first instruction page: the second page, then the grid, timed, with the examiner's error taps.</summary>
         internal static void Grid(Play play, int errors)
         {
             Next(play);
             Next(play);
-            play.Run(Enumerable.Repeat($"call {VD} registrarError", errors).Append("wait 5").ToArray());
+            play.Run(Enumerable.Repeat($"call {VD}.botonErrores", errors).Append("wait 5").ToArray());
         }
 
         /// <summary>A whole part; the last next records its time and opens the next part (or ends the activity).</summary>
@@ -148,7 +145,7 @@ namespace Game.Tests
         public void NamingSpeedTimesThreePartsAndCountsTheirErrors()
         {
             using var play = Pupil();
-            play.Run($"call {VD} confirmRestartItem", $"call {VD}.PrePantalla SetActive False", $"call {VD} startItem", "wait 1.5");
+            OpenNaming(play);
             Part(play, 2);
             Part(play, 0);
             Part(play, 3);
@@ -170,19 +167,19 @@ namespace Game.Tests
         public void NamingSpeedSkippedOrLeftStopsTheStopwatchAndErasesAnUnfinishedPart()
         {
             using var play = Pupil();
-            play.Run($"call {VD} confirmRestartItem", $"call {VD} startItem", "wait 1.5");
+            OpenNaming(play);
             Grid(play, 1);
-            play.Run($"call {VD} BackToMenu");
+            play.Run($"call {VD}.botonAtras");
             var manager = play.Scene.Manager;
             Assert.False(manager.VD);
             Assert.Equal(0, manager.listaRespuestas.binding[0].RegistroPuntajeActividades.ErroresFigurasVelocidadDeDenominacion);
             Assert.False(play.Scene.Stopwatch.stopwatchActive);
 
-            play.Run($"call {VD} confirmRestartItem", $"call {VD} startItem", "wait 1.5");
+            OpenNaming(play);
             Part(play, 1);
             Part(play, 0);
             Grid(play, 2);
-            play.Run($"call {VD} siguienteSubItem");
+            play.Run($"call {VD}.BotonSubItemButton", $"call {VD}.ConfirmSkipGO.3");
             Assert.True(manager.VelDenObjetos && manager.VelDenColores);
             Assert.False(manager.VelDenNumeros);
             Assert.False(play.Scene.Stopwatch.stopwatchActive);

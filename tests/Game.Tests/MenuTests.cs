@@ -16,21 +16,22 @@ namespace Game.Tests
         {
             using var play = new Play();
             play.SignIn(Play.Teacher, Play.TeacherPassword);
+            Assert.False(play.Shown("ScrollableInfoPanel"));
 
-            play.Run("call GartatorConsent CheckConsentAnswer");
+            play.Run("call GartatorConsent.Continuar");
             Assert.StartsWith("Debe aceptar", play.Scene.Find("WarningText").GetComponent<TMPro.TMP_Text>().text);
             Assert.False(play.Shown("MainMenu"));
 
             play.Run("click ConsentText 12");
             Assert.True(play.Shown("TermsOfServicesText"));
             Assert.False(play.Shown("PrivacyPolicyText"));
-            play.Run("call GartatorConsent CloseScrollablePanel", "click ConsentText 40");
+            play.Run("call ScrollableInfoPanel.Cerrar", "click ConsentText 40");
             Assert.True(play.Shown("PrivacyPolicyText"));
             Assert.False(play.Shown("TermsOfServicesText"));
-            play.Run("call GartatorConsent CloseScrollablePanel", "click ConsentText 3");
+            play.Run("call ScrollableInfoPanel.Cerrar", "click ConsentText 3");
             Assert.False(play.Shown("ScrollableInfoPanel"));
 
-            play.Run("toggle AcceptToggle on", "call GartatorConsent CheckConsentAnswer");
+            play.Run("toggle AcceptToggle on", "call GartatorConsent.Continuar");
             Assert.True(play.Shown("MainMenu"));
             Assert.False(play.Shown("GartatorConsent"));
         }
@@ -67,15 +68,14 @@ namespace Game.Tests
         {
             using var play = new Play();
             play.SignIn();
-            play.Run("call Manager checkIncompleteTestPersonalizado", "call Personalizado3 setCursoPersonalizado", "call Manager notReadyToStart",
-                "call Manager startFormularioPersonalizado");
+            play.Run("call EvaluacionPersonalizadaButton", "call Personalizado3", "call BotonesCursoPersonalizado.Cancelar", "call BotonesCursoPersonalizado.Comenzar");
             Assert.False(play.Shown("Formulario"));
 
-            play.Run("call Personalizado3 setCursoPersonalizado", "call Manager startFormularioPersonalizado");
+            play.Run("call Personalizado3", "call BotonesCursoPersonalizado.Comenzar");
             Assert.True(play.Shown("Formulario"));
             Assert.Equal("Personalizada", play.Scene.Manager.ModoClase);
             Assert.Equal(3, play.Scene.Manager.listaRespuestas.binding[0].curso);
-            play.Run("type InputCodigo 9", "type InputNombre Eva", "call Login checkCamposObligatorios");
+            play.Run("type InputCodigo 9", "type InputNombre Eva", "call Formulario.Continuar");
             Assert.Equal(Buttons, MapButtons(play));
         }
 
@@ -84,8 +84,8 @@ namespace Game.Tests
         {
             using var play = new Play();
             play.SignIn();
-            play.Run("call Manager checkIncompleteTestporCurso", "call Seleccion setTestKinder", "call Manager startFormularioPorCurso",
-                "type InputCodigo 55", "type InputNombre ", "call Login checkCamposObligatorios");
+            play.Run("call EvaluacionCursoButton", "call BotonesCurso.Kinder", "call BotonesCurso.Comenzar",
+                "type InputCodigo 55", "type InputNombre ", "call Formulario.Continuar");
             Assert.True(play.Shown("PopUpCamposObligatorios"));
             Assert.False(play.Shown("WorldMap"));
 
@@ -96,7 +96,7 @@ namespace Game.Tests
             play.Run("type InputDia ", "call Manager saveFecha");
             Assert.Equal("", play.Scene.Manager.listaRespuestas.binding[0].fechaNacimiento);
 
-            play.Run("type InputNombre Rosa", "call Login checkCamposObligatorios");
+            play.Run("type InputNombre Rosa", "call Formulario.Continuar");
             Assert.True(play.Shown("WorldMap"));
             Assert.Equal(("55", "Rosa", "Escuela Uno"), (play.Scene.Manager.codigo, play.Scene.Manager.nombre, play.Scene.Manager.listaRespuestas.binding[0].colegio));
         }
@@ -105,11 +105,11 @@ namespace Game.Tests
         public void DemoOpensTheMapReturnsToLoginAndWritesNothing()
         {
             using var play = new Play();
-            play.Run("call Manager startDemo");
+            play.Run("call LoginScreen.Demo");
             Assert.True(play.Shown("WorldMap"));
             Assert.False(play.Shown("LoginScreen"));
 
-            play.Run("call Manager GuardarTestTemporal", "call Manager startDemo", "call Manager VolverDemoBackButton");
+            play.Run("call BackButton");
             Assert.True(play.Shown("LoginScreen"));
             Assert.False(play.Shown("WorldMap"));
             Assert.False(play.Exists("TemporalFiles"));
@@ -125,9 +125,9 @@ namespace Game.Tests
             play.Scene.Manager.CO = true;
             play.Scene.Manager.StarsCounter = 4;
             play.Scene.Manager.listaRespuestas.binding[0].RegistroPuntajeActividades.ComprensionOralPuntaje = 6;
-            play.Run("call Manager VolverDemoBackButton");
+            play.Run("call BackButton", "call BackButtonConfirm.Cancelar", "call BackButton");
             Assert.True(play.Shown("BackButtonConfirm"));
-            play.Run("call Manager GuardarTestTemporal");
+            play.Run("call BackButtonConfirm.Guardar");
             Assert.True(play.Shown("MainMenu"));
             Assert.Contains("\"code\":\"31\"", play.File("TemporalFiles/TemporalData.json"));
 
@@ -137,17 +137,42 @@ namespace Game.Tests
             Assert.Equal("31", play.Scene.Find("ReanudarAlumnoCodigo").GetComponent<TMPro.TMP_Text>().text);
             Assert.Equal("Kinder", play.Scene.Find("ReanudarAlumnoTipoTest").GetComponent<TMPro.TMP_Text>().text);
 
-            play.Run("call Login ReanudarTest");
+            play.Run("call ReanudarGO.Reanudar");
             var manager = play.Scene.Manager;
+            Assert.False(play.Shown("ReanudarGO"));
             Assert.True(play.Shown("WorldMap"));
             Assert.True(manager.CO);
             Assert.Equal("4", manager.StarsCounterText.text);
             Assert.Equal(("31", "Ana", 6), (manager.codigo, manager.nombre, manager.listaRespuestas.binding[0].RegistroPuntajeActividades.ComprensionOralPuntaje));
             Assert.Equal("listo", play.Scene.Find("BotonCO").GetComponent<UnityEngine.UI.Button>().image.sprite.name);
             Assert.Equal("BotonCF BotonCO BotonRG BotonCL BotonVD".Split(' '), MapButtons(play));
+        }
 
-            play.Run("call Seleccion CursoPrimero", "call Manager ReanudarTest");
-            Assert.Equal("BotonCF BotonCO BotonRG BotonCL BotonVD".Split(' '), MapButtons(play));
+        [Fact]
+        public void ATapOnAHiddenOrLockedControlDoesNotRespond()
+        {
+            var output = new StringWriter();
+            var console = System.Console.Out;
+            System.Console.SetOut(output);
+            try
+            {
+                using var play = Play.Pupil("Kinder", "90", "Ana");
+                play.Run("call BotonCLF");
+                Assert.False(play.Shown("ComprensionLectoraFrases.ActividadGO"));
+
+                play.Run("call BackButton", "call BackButton", "call BackButtonConfirm.Cancelar");
+                Assert.False(play.Shown("BackButtonConfirm"));
+
+                play.Run("call SilabaInicial SetActive True", "call SilabaInicial", "call SilabaInicial.PrePantalla.Empezar", "call SilabaInicial.BotonCentro", "call SilabaInicial.BotonConfirmar");
+                Assert.False(play.Shown("SilabaInicial.popUpBien"));
+                play.Run("call SilabaInicial.Actividad.Volver");
+
+                ComprehensionTests.OpenListening(play);
+                play.Run("call FluidezNivelPalabraScript.BtnDerecha", "call FluidezNivelPalabraScript.BtnDerecha");
+                Assert.Equal("1", string.Concat(play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasComprensionOral.Select(a => a.respuestaCorrecta)));
+            }
+            finally { System.Console.SetOut(console); }
+            Assert.Equal(5, output.ToString().Split("does not respond").Length - 1);
         }
 
         [Theory]
@@ -179,7 +204,8 @@ namespace Game.Tests
             using var play = new Play();
             play.SignIn();
             play.StartPupil("Kinder", "A-1", "José Ñuñez");
-            play.Run("call Manager TerminarTest");
+            foreach (var flag in new[] { "CF", "CO", "RG", "VD", "CL" }) typeof(ManagerRespuestas).GetField(flag).SetValue(play.Scene.Manager, true);
+            play.Run("call Manager CheckUploadTest", "call TerminarTestButton");
 
             var file = Assert.Single(play.Uploads);
             Assert.Matches(@"^respuestasAlumno_A1_Josuez_\d{14}\.json$", file);
@@ -189,11 +215,14 @@ namespace Game.Tests
             Assert.True(play.Shown("MainMenu"));
             Assert.True(play.Shown("SyncButton"));
 
-            play.Run("call Manager startFormularioPorCurso", "call Seleccion setTestKinder", "call Manager startFormularioPorCurso", "call Login checkCamposObligatorios");
+            play.Run("call EvaluacionCursoButton", "call BotonesCurso.Comenzar");
+            Assert.False(play.Shown("Formulario"));
+            play.Run("call BotonesCurso.Kinder", "call BotonesCurso.Comenzar", "call Formulario.Continuar");
             Assert.True(play.Shown("PopUpCamposObligatorios"));
             Assert.Equal("", play.Scene.Manager.inputCodigo.text);
 
-            play.Run("type InputCodigo B-2", "type InputNombre Eva", "call Login checkCamposObligatorios", "call Manager TerminarTestsinCompletar");
+            play.Run("type InputCodigo B-2", "type InputNombre Eva", "call Formulario.Continuar");
+            play.FinishIncomplete();
             Assert.Equal(2, play.Uploads.Length);
         }
 
@@ -218,7 +247,7 @@ namespace Game.Tests
             play.Run("call Login checkFilestoUpload");
             if (platformDown) play.Scene.Web.GetType().GetField("_zentavelUrl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(play.Scene.Web, "http://127.0.0.1:9");
 
-            play.Run("call Login uploadJson", "wait 1");
+            play.Run("call SyncButton", "wait 1");
 
             Assert.True(play.Shown(popup));
             int accepted = Play.Server.Received.Count(r => JsonUtility.FromJson<DatatoSave>(r.body).code.StartsWith(code));
@@ -233,14 +262,14 @@ namespace Game.Tests
         {
             using var play = new Play();
             play.SignIn();
-            play.Run("call Manager checkIncompleteTestCerrarSesion");
+            play.Run("call MainMenu.CerrarSesion");
 
             Assert.True(play.Shown("LoginScreen"));
             Assert.False(play.Shown("MainMenu"));
             Assert.False(play.Exists("ABCEDETIUserSavedData.json"));
             Assert.Equal("", PlayerPrefs.GetString("token"));
 
-            play.Run("call Login QuitApp");
+            play.Run("call LoginScreen.Salir");
             Assert.True(play.Scene.Quit);
         }
 
@@ -250,7 +279,7 @@ namespace Game.Tests
             using var play = new Play();
             play.SignIn();
             play.StartPupil("Segundo", "77", "Leo");
-            play.Run("call Manager GuardarTestTemporal", "call Manager checkIncompleteTestCerrarSesion");
+            play.Run("call BackButton", "call BackButtonConfirm.Guardar", "call MainMenu.CerrarSesion");
 
             Assert.True(play.Shown("ReanudarCerrarSesionGO"));
             Assert.True(play.Shown("MainMenu"));

@@ -9,40 +9,33 @@ namespace Game.Tests
     {
         internal static readonly string[] Chain = { "SilabaInicial", "SilabaFinal", "SonidoInicial", "SonidoFinal", "SintesisFonemica" };
         // The scene's answer key for items 0 to 6 of every three-option activity.
-        internal static readonly string[] Key = { "Centro", "Izquierda", "Derecho", "Centro", "Derecho", "Izquierda", "Centro" };
+        internal static readonly string[] Key = { "Centro", "Izquierda", "Derecha", "Centro", "Derecha", "Izquierda", "Centro" };
 
         static Play Pupil() => Play.Pupil("Kinder", "301", "Tomás");
 
-        internal static string[] Taps(string activity, int n) => Enumerable.Repeat($"call {activity} contarSilaba", n).ToArray();
+        internal static string[] Taps(int n) => Enumerable.Repeat("call SegmentacionSilabica.TamborButton", n).ToArray();
 
         /// <summary>Opens syllable counting from the map and answers the example right.</summary>
-        internal static void OpenSegmentacion(Play play) => play.Run(new[]
-        {
-            "call SegmentacionSilabica confirmRestartItem", "call SegmentacionSilabica.PrePantalla SetActive False",
-            "call SegmentacionSilabica.Juego SetActive True", "call SegmentacionSilabica StartItem", "wait 2",
-        }.Concat(Taps("SegmentacionSilabica", 2)).Concat(new[]
-        {
-            "call SegmentacionSilabica checkCorrecta", "call SegmentacionSilabica changePaginaEjemplo", "call SegmentacionSilabica.popUpEjemploBien SetActive False",
-        }).ToArray());
+        internal static void OpenSegmentacion(Play play) => play.Run(new[] { "call BotonCF", "call SegmentacionSilabica.PrePantalla.Empezar", "wait 2" }
+            .Concat(Taps(2)).Concat(new[] { "call SegmentacionSilabica.nextButton", "call SegmentacionSilabica.popUpEjemploBien.Continuar" }).ToArray());
 
         /// <summary>Items 1 to 6 with these tap counts (the key is 3 3 1 2 3 4).</summary>
         internal static void CountSyllables(Play play, params int[] taps)
         {
-            foreach (int n in taps) play.Run(Taps("SegmentacionSilabica", n).Append("call SegmentacionSilabica checkCorrecta").ToArray());
+            foreach (int n in taps) play.Run(Taps(n).Append("call SegmentacionSilabica.nextButton").ToArray());
         }
 
         /// <summary>Opens a three-option activity from its place on the map and waits out the instruction and the three previews.</summary>
-        internal static void OpenThree(Play play, string activity) => play.Run($"call {activity}.Actividad SetActive True", "call WorldMap SetActive False",
-            $"call {activity}.PrePantalla SetActive False", $"call {activity}.Juego SetActive True", $"call {activity} OnClickBotonInstruccion", "wait 8");
+        internal static void OpenThree(Play play, string activity) => play.Run($"call {activity}", $"call {activity}.PrePantalla.Empezar", "wait 8");
 
-        internal static void Choose(Play play, string activity, string side) => play.Run($"call {activity} onClickBoton{side}", $"call {activity} checkCorrecta");
+        internal static void Choose(Play play, string activity, string side) => play.Run($"call {activity}.Boton{side}", $"call {activity}.BotonConfirmar");
 
         /// <summary>The example answered right, its popup closed, then items 1 to 6 with the given right (true) or wrong answers.</summary>
         internal static void PlayThree(Play play, string activity, params bool[] right)
         {
             OpenThree(play, activity);
             Choose(play, activity, Key[0]);
-            play.Run($"call {activity} changePaginaEjemplo", $"call {activity}.popUpBien SetActive False", $"call {activity} cambioSiguientePregunta", "wait 8");
+            play.Run($"call {activity}.popUpBien.Continuar", "wait 10");
             for (int i = 1; i <= 6; i++)
             {
                 Choose(play, activity, right[i - 1] ? Key[i] : Key[i] == "Centro" ? "Izquierda" : "Centro");
@@ -71,7 +64,7 @@ namespace Game.Tests
             Assert.True(play.Shown("WorldMap") && play.Shown("SilabaInicial"));
             Assert.False(play.Shown("SegmentacionSilabica.screenSegmentacionSilabica"));
             Assert.Contains("\"SegmentacionSilabicaPuntaje\":4", play.File("TemporalFiles/TemporalData.json"));
-            play.Run("call Manager TerminarTest");
+            play.FinishIncomplete();
             Assert.Contains("\"contadorSilabas\":\"3\",\"respuestaCorrecta\":\"1\"", play.File("FilesToUpload/" + play.Uploads.Single()));
         }
 
@@ -79,10 +72,9 @@ namespace Game.Tests
         public void SyllableCountingExampleRetriesAfterAWrongCount()
         {
             using var play = Pupil();
-            play.Run("call SegmentacionSilabica confirmRestartItem", "call SegmentacionSilabica StartItem", "wait 2",
-                "call SegmentacionSilabica contarSilaba", "call SegmentacionSilabica checkCorrecta");
+            play.Run("call BotonCF", "call SegmentacionSilabica.PrePantalla.Empezar", "wait 2", "call SegmentacionSilabica.TamborButton", "call SegmentacionSilabica.nextButton");
             Assert.True(play.Shown("SegmentacionSilabica.popUpEjemploMal"));
-            play.Run("call SegmentacionSilabica changePaginaEjemplo", "call SegmentacionSilabica.popUpEjemploMal SetActive False");
+            play.Run("call SegmentacionSilabica.popUpEjemploMal.Continuar");
             var ss = play.Scene.Find("SegmentacionSilabica").GetComponent<SegmentacionSilabica>();
             Assert.Equal((0, 0), (ss.currentPregunta, ss.contadorSilabas));
             Assert.Equal("", string.Concat(play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasSegmentacionSilabica.Select(a => a.respuestaCorrecta)));
@@ -94,7 +86,7 @@ namespace Game.Tests
             using var play = Pupil();
             OpenSegmentacion(play);
             CountSyllables(play, 3, 3);
-            play.Run("call SegmentacionSilabica BackToMap");
+            play.Run("call SegmentacionSilabica.screenSegmentacionSilabica.Volver");
             var manager = play.Scene.Manager;
             Assert.True(play.Shown("WorldMap"));
             Assert.False(manager.CF);
@@ -102,14 +94,17 @@ namespace Game.Tests
 
             OpenSegmentacion(play);
             CountSyllables(play, 3, 3);
-            play.Run("call SegmentacionSilabica EndItem");
+            play.Run("call SegmentacionSilabica.screenSegmentacionSilabica.Terminar");
             Assert.DoesNotContain("\"respuestaCorrecta\":\"1\"", play.File("TemporalFiles/TemporalData.json"));
 
             OpenSegmentacion(play);
             CountSyllables(play, 3, 3, 1, 2, 3, 4);
-            play.Run("call SegmentacionSilabica confirmRestartItem");
+            play.Run("call BotonCF");
             Assert.True(play.Shown("SegmentacionSilabica.ConfirmRestartGO"));
             Assert.False(play.Shown("SegmentacionSilabica.screenSegmentacionSilabica"));
+            play.Run("call SegmentacionSilabica.ConfirmRestartGO.Reiniciar");
+            Assert.True(play.Shown("SegmentacionSilabica.screenSegmentacionSilabica"));
+            Assert.False(play.Shown("SegmentacionSilabica.ConfirmRestartGO"));
         }
 
         [Theory]
@@ -139,12 +134,12 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("SilabaInicial", "BackToMap")]
-        [InlineData("SilabaFinal", "EndItem")]
-        [InlineData("SonidoInicial", "EndItem")]
-        [InlineData("SonidoFinal", "EndItem")]
-        [InlineData("SintesisFonemica", "EndItem")]
-        public void ThreeOptionExampleRetriesAndLeavingHalfWayErasesTheAnswers(string activity, string leave)
+        [InlineData("SilabaInicial", "Terminar", "Volver")]
+        [InlineData("SilabaFinal", "Terminar", "Terminar")]
+        [InlineData("SonidoInicial", "Terminar", "Volver")]
+        [InlineData("SonidoFinal", "Terminar", "Terminar")]
+        [InlineData("SintesisFonemica", "Volver", "Volver")]
+        public void ThreeOptionExampleRetriesAndLeavingHalfWayErasesTheAnswers(string activity, string end, string leave)
         {
             using var play = Pupil();
             play.Run($"call {activity} SetActive True");
@@ -153,16 +148,19 @@ namespace Game.Tests
             Assert.True(play.Shown(activity + ".popUpMal"));
             play.Run($"call {activity} changePaginaEjemplo");
             Assert.False(play.Scene.Audio.currentAudio.isPlaying);
-            play.Run($"call {activity} EndItem");
+            play.Run($"call {activity}.Actividad.{end}");
             Assert.False(play.Scene.Find(activity + ".popUpMal").activeSelf);
             Assert.True(play.Shown("WorldMap"));
 
             play.Run($"call {activity} SetActive True");
             OpenThree(play, activity);
+            Choose(play, activity, "Izquierda");
+            play.Run($"call {activity}.popUpMal.Continuar", "wait 8");
             Choose(play, activity, Key[0]);
-            play.Run($"call {activity} changePaginaEjemplo", $"call {activity}.popUpBien SetActive False", $"call {activity} cambioSiguientePregunta", "wait 8");
+            Assert.True(play.Shown(activity + ".popUpBien"));
+            play.Run($"call {activity}.popUpBien.Continuar", "wait 10");
             Choose(play, activity, Key[1]);
-            play.Run("wait 10", $"call {activity} {leave}");
+            play.Run("wait 10", $"call {activity}.Actividad.{leave}");
 
             var list = (System.Collections.IEnumerable)typeof(item).GetField("ListaRespuestas" + activity).GetValue(play.Scene.Manager.listaRespuestas.binding[0]);
             Assert.All(list.Cast<object>(), a => Assert.Equal("", a.GetType().GetField("respuestaCorrecta").GetValue(a)));
@@ -174,7 +172,7 @@ namespace Game.Tests
         public void ADemoRunWritesNothing()
         {
             using var play = new Play();
-            play.Run("call Manager startDemo");
+            play.Run("call LoginScreen.Demo");
             OpenSegmentacion(play);
             CountSyllables(play, 3, 3, 1, 2, 3, 4);
             Assert.True(play.Scene.Manager.CF);

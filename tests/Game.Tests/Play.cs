@@ -45,12 +45,15 @@ namespace Game.Tests
         public string[] Uploads => Directory.GetFiles(Path.Combine(Data, "FilesToUpload")).Select(Path.GetFileName).ToArray();
 
         public void SignIn(string user = Researcher, string password = ResearcherPassword) =>
-            Run("type InputUser " + user, "type InputPassword " + password, "call Login onClickEnterButton", "wait 1");
+            Run("type InputUser " + user, "type InputPassword " + password, "call EnterButton", "wait 1");
 
         /// <summary>From the main menu: a course test ("Kinder", "Primero", ...) for a pupil typed into the form, up to the map.</summary>
         public void StartPupil(string course, string code, string name) =>
-            Run("call Manager checkIncompleteTestporCurso", "call Seleccion setTest" + course, "call Seleccion Curso" + course,
-                "call Manager startFormularioPorCurso", "type InputCodigo " + code, "type InputNombre " + name, "call Login checkCamposObligatorios");
+            Run("call EvaluacionCursoButton", "call BotonesCurso." + course, "call BotonesCurso.Comenzar",
+                "type InputCodigo " + code, "type InputNombre " + name, "call Formulario.Continuar");
+
+        /// <summary>Leaves the map through the back button's dialog, finishing the test as it stands.</summary>
+        public void FinishIncomplete() => Run("call BackButton", "call BackButtonConfirm.Terminar");
 
         /// <summary>A new run, signed in, with a pupil's course test open on the map.</summary>
         public static Play Pupil(string course, string code, string name)

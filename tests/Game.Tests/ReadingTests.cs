@@ -11,25 +11,25 @@ namespace Game.Tests
 
         static Play Pupil() => Play.Pupil("Primero", "501", "Iván");
 
-        internal static void Start(Play play, string activity) => play.Run($"call {activity}.PrePantalla SetActive False", $"call {activity}.Juego SetActive True", $"call {activity} StartItem", "wait 1.5");
+        internal static void Start(Play play, string activity) => play.Run($"call {activity}.PrePantalla.Empezar", "wait 1.5");
 
         internal static void Words(Play play, string activity, int n, int wrongEvery) =>
-            play.Run(Enumerable.Range(0, n).SelectMany(i => new[] { $"call {activity} {(i % wrongEvery == 0 ? "RespuestaIncorrecta" : "RespuestaCorrecta")}", "wait 0.6" }).ToArray());
+            play.Run(Enumerable.Range(0, n).SelectMany(i => new[] { $"call {activity}.{(i % wrongEvery == 0 ? "BotonIncorrecto" : "BotonCorrecto")}", "wait 0.6" }).ToArray());
 
         [Fact]
         public void WordReadingHandsOnToPseudowordsWhichUnlockAtOnce()
         {
             using var play = Pupil();
-            play.Run($"call {LP} confirmRestartItem");
+            play.Run("call BotonLP");
             Start(play, LP);
             Words(play, LP, 45, 5);
-            play.Run($"call {LP} RespuestaCorrecta");
+            play.Run($"call {LP}.BotonCorrecto");
             Assert.True(play.Shown($"{LPP}.ActividadGO"));
-            play.Run($"call {LPP}.PrePantalla SetActive False", $"call {LPP}.Juego SetActive True", $"call {LPP} StartItem", "wait 1");
+            play.Run($"call {LPP}.PrePantalla.Empezar", "wait 1");
             var pseudo = play.Scene.Find(LPP).GetComponent<LecturaPseudopalabras>();
             Assert.True(pseudo.BotonCorrecto.interactable);
             Words(play, LPP, 45, 2);
-            play.Run($"call {LPP} RespuestaCorrecta");
+            play.Run($"call {LPP}.BotonCorrecto");
 
             var manager = play.Scene.Manager;
             var scores = manager.listaRespuestas.binding[0].RegistroPuntajeActividades;
@@ -51,7 +51,7 @@ namespace Game.Tests
         public void ReadingTimesOutAfterThreeMinutes()
         {
             using var play = Pupil();
-            play.Run($"call {LP} confirmRestartItem");
+            play.Run("call BotonLP");
             Start(play, LP);
             Words(play, LP, 3, 2);
             play.Run("wait 181");
@@ -72,10 +72,10 @@ namespace Game.Tests
         public void WordReadingLeftHalfWayErasesItsScore()
         {
             using var play = Pupil();
-            play.Run($"call {LP} confirmRestartItem");
+            play.Run("call BotonLP");
             Start(play, LP);
             Words(play, LP, 4, 2);
-            play.Run($"call {LP} BackToMap");
+            play.Run($"call {LP}.ActividadGO.Volver");
             Assert.False(play.Scene.Manager.LP);
             Assert.Equal(0, play.Scene.Manager.listaRespuestas.binding[0].RegistroPuntajeActividades.LecturaPalabrasPuntaje);
             Assert.True(play.Shown("WorldMap"));
@@ -88,20 +88,19 @@ namespace Game.Tests
 
         internal static string Wrong(string chest) => chest == "Comida" ? "Persona" : "Comida";
 
-        internal static void FluencyExample(Play play) => play.Run($"call {FL} confirmRestartItem", $"call {FL}.PrePantalla SetActive False", $"call {FL}.Juego SetActive True",
-            $"call {FL} StartItem", "wait 1.5", $"drag {FL}.PalabraDrag Cofre.Comida", $"call {FL}.CorrecionTxT1 SetActive False", $"call {FL}.PalabraDrag SetActive True", $"call {FL} salirEjemplo");
+        internal static void FluencyExample(Play play) => play.Run("call BotonFL", $"call {FL}.PrePantalla.Empezar", "wait 1.5", $"drag {FL}.PalabraDrag Cofre.Comida",
+            $"call {FL}.CorrecionTxT1.Continuar");
 
         [Fact]
         public void FluencyScoresEveryWordWithItsTime()
         {
             using var play = Pupil();
-            play.Run($"call {FL} confirmRestartItem", $"call {FL}.PrePantalla SetActive False", $"call {FL}.Juego SetActive True", $"call {FL} StartItem", "wait 1.5",
-                $"drag {FL}.PalabraDrag Cofre.Animales");
+            play.Run("call BotonFL", $"call {FL}.PrePantalla.Empezar", "wait 1.5", $"drag {FL}.PalabraDrag Cofre.Animales");
             Assert.True(play.Shown($"{FL}.CorrecionTxT2"));
             Assert.Equal("Inténtalo nuevamente, la palabra uva no es un animal.", play.Scene.Find(FL).GetComponent<FluidezDragDrop>().CorrecionTXT2Texto.text);
-            play.Run($"call {FL}.CorrecionTxT2 SetActive False", $"call {FL}.PalabraDrag SetActive True", $"drag {FL}.PalabraDrag Cofre.Comida");
+            play.Run($"call {FL}.CorrecionTxT2.Continuar", $"drag {FL}.PalabraDrag Cofre.Comida");
             Assert.True(play.Shown($"{FL}.CorrecionTxT1"));
-            play.Run($"call {FL}.CorrecionTxT1 SetActive False", $"call {FL}.PalabraDrag SetActive True", $"call {FL} salirEjemplo");
+            play.Run($"call {FL}.CorrecionTxT1.Continuar");
             for (int word = 1; word <= 33; word++)
                 play.Run("wait 1", $"drag {FL}.PalabraDrag Cofre.{(word % 4 == 0 ? Wrong(Chests[word]) : Chests[word])}");
 
@@ -142,7 +141,7 @@ namespace Game.Tests
             play.Run("wait 0.5", $"drag {FL}.PalabraDrag Cofre.Persona");
             Assert.Equal(2, fl.PalabraActual);
 
-            play.Run($"call {FL} EndItem");
+            play.Run($"call {FL}.ActividadGO.Volver");
             Assert.False(play.Scene.Manager.FL);
             Assert.All(play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasItemEficaciaLectora, a => Assert.Equal("", a.respuestaCorrecta));
             Assert.Equal(0, play.Scene.Manager.listaRespuestas.binding[0].RegistroPuntajeActividades.EficaciaLectoraCantidadPalabrasRespondidas);

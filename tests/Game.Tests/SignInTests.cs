@@ -99,7 +99,7 @@ namespace Game.Tests
         {
             using var play = new Play();
             play.SignIn(Play.Teacher, Play.TeacherPassword);
-            play.Run("toggle AcceptToggle on", "call GartatorConsent CheckConsentAnswer");
+            play.Run("toggle AcceptToggle on", "call GartatorConsent.Continuar");
             // A "gartator" account whose email the researcher check accepts no longer matches its platform.
             PlayerPrefs.SetString("platform", "zentavel");
             play.Restart();

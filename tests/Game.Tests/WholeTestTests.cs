@@ -34,7 +34,7 @@ namespace Game.Tests
 
         static void NamingSpeed(Play play)
         {
-            play.Run($"call {L.VD} confirmRestartItem", $"call {L.VD}.PrePantalla SetActive False", $"call {L.VD} startItem", "wait 1.5");
+            L.OpenNaming(play);
             for (int part = 0; part < 3; part++) L.Part(play, 1);
         }
 
@@ -47,7 +47,7 @@ namespace Game.Tests
 
         static void Reading(Play play)
         {
-            play.Run($"call {R.LP} confirmRestartItem");
+            play.Run("call BotonLP");
             R.Start(play, R.LP);
             R.Words(play, R.LP, 46, 4);
             R.Start(play, R.LPP);
@@ -70,7 +70,7 @@ namespace Game.Tests
         static void Text(Play play)
         {
             C.ReadText(play, 2);
-            for (int i = 0; i < 8; i++) play.Run($"call {C.CLT}.Pregunta{i}.{Scene.TextKey[i]} escogerAlternativa", "wait 1.5");
+            for (int i = 0; i < 8; i++) play.Run($"call {C.CLT}.Pregunta{i}.{Scene.TextKey[i]}", "wait 1.5");
         }
 
         static void PlayAll(Play play, params System.Action<Play>[] activities)
@@ -86,10 +86,10 @@ namespace Game.Tests
 
         static DatatoSave FinishAndSync(Play play)
         {
-            play.Run("call Manager TerminarTest");
+            play.Run("call TerminarTestButton");
             string file = play.Uploads.Single();
             var data = JsonUtility.FromJson<DatatoSave>(play.File("FilesToUpload/" + file));
-            play.Run("call Login uploadJson", "wait 1");
+            play.Run("call SyncButton", "wait 1");
             Assert.True(play.Shown("PopUpSincronizacion"));
             Assert.Empty(play.Uploads);
             Assert.Contains(Play.Server.Received, r => JsonUtility.FromJson<DatatoSave>(r.body).code == data.code);
@@ -133,7 +133,7 @@ namespace Game.Tests
             using var play = Play.Pupil("Kinder", "K-704", "Ana");
             Listening(play);
             Assert.Equal("4", play.Scene.Manager.StarsCounterText.text);
-            play.Run("call Manager TerminarTest");
+            play.FinishIncomplete();
             play.StartPupil("Kinder", "K-705", "Leo");
             Assert.Equal((0, "0"), (play.Scene.Manager.StarsCounter, play.Scene.Manager.StarsCounterText.text));
         }
@@ -144,12 +144,12 @@ namespace Game.Tests
             using var play = Play.Pupil("Kinder", "K-703", "Eva");
             PhonologicalAwareness(play);
             Listening(play);
-            play.Run("call Manager VolverDemoBackButton", "call Manager GuardarTestTemporal");
+            play.Run("call BackButton", "call BackButtonConfirm.Guardar");
 
             play.Restart();
             play.Run("wait 1");
             Assert.True(play.Shown("ReanudarGO"));
-            play.Run("call Login ReanudarTest");
+            play.Run("call ReanudarGO.Reanudar");
             Assert.False(play.Shown("TerminarTestButton"));
             PlayAll(play, Grapheme, NamingSpeed, Letters);
 
