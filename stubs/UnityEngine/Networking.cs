@@ -58,6 +58,13 @@ namespace UnityEngine.Networking
 
         async Task Send()
         {
+            // A device with no network (GAME_OFFLINE=1) gets a connection error from every request.
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                result = Result.ConnectionError;
+                error = "Cannot connect to destination host";
+                return;
+            }
             try
             {
                 var message = new HttpRequestMessage(new HttpMethod(method), url);

@@ -161,6 +161,7 @@ namespace UnityEngine
             {
                 var p = base.CreateProperty(member, memberSerialization);
                 p.Readable = p.Writable = true;
+                if (p.PropertyType == typeof(string)) p.ValueProvider = new EmptyForNull(p.ValueProvider);
                 return p;
             }
 
@@ -174,6 +175,15 @@ namespace UnityEngine
                 }
                 return contract;
             }
+        }
+
+        /// <summary>The engine writes a string field that was never set as "".</summary>
+        class EmptyForNull : IValueProvider
+        {
+            readonly IValueProvider _field;
+            public EmptyForNull(IValueProvider field) { _field = field; }
+            public object GetValue(object target) => _field.GetValue(target) ?? "";
+            public void SetValue(object target, object value) => _field.SetValue(target, value);
         }
 
         static readonly JsonSerializerSettings Settings = new JsonSerializerSettings { ContractResolver = new FieldsOnly() };
