@@ -21,6 +21,9 @@ namespace Example
             button.onClick.AddListener(() => { foreach (var line in handlers) Do(line.Split(' ')); });
         }
 
+        /// <summary>An activity's screen: the object its intro page sits on.</summary>
+        string ScreenOf(string activity) => Objects[activity + ".PrePantalla"].transform.parent.gameObject.name;
+
         /// <summary>The page each activity's intro start button shows (if any) and the method it calls.</summary>
         static readonly (string name, string page, string start)[] Intros =
         {
@@ -64,10 +67,10 @@ namespace Example
             // Each activity: its map button, its restart confirmation, its intro's start button and its back button.
             foreach (var code in MapCodes)
             {
-                string name = Activities.First(a => a.code == code).type.Name, screen = Objects[name + ".PrePantalla"].transform.parent.gameObject.name;
+                string name = Activities.First(a => a.code == code).type.Name;
                 Tap("Boton" + code, $"call {name} confirmRestartItem");
                 Tap(name + ".ConfirmRestartGO.Reiniciar", $"call {name}.ConfirmRestartGO SetActive False", "call WorldMap SetActive False",
-                    $"call {screen} SetActive True", $"call {name} SetActive True");
+                    $"call {ScreenOf(name)} SetActive True", $"call {name} SetActive True");
                 Tap(name + ".ConfirmRestartGO.Cancelar", $"call {name}.ConfirmRestartGO SetActive False");
             }
             foreach (var (name, page, start) in Intros)
@@ -76,10 +79,9 @@ namespace Example
             // The back button abandons the run; where the activity also has EndItem beside it, "Terminar" ends it and hands on.
             foreach (var (type, _) in Activities.Where(a => a.type != typeof(VelocidadDenominacion)))
             {
-                string screen = Objects[type.Name + ".PrePantalla"].transform.parent.gameObject.name;
                 var back = type.GetMethod("BackToMap") ?? type.GetMethod("BackToMenu");
-                Tap(screen + ".Volver", $"call {type.Name} {back?.Name ?? "EndItem"}");
-                if (back != null) Tap(screen + ".Terminar", $"call {type.Name} EndItem");
+                Tap(ScreenOf(type.Name) + ".Volver", $"call {type.Name} {back?.Name ?? "EndItem"}");
+                if (back != null) Tap(ScreenOf(type.Name) + ".Terminar", $"call {type.Name} EndItem");
             }
 
             // Syllable counting: the practice popups unlock the four buttons changePregunta locked.
