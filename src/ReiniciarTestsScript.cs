@@ -517,14 +517,14 @@ public class ReiniciarTestsScript : MonoBehaviour
         RCGDesactivarGO[2].SetActive(false);
         RCGDesactivarGO[3].SetActive(false);
         RCGDesactivarGO[4].SetActive(false);
-        // PreguntaActual can sit one past the last question once the activity ends, so from 12 up
-        // the shown question is the one before it; below 12 it is hidden directly. Without this
-        // guard the index would run off the end of Preguntas.
-        if (RCGManager.PreguntaActual >= 12)
+        // Respuesta moves PreguntaActual on before the next question shows, so the one before it
+        // can still be on screen and is hidden too; below 12 the current one is hidden directly.
+        // Without these guards the index would run off either end of Preguntas.
+        if (RCGManager.PreguntaActual >= 1)
         {
             RCGManager.Preguntas[RCGManager.PreguntaActual - 1].SetActive(false);
         }
-        else if (RCGManager.PreguntaActual <=11)
+        if (RCGManager.PreguntaActual <=11)
         {
             RCGManager.Preguntas[RCGManager.PreguntaActual].SetActive(false);
         }

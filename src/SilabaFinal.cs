@@ -884,7 +884,7 @@ public class SilabaFinal : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike StartItem, this leaves BotonConfirmar as it is.
+    /// Like StartItem, this locks BotonConfirmar.
     /// </summary>
     public void DisableButtons()
     {
@@ -893,5 +893,6 @@ public class SilabaFinal : MonoBehaviour
         BotonIzquierda.enabled = false;
         BotonCentro.enabled = false;
         BotonDerecha.enabled = false;
+        BotonConfirmar.interactable = false;
     }
 }

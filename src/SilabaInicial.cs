@@ -952,8 +952,8 @@ public class SilabaInicial : MonoBehaviour
 
 
     /// <summary>
-    /// Confirm is left out here because checkCorrecta turns it off separately through the manager
-    /// object.
+    /// Confirm is locked too, so a second confirm in the wait cannot record the item again;
+    /// DeselectButtons turns it back on.
     /// </summary>
     public void DisableButtons()
     {
@@ -961,6 +961,7 @@ public class SilabaInicial : MonoBehaviour
         BotonIzquierda.enabled = false;
         BotonCentro.enabled = false;
         BotonDerecha.enabled = false;
+        BotonConfirmar.interactable = false;
     }
 
 }

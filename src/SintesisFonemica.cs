@@ -922,8 +922,8 @@ public class SintesisFonemica : MonoBehaviour
     }
 
     /// <summary>
-    /// BotonConfirmar is left interactable here. Input is back only after the next item's StartItem
-    /// chain runs to DeselectButtons.
+    /// BotonConfirmar is locked here too. Input is back only after the next item's StartItem chain
+    /// runs to DeselectButtons.
     /// </summary>
     public void DisableButtons()
     {
@@ -931,6 +931,7 @@ public class SintesisFonemica : MonoBehaviour
         BotonIzquierda.enabled = false;
         BotonCentro.enabled = false;
         BotonDerecha.enabled = false;
+        BotonConfirmar.interactable = false;
 
     }
 }

@@ -183,9 +183,9 @@ public class SonidoFinal : MonoBehaviour
                 Manager.SonidoFinal = true;
                 SetScreenMapButtonAsFinish(true);
                 sintesisFonemicaScript.gameObject.SetActive(true);
-                // ReiniciarSonidoFinal runs last, after the results and flags above have been
-                // written.
+                // ReiniciarSonidoFinal runs after the results and flags above have been written.
                 ReiniciarManager.ReiniciarSonidoFinal();
+                ManagerActividadGO.SetActive(false);
             }
         }
     }
@@ -757,8 +757,8 @@ public class SonidoFinal : MonoBehaviour
         StopwatchScript.StartStopwatch();
     }
     /// <summary>
-    /// The confirm button is left interactable here. The caller's scheduled advance is what moves
-    /// the activity on.
+    /// The confirm button is locked here too. The caller's scheduled advance is what moves the
+    /// activity on.
     /// </summary>
     public void DisableButtons()
     {
@@ -766,6 +766,7 @@ public class SonidoFinal : MonoBehaviour
         this.BotonIzquierda.enabled = false;
         this.BotonCentro.enabled = false;
         this.BotonDerecha.enabled = false;
+        this.BotonConfirmar.interactable = false;
     }
 
 

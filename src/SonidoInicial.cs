@@ -199,6 +199,7 @@ public class SonidoInicial : MonoBehaviour
                 SetScreenMapButtonAsFinish(true);
                 sonidoFinalScript.gameObject.SetActive(true);
                 ReiniciarManager.ReiniciarSonidoInicial();
+                ManagerActividadGO.SetActive(false);
             }
         }
     }
@@ -798,7 +799,7 @@ public class SonidoInicial : MonoBehaviour
 
     }
     /// <summary>
-    /// BotonConfirmar is left as it is here, unlike in StartItem.
+    /// BotonConfirmar is locked here, as in StartItem.
     /// </summary>
     public void DisableButtons()
     {
@@ -806,5 +807,6 @@ public class SonidoInicial : MonoBehaviour
         BotonIzquierda.enabled = false;
         BotonCentro.enabled = false;
         BotonDerecha.enabled = false;
+        BotonConfirmar.interactable = false;
     }
 }

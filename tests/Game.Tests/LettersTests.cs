@@ -118,6 +118,7 @@ namespace Game.Tests
 
             OpenGrapheme(play);
             GraphemeExample(play);
+            Assert.False(play.Shown($"{RG}.Pregunta1"));
             Grapheme(play, 0, true);
             Assert.Equal("1", play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasReconocimientoGrafema[0].respuestaCorrecta);
         }

@@ -131,6 +131,12 @@ namespace Game.Tests
             int next = System.Array.IndexOf(Chain, activity) + 1;
             if (next < Chain.Length) Assert.True(play.Shown(Chain[next]));
             Assert.Equal("listo", play.Scene.Find("BotonCF").GetComponent<UnityEngine.UI.Button>().image.sprite.name);
+
+            // Reached again (the chain or a restart shows it), it starts from its example.
+            play.Run($"call {activity} SetActive True");
+            OpenThree(play, activity);
+            Choose(play, activity, Key[0]);
+            Assert.True(play.Shown(activity + ".popUpBien"));
         }
 
         [Theory]
@@ -160,7 +166,10 @@ namespace Game.Tests
             Assert.True(play.Shown(activity + ".popUpBien"));
             play.Run($"call {activity}.popUpBien.Continuar", "wait 10");
             Choose(play, activity, Key[1]);
-            play.Run("wait 10", $"call {activity}.Actividad.{leave}");
+            play.Run($"call {activity}.BotonConfirmar", "wait 10");
+            var script = play.Scene.Find(activity).GetComponents<UnityEngine.MonoBehaviour>().Single(c => c.GetType().Name == activity);
+            Assert.Equal((2, 1), ((int)script.GetType().GetField("preguntaActual").GetValue(script), (int)script.GetType().GetField("puntajeRespuestas").GetValue(script)));
+            play.Run($"call {activity}.Actividad.{leave}");
 
             var list = (System.Collections.IEnumerable)typeof(item).GetField("ListaRespuestas" + activity).GetValue(play.Scene.Manager.listaRespuestas.binding[0]);
             Assert.All(list.Cast<object>(), a => Assert.Equal("", a.GetType().GetField("respuestaCorrecta").GetValue(a)));
