@@ -51,7 +51,8 @@ namespace Example
                         rg.Preguntas[i] = Page(rg, "Pregunta" + i, rg.PreguntasGO, i == 0);
                         options.AddRange(Letters(rg.Preguntas[i], "Pregunta" + i, GraphemeOptions(i), GraphemeKey[i]));
                     }
-                    rg.BotonesActividad = options.ToArray();
+                    // Next is locked with the letters, so one question cannot be answered twice.
+                    rg.BotonesActividad = options.Append(With<Button>("ReconocimientoGrafema.PreguntasGO.Siguiente", rg.PreguntasGO)).ToArray();
                     Fill(rg, rg.ActividadGO);
                     (rg.inEjemplo, rg.PuntajeDescontado) = (true, 12);
                     Reiniciar.RCGDesactivarGO = new[] { rg.EjemploGO, rg.PreguntasGO, rg.CorrecionTxT1, rg.CorrecionTxT2, Page(rg, "Pagina1", rg.ActividadGO) };
@@ -60,6 +61,7 @@ namespace Example
                     vd.ScreenVelocidadDenominacion = Page(vd, "Screen", null);
                     Reiniciar.VDPrePantalla = Page(vd, "PrePantalla", vd.ScreenVelocidadDenominacion, true);
                     Fill(vd, vd.ScreenVelocidadDenominacion);
+                    vd.botonErrores.transform.parent = vd.botonesActividadGO.transform;
                     vd.textosInstrucciones = Numbered("instrucciones ", 6);
                     vd.idActividad = "objetos";
                     (Reiniciar.VDBotones, Reiniciar.VDImgEj, Reiniciar.VDImgAct, Reiniciar.VDEj2) = (vd.botonesActividadGO, vd.ImagenesEjemploGO, vd.ImagenesActividadGO, vd.ImagenesEjemplo2GO);
@@ -137,6 +139,8 @@ namespace Example
                         clf.PreguntasGO[i] = Page(clf, "Pregunta" + i, clf.PreguntasGO2, i == 0);
                         var sentence = SentenceOptions(clf.PreguntasGO[i], "Pregunta" + i, Sides[i % 3]);
                         if (i == 0) clf.ButtonsScript = Reiniciar.CLFButtons = sentence[0];
+                        // Question 0's options, then the example's: startItem locks all six during the instruction.
+                        if (i == 0) clf.activityButtons = sentence.Select(o => o.Boton).Concat(clf.EJButtons).ToArray();
                     }
                     Fill(clf, clf.ActividadGO);
                     (clf.inEjemplo, clf.Responder, clf.PuntajeDescontado) = (true, true, 10);
@@ -173,6 +177,7 @@ namespace Example
                     co.ScreenCompOral = Page(co, "Screen", null);
                     Reiniciar.COPrePantalla = Page(co, "PrePantalla", co.ScreenCompOral, true);
                     Fill(co, co.ScreenCompOral);
+                    foreach (var answer in new[] { co.BtnIzquierda, co.BtnCentro, co.BtnDerecha }) answer.transform.parent = co.screenRespuestas.transform;
                     co.textosInstrucciones = Numbered("pregunta ", 9);
                     co.PuntajeDescontado = 9;
                     Reiniciar.CODesactivarGO = new[] { co.screenRespuestas, co.screenHistoria, co.InstruccionesPreguntas, co.popupEjemploBien, co.popupEjemploMal, co.ConfirmRestartGO };

@@ -174,9 +174,9 @@ namespace Example
             Fill(Seleccion);
             Reiniciar.Manager = Manager;
 
-            // Activities, each on its own hidden object.
+            // Activities, each on its own hidden object; the three-option ones are entries of the map.
             foreach (var (type, _) in Activities)
-                typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(Obj(type.Name, active: false), null);
+                typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(Obj(type.Name, ResetPrefix.ContainsKey(type.Name) ? WorldMap : null, false), null);
             foreach (var (type, code) in Activities)
             {
                 var script = Objects[type.Name].GetComponents<Component>().First(c => c.GetType() == type);

@@ -133,7 +133,7 @@ namespace Example
             ["VelocidadDenominacion.ConfirmSkipGO"] = 5, ["VelocidadDenominacion.holderEjemplos"] = 5, ["VelocidadDenominacion.imagenesEjemplos"] = 15,
             ["VelocidadDenominacion.holderImagenesActividad"] = 20, ["VelocidadDenominacion.texturasImagenesActividad"] = 15,
             ["VelocidadDenominacion.holderEjemplos2"] = 3, ["VelocidadDenominacion.AudiosInstrucciones"] = 6,
-            ["FluidezDragDrop.audiosCorreccion"] = 3, ["ComprensionLectoraFrases.activityButtons"] = 6,
+            ["FluidezDragDrop.audiosCorreccion"] = 3,
             ["FluidezNivelPalabraScript.audiosPreguntas"] = 9, ["FluidezNivelPalabraScript.audiosBotonesIzq"] = 9, ["FluidezNivelPalabraScript.audiosBotonesCentro"] = 9,
             ["FluidezNivelPalabraScript.audiosBotonesDerecha"] = 9, ["FluidezNivelPalabraScript.ImagenesIzq"] = 9, ["FluidezNivelPalabraScript.ImagenesCentro"] = 9,
             ["FluidezNivelPalabraScript.ImagenesDer"] = 9,

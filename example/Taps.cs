@@ -53,6 +53,7 @@ namespace Example
             Tap("BotonesCursoPersonalizado.Comenzar", "call Manager startFormularioPersonalizado");
             Tap("BotonesCursoPersonalizado.Cancelar", "call Manager notReadyToStart");
             Tap("ReanudarGO.Reanudar", "call Login ReanudarTest", "call Manager ReanudarTest", "call ReanudarGO SetActive False");
+            Tap("ReanudarCerrarSesionGO.Reanudar", "call Login ReanudarTest", "call Manager ReanudarTest", "call ReanudarCerrarSesionGO SetActive False", "call ReanudarGO SetActive False");
             Tap("MainMenu.CerrarSesion", "call Manager checkIncompleteTestCerrarSesion");
             Tap("Formulario.Continuar", "call Login checkCamposObligatorios");
 
@@ -83,6 +84,9 @@ namespace Example
                 Tap(ScreenOf(type.Name) + ".Volver", $"call {type.Name} {back?.Name ?? "EndItem"}");
                 if (back != null) Tap(ScreenOf(type.Name) + ".Terminar", $"call {type.Name} EndItem");
             }
+            // The instruction buttons the scripts lock, where the handler has this name.
+            foreach (var name in new[] { "LecturaPalabras", "LecturaPseudopalabras", "FluidezDragDrop", "ConocimientoLetras", "ComprensionLectoraFrases", "ComprensionLectoraTexto" })
+                Tap(name + ".BotonInstruccion", $"call {name} onClickBotonInstruccion");
 
             // Syllable counting: the practice popups unlock the four buttons changePregunta locked.
             const string SS = "SegmentacionSilabica";
@@ -120,9 +124,12 @@ namespace Example
             Tap(CL + ".Ejemplo.Confirmar", $"call {CL} SalirEjemplo");
             Tap(CL + ".CorrecionTxT1.Continuar", $"call {CL}.CorrecionTxT1 SetActive False", $"call {CL}.Ejemplo SetActive False", $"call {CL}.Juego SetActive True",
                 "call Stopwatch StartStopwatch");
+            Tap(CL + ".botonAudioRetroalimentacion.Nombre", $"call {CL} onClickBotonRetroalimentacion");
+            Tap(CL + ".botonAudioRetroalimentacion.Sonido", $"call {CL} onClickBotonRetroalimentacionSonido");
             Tap(CL + ".CorrecionTxT2.Continuar", $"call {CL}.CorrecionTxT2 SetActive False", $"call {CL} SetRespondidoFalse", $"call {CL} EnableButtonEjemplo");
 
-            // Grapheme recognition: the letters, the next buttons, the two feedbacks.
+            // Grapheme recognition: the letters, the next buttons, instruction and parrot, the two feedbacks (the right one gives
+            // back the instruction and parrot that SalirEjemplo locked).
             const string RG = "ReconocimientoGrafema";
             foreach (var letter in "a e i".Split(' ')) Tap($"{RG}.Ejemplo.{letter}", $"call {RG}.Ejemplo.{letter} AlternativaEjemplo");
             for (int i = 0; i < 12; i++)
@@ -130,13 +137,17 @@ namespace Example
             Tap(RG + ".Ejemplo.Siguiente", $"call {RG} SalirEjemplo");
             Tap(RG + ".PreguntasGO.Siguiente", $"call {RG} Respuesta");
             Tap(RG + ".CorrecionTxT1.Continuar", $"call {RG}.CorrecionTxT1 SetActive False", $"call {RG}.EjemploGO SetActive False", $"call {RG}.PreguntasGO SetActive True",
-                "call Stopwatch StartStopwatch", $"call {RG} automaticLetterSound");
+                "call Stopwatch StartStopwatch", $"call {RG} automaticLetterSound", $"enable {RG}.BotonInstruccion on", $"enable {RG}.BotonLoro on");
+            Tap(RG + ".BotonInstruccion", $"call {RG} OnClickInstruccionesButton");
+            Tap(RG + ".BotonLoro", $"call {RG} onclickAudioLetterButton");
             Tap(RG + ".CorrecionTxT2.Continuar", $"call {RG}.CorrecionTxT2 SetActive False", $"call {RG} enableButtons");
 
-            // Naming speed: next, the examiner's error button, skip and its confirmations, back.
+            // Naming speed: next, the examiner's error button, instruction, skip and its confirmations, back.
             const string VD = "VelocidadDenominacion";
             Tap(VD + ".NextPageButton", $"call {VD} AvanzarPagina", $"call {VD} RegistrarTiempo");
             Tap(VD + ".botonErrores", $"call {VD} registrarError");
+            Tap(VD + ".BotonInstruccion", $"call {VD} OnClickInstruccionButton");
+            Tap(VD + ".SkipButton", $"call {VD} skipItem");
             Tap(VD + ".BotonSubItemButton", $"call {VD} SiguienteSubItemButton");
             foreach (var confirm in new[] { 3, 4 })
                 Tap($"{VD}.ConfirmSkipGO.{confirm}", Enumerable.Range(0, 5).Select(i => $"call {VD}.ConfirmSkipGO.{i} SetActive False").Append($"call {VD} siguienteSubItem").ToArray());
@@ -150,10 +161,10 @@ namespace Example
                 Tap(reading + ".BotonIncorrecto", $"call {reading} RespuestaIncorrecta");
             }
 
-            // Reading fluency: the two feedbacks give the piece back.
+            // Reading fluency: the two feedbacks give the piece and the instruction button back.
             const string FL = "FluidezDragDrop";
-            Tap(FL + ".CorrecionTxT1.Continuar", $"call {FL}.CorrecionTxT1 SetActive False", $"call {FL}.PalabraDrag SetActive True", $"call {FL} salirEjemplo");
-            Tap(FL + ".CorrecionTxT2.Continuar", $"call {FL}.CorrecionTxT2 SetActive False", $"call {FL}.PalabraDrag SetActive True");
+            Tap(FL + ".CorrecionTxT1.Continuar", $"call {FL}.CorrecionTxT1 SetActive False", $"call {FL}.PalabraDrag SetActive True", $"enable {FL}.BotonInstruccion on", $"call {FL} salirEjemplo");
+            Tap(FL + ".CorrecionTxT2.Continuar", $"call {FL}.CorrecionTxT2 SetActive False", $"call {FL}.PalabraDrag SetActive True", $"enable {FL}.BotonInstruccion on");
 
             // Sentence comprehension: the example's options come back on after either feedback, so a replay can answer them.
             const string CLF = "ComprensionLectoraFrases";
@@ -176,8 +187,10 @@ namespace Example
             for (int i = 0; i < 8; i++)
                 foreach (var letter in new[] { "A", "B", "C" }) Tap($"{CLT}.Pregunta{i}.{letter}", $"call {CLT}.Pregunta{i}.{letter} escogerAlternativa");
 
-            // Listening comprehension: a picture saves its answer and marks itself.
+            // Listening comprehension: instruction and story, and a picture saves its answer and marks itself.
             const string CO = "FluidezNivelPalabraScript";
+            Tap(CO + ".BtnInstruccion", $"call {CO} onClickInstrucciones");
+            Tap(CO + ".BtnHistoria", $"call {CO} onClickAudioHistoria");
             foreach (var (side, shortSide) in new[] { ("Izquierda", "Izq"), ("Centro", "Cen"), ("Derecha", "Der") })
                 Tap($"{CO}.Btn{side}", $"call {CO} OnPress{side}SaveRespuestas", $"call {CO} selectedAnswer{shortSide}");
         }

@@ -21,8 +21,8 @@ namespace Game.Tests
         public void SentenceComprehensionGivesTheExampleItsFeedbackAndScoresTenSentences()
         {
             using var play = Pupil();
-            OpenSentences(play);
-            play.Run($"call {CLF}.Ejemplo.izquierda", $"call {CLF}.EjemploGO.Siguiente");
+            // The right option tapped during the instruction is not taken.
+            play.Run("call BotonCLF", $"call {CLF}.PrePantalla.Empezar", $"call {CLF}.Ejemplo.centro", "wait 1.5", $"call {CLF}.EjemploGO.Siguiente");
             Assert.True(play.Shown($"{CLF}.CorrecionTxT2"));
             play.Run($"call {CLF}.CorrecionTxT2.Continuar", $"call {CLF}.Ejemplo.centro", $"call {CLF}.EjemploGO.Siguiente");
             Assert.True(play.Shown($"{CLF}.CorrecionTxT1"));
@@ -126,7 +126,11 @@ namespace Game.Tests
         {
             using var play = Pupil();
             OpenListening(play);
+            play.Run($"call {CO}.BtnInstruccion");
+            Assert.Equal($"{CO}.audiosPreguntas.0", play.Playing);
             Listen(play, "Derecha");
+            play.Run($"call {CO}.BtnHistoria");
+            Assert.Equal($"{CO}.audioHistoria", play.Playing);
             play.Run($"call {CO}.Screen.Volver");
             Assert.False(play.Scene.Manager.CO);
             Assert.All(play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasComprensionOral, a => Assert.Equal("", a.respuestaCorrecta));

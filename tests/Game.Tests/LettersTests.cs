@@ -24,6 +24,10 @@ namespace Game.Tests
         {
             using var play = Pupil();
             OpenLetters(play);
+            play.Run($"call {CL}.botonAudioRetroalimentacion.Nombre");
+            Assert.Equal($"{CL}.audioEjemploNombre", play.Playing);
+            play.Run($"call {CL}.botonAudioRetroalimentacion.Sonido");
+            Assert.Equal($"{CL}.audioEjemploSonido", play.Playing);
             play.Run($"call {CL}.BotonNomCorrectoEJ", $"call {CL}.BotonSonIncorrectoEJ", $"call {CL}.Ejemplo.Confirmar");
             Assert.True(play.Shown($"{CL}.CorrecionTxT2"));
             play.Run($"call {CL}.CorrecionTxT2.Continuar");
@@ -88,6 +92,11 @@ namespace Game.Tests
             Assert.True(play.Shown($"{RG}.CorrecionTxT2"));
             play.Run($"call {RG}.CorrecionTxT2.Continuar");
             GraphemeExample(play);
+            // The right example gives back the instruction and the parrot, which now reads the question.
+            play.Run("wait 1.5", $"call {RG}.BotonInstruccion");
+            Assert.Equal($"{RG}.audioInstrucciones", play.Playing);
+            play.Run($"call {RG}.BotonLoro");
+            Assert.Equal($"{RG}.audiosPreguntas.0", play.Playing);
             for (int i = 0; i < 12; i++) Grapheme(play, i, i % 4 != 1);
 
             var manager = play.Scene.Manager;
@@ -108,8 +117,10 @@ namespace Game.Tests
             OpenGrapheme(play);
             GraphemeExample(play);
             play.Run($"call {RG}.PreguntasGO.Siguiente");
-            Grapheme(play, 0, true);
-            Assert.Equal("1", play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasReconocimientoGrafema[0].respuestaCorrecta);
+            // A second next in the pause answers nothing more.
+            play.Run($"call {RG}.Pregunta0.m", $"call {RG}.PreguntasGO.Siguiente", $"call {RG}.PreguntasGO.Siguiente", "wait 2");
+            Assert.Equal(("1", (string)null), (play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasReconocimientoGrafema[0].respuestaCorrecta,
+                play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasReconocimientoGrafema[1].respuestaCorrecta));
 
             play.Run($"call {RG}.Pregunta1.s", $"call {RG}.PreguntasGO.Siguiente", $"call {RG}.ActividadGO.Volver");
             Assert.False(play.Scene.Manager.RG);
@@ -169,11 +180,15 @@ namespace Game.Tests
         {
             using var play = Pupil();
             OpenNaming(play);
+            play.Run($"call {VD}.BotonInstruccion");
+            Assert.Equal($"{VD}.AudiosInstrucciones.0", play.Playing);
+            play.Run($"call {VD}.SkipButton", "wait 1.5");
+            Assert.Equal("colores", play.Scene.Find(VD).GetComponent<VelocidadDenominacion>().idActividad);
             Grid(play, 1);
             play.Run($"call {VD}.botonAtras");
             var manager = play.Scene.Manager;
             Assert.False(manager.VD);
-            Assert.Equal(0, manager.listaRespuestas.binding[0].RegistroPuntajeActividades.ErroresFigurasVelocidadDeDenominacion);
+            Assert.Equal(0, manager.listaRespuestas.binding[0].RegistroPuntajeActividades.ErroresColoresVelocidadDeDenominacion);
             Assert.False(play.Scene.Stopwatch.stopwatchActive);
 
             OpenNaming(play);

@@ -167,12 +167,24 @@ namespace Game.Tests
                 Assert.False(play.Shown("SilabaInicial.popUpBien"));
                 play.Run("call SilabaInicial.Actividad.Volver");
 
-                ComprehensionTests.OpenListening(play);
-                play.Run("call FluidezNivelPalabraScript.BtnDerecha", "call FluidezNivelPalabraScript.BtnDerecha");
+                // The pictures are on the questions' screen, not on the story's.
+                play.Run("call BotonCO", "call FluidezNivelPalabraScript.PrePantalla.Empezar", "wait 2", "call FluidezNivelPalabraScript.BtnIzquierda", "wait 8",
+                    "call FluidezNivelPalabraScript.BtnDerecha", "call FluidezNivelPalabraScript.BtnDerecha");
                 Assert.Equal("1", string.Concat(play.Scene.Manager.listaRespuestas.binding[0].ListaRespuestasComprensionOral.Select(a => a.respuestaCorrecta)));
+                play.Run("call FluidezNivelPalabraScript.Screen.Volver");
+
+                // Naming speed's error button is with the grid, not on an instruction page.
+                play.Run("call BotonVD", "call VelocidadDenominacion.PrePantalla.Empezar", "wait 1.5", "call VelocidadDenominacion.botonErrores");
+                Assert.Equal(0, play.Scene.Find("VelocidadDenominacion").GetComponent<VelocidadDenominacion>().ErroresObjetos);
+                play.Run("call VelocidadDenominacion.botonAtras");
+
+                // The three-option activities are entries of the map: gone with it.
+                play.FinishIncomplete();
+                play.Run("call SilabaInicial");
+                Assert.False(play.Shown("SilabaInicial.Actividad"));
             }
             finally { System.Console.SetOut(console); }
-            Assert.Equal(5, output.ToString().Split("does not respond").Length - 1);
+            Assert.Equal(8, output.ToString().Split("does not respond").Length - 1);
         }
 
         [Theory]
@@ -279,12 +291,19 @@ namespace Game.Tests
             using var play = new Play();
             play.SignIn();
             play.StartPupil("Segundo", "77", "Leo");
-            play.Run("call BackButton", "call BackButtonConfirm.Guardar", "call MainMenu.CerrarSesion");
+            play.Run("call BackButton", "call BackButtonConfirm.Guardar");
+            play.Restart();
+            play.Run("wait 1", "call MainMenu.CerrarSesion");
 
             Assert.True(play.Shown("ReanudarCerrarSesionGO"));
             Assert.True(play.Shown("MainMenu"));
             Assert.Equal("77", play.Scene.Login.ReanudarCerrarSesionAlumnoCodigo.text);
             Assert.Equal("Segundo Básico", play.Scene.Login.ReanudarCerrarSesionAlumnoTipoTest.text);
+
+            play.Run("call ReanudarCerrarSesionGO.Reanudar");
+            Assert.True(play.Shown("WorldMap"));
+            Assert.Equal("77", play.Scene.Manager.codigo);
+            Assert.False(play.Scene.Find("ReanudarCerrarSesionGO").activeSelf || play.Scene.Find("ReanudarGO").activeSelf);
         }
     }
 }

@@ -40,6 +40,8 @@ namespace Game.Tests
         public string Run(params string[] lines) => string.Concat(lines.Select(Scene.Run));
 
         public bool Shown(string name) => Scene.Find(name).activeInHierarchy;
+        /// <summary>The clip that is playing now, if any.</summary>
+        public string Playing => Scene.Audio.currentAudio.isPlaying ? Scene.Audio.currentAudio.name : null;
         public string File(string relative) => System.IO.File.ReadAllText(Path.Combine(Data, relative));
         public bool Exists(string relative) => System.IO.File.Exists(Path.Combine(Data, relative)) || Directory.Exists(Path.Combine(Data, relative));
         public string[] Uploads => Directory.GetFiles(Path.Combine(Data, "FilesToUpload")).Select(Path.GetFileName).ToArray();

@@ -98,7 +98,9 @@ namespace Game.Tests
             play.Run("call BotonFL", $"call {FL}.PrePantalla.Empezar", "wait 1.5", $"drag {FL}.PalabraDrag Cofre.Animales");
             Assert.True(play.Shown($"{FL}.CorrecionTxT2"));
             Assert.Equal("Inténtalo nuevamente, la palabra uva no es un animal.", play.Scene.Find(FL).GetComponent<FluidezDragDrop>().CorrecionTXT2Texto.text);
-            play.Run($"call {FL}.CorrecionTxT2.Continuar", $"drag {FL}.PalabraDrag Cofre.Comida");
+            play.Run($"call {FL}.CorrecionTxT2.Continuar", $"call {FL}.BotonInstruccion");
+            Assert.Equal($"{FL}.audiosInstruccion", play.Playing);
+            play.Run($"drag {FL}.PalabraDrag Cofre.Comida");
             Assert.True(play.Shown($"{FL}.CorrecionTxT1"));
             play.Run($"call {FL}.CorrecionTxT1.Continuar");
             for (int word = 1; word <= 33; word++)
