@@ -138,9 +138,10 @@ namespace Example
                     {
                         clf.PreguntasGO[i] = Page(clf, "Pregunta" + i, clf.PreguntasGO2, i == 0);
                         var sentence = SentenceOptions(clf.PreguntasGO[i], "Pregunta" + i, Sides[i % 3]);
-                        if (i == 0) clf.ButtonsScript = Reiniciar.CLFButtons = sentence[0];
+                        if (i != 0) continue;
+                        clf.ButtonsScript = Reiniciar.CLFButtons = sentence[0];
                         // Question 0's options, then the example's: startItem locks all six during the instruction.
-                        if (i == 0) clf.activityButtons = sentence.Select(o => o.Boton).Concat(clf.EJButtons).ToArray();
+                        clf.activityButtons = sentence.Select(o => o.Boton).Concat(clf.EJButtons).ToArray();
                     }
                     Fill(clf, clf.ActividadGO);
                     (clf.inEjemplo, clf.Responder, clf.PuntajeDescontado) = (true, true, 10);

@@ -176,7 +176,7 @@ namespace Example
 
             // Activities, each on its own hidden object; the three-option ones are entries of the map.
             foreach (var (type, _) in Activities)
-                typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(Obj(type.Name, ResetPrefix.ContainsKey(type.Name) ? WorldMap : null, false), null);
+                typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(Obj(type.Name, ResetPrefix.ContainsKey(type.Name) ? WorldMap : null, active: false), null);
             foreach (var (type, code) in Activities)
             {
                 var script = Objects[type.Name].GetComponents<Component>().First(c => c.GetType() == type);

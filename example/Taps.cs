@@ -52,8 +52,9 @@ namespace Example
             for (int curso = 0; curso < 6; curso++) Tap("Personalizado" + curso, $"call Personalizado{curso} setCursoPersonalizado");
             Tap("BotonesCursoPersonalizado.Comenzar", "call Manager startFormularioPersonalizado");
             Tap("BotonesCursoPersonalizado.Cancelar", "call Manager notReadyToStart");
-            Tap("ReanudarGO.Reanudar", "call Login ReanudarTest", "call Manager ReanudarTest", "call ReanudarGO SetActive False");
-            Tap("ReanudarCerrarSesionGO.Reanudar", "call Login ReanudarTest", "call Manager ReanudarTest", "call ReanudarCerrarSesionGO SetActive False", "call ReanudarGO SetActive False");
+            string[] resume = { "call Login ReanudarTest", "call Manager ReanudarTest", "call ReanudarGO SetActive False" };
+            Tap("ReanudarGO.Reanudar", resume);
+            Tap("ReanudarCerrarSesionGO.Reanudar", resume.Append("call ReanudarCerrarSesionGO SetActive False").ToArray());
             Tap("MainMenu.CerrarSesion", "call Manager checkIncompleteTestCerrarSesion");
             Tap("Formulario.Continuar", "call Login checkCamposObligatorios");
 
