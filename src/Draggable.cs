@@ -34,8 +34,8 @@ public class Draggable : MonoBehaviour
         {
             ColliderDistance2D colliderDistance = other.Distance(_collider);
             Vector3 distance = new Vector3(colliderDistance.normal.x, colliderDistance.normal.y) *colliderDistance.distance;
-            // Sets position to the offset vector itself, not to current position plus the offset.
-            transform.position = distance;
+            // Moves the piece by the offset from where it is.
+            transform.position += distance;
         }
 
         // collidedInfo holds the lowercase name of the target under the piece; exit resets it to

@@ -124,9 +124,10 @@ namespace UnityEngine
     {
         public Vector2 size = new Vector2(1, 1);
 
+        /// <summary>The normal points from the other collider to this one: moving the other by normal times distance makes the two touch.</summary>
         public ColliderDistance2D Distance(Collider2D other)
         {
-            Vector3 d = other.transform.position - transform.position;
+            Vector3 d = transform.position - other.transform.position;
             float len = (float)Math.Sqrt(d.x * d.x + d.y * d.y);
             float gap = len - (size.x + other.size.x) / 2;
             return new ColliderDistance2D { normal = len == 0 ? new Vector2(1, 0) : new Vector2(d.x / len, d.y / len), distance = gap };

@@ -166,7 +166,8 @@ namespace Game.Tests
             play.Run("wait 0.1", $"drag OtraPieza {FL}.PalabraDrag");
 
             Assert.Equal((0f, -100f), (play.Scene.Find($"{FL}.PalabraDrag").transform.position.x, play.Scene.Find($"{FL}.PalabraDrag").transform.position.y));
-            Assert.NotEqual((0f, -100f), (other.transform.position.x, other.transform.position.y));
+            // Nudged from where it lay until the two just touch.
+            Assert.Equal(0f, other.GetComponent<Collider2D>().Distance(play.Scene.Find($"{FL}.PalabraDrag").GetComponent<Collider2D>()).distance, 3);
         }
     }
 }
