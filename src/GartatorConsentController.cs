@@ -68,8 +68,8 @@ public class GartatorConsentController : MonoBehaviour
     public void OpenScrollablePanel(int id)
     {
         _scrollableInfoPanel.SetActive(true); //show panel
-        // A vertical normalized position of 0 is the bottom of the scroll range.
-        _scrollRect.verticalNormalizedPosition = 0f; // Reset the ScrollRect position before the canvas refreshes
+        // A vertical normalized position of 1 is the top of the scroll range.
+        _scrollRect.verticalNormalizedPosition = 1f; // Reset the ScrollRect position before the canvas refreshes
         // Ids other than 0 and 1 show the panel with no text. Opening one text does not hide the
         // other, so CloseScrollablePanel is needed between opens.
         switch (id) // terms of services

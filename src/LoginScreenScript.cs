@@ -453,8 +453,8 @@ public class LoginScreenScript : MonoBehaviour
         }
 
         // A TemporalFiles folder means a test can be resumed. Its data is read from the user file,
-        // so this throws if the folder exists without that file.
-        if (info.Exists)
+        // so without that file (the session was closed) nothing is offered.
+        if (info.Exists && File.Exists(Application.persistentDataPath + "/ABCEDETIUserSavedData.json"))
         {
             
             ReanudarGO.SetActive(true);

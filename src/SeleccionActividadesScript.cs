@@ -363,12 +363,17 @@ public class SeleccionActividadesScript : MonoBehaviour
     }
 
     /// <summary>
-    /// A set flag disables the Button component itself, so it cannot be clicked whatever
-    /// interactable says. A clear flag enables it again. interactable is not touched here, so it
-    /// keeps the value disableButtonsMap left.
+    /// Gives back the interactable that disableButtonsMap took. A set flag disables the Button
+    /// component itself, so it cannot be clicked whatever interactable says. A clear flag enables
+    /// it again.
     /// </summary>
     public void EnableButtonsMap()
     {
+        foreach (BotonesMapa boton in BotonesMapa)
+        {
+            boton.BotonMapa.interactable = true;
+        }
+
         if(Manager.CF)
         {
             BotonesMapa[0].BotonMapa.enabled = false;

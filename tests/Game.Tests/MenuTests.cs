@@ -25,8 +25,12 @@ namespace Game.Tests
             play.Run("click ConsentText 12");
             Assert.True(play.Shown("TermsOfServicesText"));
             Assert.False(play.Shown("PrivacyPolicyText"));
+            // Read half-way, closed and opened again: the text starts at its top.
+            var scroll = play.Scene.Find("ScrollableInfoPanel").GetComponent<UnityEngine.UI.ScrollRect>();
+            scroll.verticalNormalizedPosition = 0.4f;
             play.Run("call ScrollableInfoPanel.Cerrar", "click ConsentText 40");
             Assert.True(play.Shown("PrivacyPolicyText"));
+            Assert.Equal(1f, scroll.verticalNormalizedPosition);
             Assert.False(play.Shown("TermsOfServicesText"));
             play.Run("call ScrollableInfoPanel.Cerrar", "click ConsentText 3");
             Assert.False(play.Shown("ScrollableInfoPanel"));
@@ -157,6 +161,13 @@ namespace Game.Tests
             try
             {
                 using var play = Play.Pupil("Kinder", "90", "Ana");
+                // Locked by disableButtonsMap, the pending activities answer again after EnableButtonsMap.
+                play.Run("call Seleccion disableButtonsMap", "call BotonRG");
+                Assert.False(play.Shown("ReconocimientoGrafema.ActividadGO"));
+                play.Run("call Seleccion EnableButtonsMap", "call BotonRG");
+                Assert.True(play.Shown("ReconocimientoGrafema.ActividadGO"));
+                play.Run("call ReconocimientoGrafema.ActividadGO.Volver");
+
                 play.Run("call BotonCLF");
                 Assert.False(play.Shown("ComprensionLectoraFrases.ActividadGO"));
 
@@ -184,7 +195,7 @@ namespace Game.Tests
                 Assert.False(play.Shown("SilabaInicial.Actividad"));
             }
             finally { System.Console.SetOut(console); }
-            Assert.Equal(8, output.ToString().Split("does not respond").Length - 1);
+            Assert.Equal(9, output.ToString().Split("does not respond").Length - 1);
         }
 
         [Theory]

@@ -100,6 +100,8 @@ namespace Game.Tests
             using var play = new Play();
             play.SignIn(Play.Teacher, Play.TeacherPassword);
             play.Run("toggle AcceptToggle on", "call GartatorConsent.Continuar");
+            play.StartPupil("Kinder", "5", "Ana");
+            play.Run("call BackButton", "call BackButtonConfirm.Guardar");
             // A "gartator" account whose email the researcher check accepts no longer matches its platform.
             PlayerPrefs.SetString("platform", "zentavel");
             play.Restart();
@@ -108,6 +110,13 @@ namespace Game.Tests
             Assert.True(play.Shown("LoginScreen"));
             Assert.False(play.Shown("MainMenu"));
             Assert.False(play.Exists("ABCEDETIUserSavedData.json"));
+
+            // Started again with the saved test but no signed-in user: no resume is offered, and files to upload are found.
+            File.WriteAllText(Path.Combine(play.Data, "FilesToUpload", "respuestasAlumno_1_Ana_20260101000000.json"), "{}");
+            play.Restart();
+            Assert.True(play.Shown("LoginScreen"));
+            Assert.False(play.Shown("ReanudarGO"));
+            Assert.True(play.Shown("SyncButton"));
         }
     }
 }
