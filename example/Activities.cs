@@ -190,6 +190,8 @@ namespace Example
                     Set(script, "Actividad" + name, ThreeOptions(script, intro, out var hidden));
                     Set(Reiniciar, reset + "DesactivarGO", hidden);
                     Set(script, "textosPreguntas", Numbered("pregunta ", 7));
+                    // The six scored items' deduction starts where their reset puts it.
+                    Set(script, "PuntajeDescontado", 6);
                     break;
             }
         }

@@ -4,7 +4,7 @@ using TMPro;
 
 /// <summary>
 /// Drum-tapping syllable activity. Item 0 is the practice item with feedback pop-ups, and items 1
-/// to 7 are scored and timed.
+/// to 6 are scored and timed.
 /// </summary>
 public class SegmentacionSilabica : MonoBehaviour
 {   
@@ -13,8 +13,8 @@ public class SegmentacionSilabica : MonoBehaviour
     public AudioLogic audioManager; // Logico para audios //
 
     /// <summary>
-    /// 0 is the practice item and 1 to 7 are scored items. Answers for item n are stored at index n
-    /// - 1.
+    /// 0 is the practice item and 1 to 6 are scored items; 7 means all are answered. Answers for
+    /// item n are stored at index n - 1.
     /// </summary>
     public int currentPregunta;
     public int contadorSilabas;

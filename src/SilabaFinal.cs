@@ -247,6 +247,12 @@ public class SilabaFinal : MonoBehaviour
     /// </summary>
     public void checkCorrecta()
     {
+        // A scored item is graded only once an option is chosen for it; cambioSiguientePregunta
+        // clears isSelected when it moves on, and advances only while it is set.
+        if (preguntaActual >= 1 && !isSelected)
+        {
+            return;
+        }
 
         switch (preguntaActual)
         {

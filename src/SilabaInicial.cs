@@ -244,6 +244,12 @@ public class SilabaInicial : MonoBehaviour
 
     public void checkCorrecta()
     {
+        // A scored item is graded only once an option is chosen for it; cambioSiguientePregunta
+        // clears isSelected when it moves on, and advances only while it is set.
+        if (preguntaActual >= 1 && isSelected == false)
+        {
+            return;
+        }
 
         // Each case is handled the same way; only item 0 differs because it shows feedback popups
         // and records nothing.

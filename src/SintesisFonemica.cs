@@ -266,6 +266,12 @@ public class SintesisFonemica : MonoBehaviour
     /// </summary>
     public void checkCorrecta()
     {
+        // A scored item is graded only once an option is chosen for it; cambioSiguientePregunta
+        // clears isSelected when it moves on, and advances only while it is set.
+        if (preguntaActual >= 1 && isSelected == false)
+        {
+            return;
+        }
         switch (preguntaActual)
         {
             case 0:

@@ -209,6 +209,12 @@ public class SonidoFinal : MonoBehaviour
     }
     public void checkCorrecta()
     {
+        // A scored item is graded only once an option is chosen for it; cambioSiguientePregunta
+        // clears isSelected when it moves on, and advances only while it is set.
+        if (this.preguntaActual >= 1 && !this.isSelected)
+        {
+            return;
+        }
         switch (this.preguntaActual)
         {
 

@@ -27,8 +27,9 @@ public class SonidoInicial : MonoBehaviour
     public string[] respuestasCorrectas;
     public int puntajeRespuestas;
     /// <summary>
-    /// Decremented once per scored confirm, because isSelected is still true at that point. EndItem
-    /// subtracts it, so after six confirms with four right the stored score is 4 - (-6) = 10.
+    /// Starts at 6 and is decremented once per scored confirm, because isSelected is still true at
+    /// that point. EndItem subtracts it, so after six confirms with four right the stored score is
+    /// 4 - 0 = 4.
     /// </summary>
     public int PuntajeDescontado;
     [Header("Botones")]
@@ -225,6 +226,12 @@ public class SonidoInicial : MonoBehaviour
     /// </summary>
     public void checkCorrecta()
     {
+        // A scored item is graded only once an option is chosen for it; cambioSiguientePregunta
+        // clears isSelected when it moves on, and advances only while it is set.
+        if (preguntaActual >= 1 && !isSelected)
+        {
+            return;
+        }
         switch (preguntaActual)
         {
             // Any preguntaActual outside 0 to 6 is ignored.
@@ -301,8 +308,8 @@ public class SonidoInicial : MonoBehaviour
                 // Waits for the confirmation clip plus 0.5 s before advancing. A clip of 1.2 s
                 // gives 1.7 s.
                 TiempoEspera = audioManager.currentAudio.clip.length;
-                // Only the choice and instruction buttons are disabled here. Confirm stays
-                // interactable until StartItem runs.
+                // The choice, instruction and confirm buttons are disabled here until the next
+                // item's StartItem chain unlocks them.
                 DisableButtons();
                 tareas.Nueva(TiempoEspera + 0.5f, cambioSiguientePregunta);
                 break;

@@ -30,13 +30,13 @@ namespace Game.Tests
 
         internal static void Choose(Play play, string activity, string side) => play.Run($"call {activity}.Boton{side}", $"call {activity}.BotonConfirmar");
 
-        /// <summary>The example answered right, its popup closed, then items 1 to 6 with the given right (true) or wrong answers.</summary>
+        /// <summary>The example answered right, its popup closed, then items 1 on with the given right (true) or wrong answers.</summary>
         internal static void PlayThree(Play play, string activity, params bool[] right)
         {
             OpenThree(play, activity);
             Choose(play, activity, Key[0]);
             play.Run($"call {activity}.popUpBien.Continuar", "wait 10");
-            for (int i = 1; i <= 6; i++)
+            for (int i = 1; i <= right.Length; i++)
             {
                 Choose(play, activity, right[i - 1] ? Key[i] : Key[i] == "Centro" ? "Izquierda" : "Centro");
                 play.Run("wait 10");
@@ -167,8 +167,12 @@ namespace Game.Tests
             play.Run($"call {activity}.popUpBien.Continuar", "wait 10");
             Choose(play, activity, Key[1]);
             play.Run($"call {activity}.BotonConfirmar", "wait 10");
+            // Confirmed with no option chosen on the new item: nothing is graded and the item stays answerable.
+            play.Run($"call {activity}.BotonConfirmar", "wait 10");
+            Choose(play, activity, Key[2]);
+            play.Run("wait 10");
             var script = play.Scene.Find(activity).GetComponents<UnityEngine.MonoBehaviour>().Single(c => c.GetType().Name == activity);
-            Assert.Equal((2, 1), ((int)script.GetType().GetField("preguntaActual").GetValue(script), (int)script.GetType().GetField("puntajeRespuestas").GetValue(script)));
+            Assert.Equal((3, 2), ((int)script.GetType().GetField("preguntaActual").GetValue(script), (int)script.GetType().GetField("puntajeRespuestas").GetValue(script)));
             play.Run($"call {activity}.Actividad.{leave}");
 
             var list = (System.Collections.IEnumerable)typeof(item).GetField("ListaRespuestas" + activity).GetValue(play.Scene.Manager.listaRespuestas.binding[0]);

@@ -151,11 +151,16 @@ namespace Game.Tests
             Assert.True(play.Shown("ReanudarGO"));
             play.Run("call ReanudarGO.Reanudar");
             Assert.False(play.Shown("TerminarTestButton"));
+            // Initial sound, done before the restart, played again and left right after its last answer.
+            play.Run("call SonidoInicial SetActive True");
+            P.PlayThree(play, "SonidoInicial", P.Mixed.Take(5).ToArray());
+            P.Choose(play, "SonidoInicial", P.Key[6]);
+            play.Run("call SonidoInicial.Actividad.Terminar");
             PlayAll(play, Grapheme, NamingSpeed, Letters);
 
             var data = FinishAndSync(play);
             Assert.Equal(("K-703", "Eva", 9), (data.code, data.name, data.assesment.binding[0].RegistroPuntajeActividades.ComprensionOralPuntaje));
-            Assert.Equal(4, data.assesment.binding[0].RegistroPuntajeActividades.SintesisFonemicaPuntaje);
+            Assert.Equal((4, 4), (data.assesment.binding[0].RegistroPuntajeActividades.SonidoInicialPuntaje, data.assesment.binding[0].RegistroPuntajeActividades.SintesisFonemicaPuntaje));
         }
     }
 }
