@@ -47,6 +47,7 @@ public class WebRequestManager : MonoBehaviour
         yield return postRequest.SendWebRequest();
 
         callback.Invoke(postRequest.result);
+        postRequest.Dispose();
     }
 
     /// <summary>
@@ -71,6 +72,7 @@ public class WebRequestManager : MonoBehaviour
         {
             StartCoroutine(RequestTokenAndUser(email, password, deviceName, _gartatorUrl + _requestToken_Endpoint, _gartatorUrl + _getUser_Endpoint, callback));
         }
+        postRequest.Dispose();
     }
     /// <summary>
     /// Requests a token, then fetches the user with it; the callback is invoked exactly once on
@@ -99,6 +101,7 @@ public class WebRequestManager : MonoBehaviour
 
         // The whole response body is used as the token verbatim, with no JSON parsing.
         string token = postTokenRequest.downloadHandler.text;
+        postTokenRequest.Dispose();
 
         // If the request went correctly, then it looks for the name of the user who's email was introduced
         UnityWebRequest getUserRequest = CreateRequest(getUserUrl, RequestType.GET);
