@@ -115,7 +115,7 @@ namespace Game.Tests
             File.WriteAllText(Path.Combine(play.Data, "FilesToUpload", "respuestasAlumno_1_Ana_20260101000000.json"), "{}");
             play.Restart();
             Assert.True(play.Shown("LoginScreen"));
-            Assert.False(play.Shown("ReanudarGO"));
+            Assert.False(play.Scene.Find("ReanudarGO").activeSelf);
             Assert.True(play.Shown("SyncButton"));
         }
     }
