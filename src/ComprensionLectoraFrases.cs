@@ -172,8 +172,7 @@ public class ComprensionLectoraFrases : MonoBehaviour
             ActivityTime = StopwatchScript.currentTime;
 
             // Seconds are stored as whole milliseconds, for example 12.3456 s becomes "12346".
-            float ActivityTimef = ActivityTime * 1000;
-            ActivityTimeString = ActivityTimef.ToString("F0");
+            ActivityTimeString = (ActivityTime * 1000).ToString("F0");
 
             StopwatchScript.currentTime = 0;
 

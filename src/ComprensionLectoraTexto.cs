@@ -129,8 +129,7 @@ public class ComprensionLectoraTexto : MonoBehaviour
 
             ActivityTime = StopwatchScript.currentTime;
 
-            float ActivityTimef = ActivityTime * 1000;
-            ActivityTimeString = ActivityTimef.ToString("F0");
+            ActivityTimeString = (ActivityTime * 1000).ToString("F0");
 
             StopwatchScript.currentTime = 0;
 
@@ -216,8 +215,7 @@ public class ComprensionLectoraTexto : MonoBehaviour
         TextReadingTime = StopwatchScript.currentTime;
 
         
-        float TextReadingTimef = TextReadingTime * 1000;
-        TextReadingTimeString = TextReadingTimef.ToString("F0");
+        TextReadingTimeString = (TextReadingTime * 1000).ToString("F0");
         
 
         StopwatchScript.currentTime = 0;
@@ -272,8 +270,7 @@ public class ComprensionLectoraTexto : MonoBehaviour
         // The elapsed time is computed here but only discarded. ErraseData wipes the stored times.
         ActivityTime = StopwatchScript.currentTime;
 
-        float ActivityTimef = ActivityTime * 1000;
-        ActivityTimeString = ActivityTimef.ToString("F0");
+        ActivityTimeString = (ActivityTime * 1000).ToString("F0");
 
         StopwatchScript.currentTime = 0;
 

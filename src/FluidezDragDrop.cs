@@ -110,8 +110,7 @@ public class FluidezDragDrop : MonoBehaviour
         }
         // Converts the per-word time to whole milliseconds as text. For example, 1.2345 s becomes
         // 1234.5, which is shown as "1235" with F0 rounding.
-        float AuxTimer1 = (float)(this.tiempoRespuestaPalabra*1000);
-        this.tiempoRespuestaPalabraString = AuxTimer1.ToString("F0");
+        this.tiempoRespuestaPalabraString = (this.tiempoRespuestaPalabra*1000).ToString("F0");
     }
     /// <summary>
     /// Leaving the practice advances PalabraActual from 0 to 1, which shows the first scored word.
@@ -602,8 +601,7 @@ public class FluidezDragDrop : MonoBehaviour
         // The remaining countdown has to be read before the reset to 180 below. For example, 95.5
         // s remaining is saved as "95500" ms.
         this.TextReadingTime = this.StopwatchScript.currentTimeCountdown;
-        float AuxTimer1 = (float)(this.TextReadingTime*1000);
-        this.TextReadingTimeString = AuxTimer1.ToString("F0");
+        this.TextReadingTimeString = (this.TextReadingTime*1000).ToString("F0");
         this.StopwatchScript.currentTimeCountdown = 180f;
         //Guardar en BINDING
         this.Manager.listaRespuestas.binding[0].RegistroTiempoActividades.EficaciaLectoraTiempo = this.TextReadingTimeString;

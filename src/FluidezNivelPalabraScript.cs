@@ -779,8 +779,7 @@ public class FluidezNivelPalabraScript : MonoBehaviour
         ActivityTime = StopwatchScript.currentTime;
         // Multiplies by 1000 and keeps no decimals. Example: a currentTime of 12.345 gives
         // "12345".
-        float timeInSeconds = ActivityTime * 1000;
-        ActivityTimeString = timeInSeconds.ToString("F0");
+        ActivityTimeString = (ActivityTime * 1000).ToString("F0");
         StopwatchScript.currentTime = 0;
 
         managerRespuestas.TestTotalTime += ActivityTime;

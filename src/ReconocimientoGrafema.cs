@@ -171,8 +171,7 @@ public class ReconocimientoGrafema : MonoBehaviour
                 ActivityTime = StopwatchScript.currentTime;
                 // The stopwatch reports seconds and is stored as whole milliseconds, for example
                 // 12.3456 s becomes "12346".
-                float timeValue = ActivityTime * 1000;
-                ActivityTimeString = timeValue.ToString("F0");
+                ActivityTimeString = (ActivityTime * 1000).ToString("F0");
                 // Reset after the value is copied, so the next run starts from zero.
                 StopwatchScript.currentTime = 0;
                 // Adds to the test total before UpdateTime refreshes it.

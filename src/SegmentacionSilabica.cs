@@ -138,8 +138,7 @@ public class SegmentacionSilabica : MonoBehaviour
             StopwatchScript.StopStopwatch();
             ActivityTime = StopwatchScript.currentTime;
             // The stored time is whole milliseconds. For example, 12.3456 s becomes "12346".
-            float timeMilliseconds = ActivityTime * 1000;
-            ActivityTimeString = timeMilliseconds.ToString("F0");
+            ActivityTimeString = (ActivityTime * 1000).ToString("F0");
             StopwatchScript.currentTime = 0;
             Manager.TestTotalTime = Manager.TestTotalTime + ActivityTime;
             Manager.UpdateTime();

@@ -200,8 +200,7 @@ public class SintesisFonemica : MonoBehaviour
                 ActivityTime = StopwatchScript.currentTime;
                 // Converts the stopwatch seconds to whole milliseconds for the record. For
                 // example, 12.3456 s becomes 12345.6 and is stored as "12346".
-                float milliseconds = ActivityTime * 1000;
-                ActivityTimeString = milliseconds.ToString("F0");
+                ActivityTimeString = (ActivityTime * 1000).ToString("F0");
                 // The stopwatch time is reset after being read so the next run starts from zero.
                 StopwatchScript.currentTime = 0;
 

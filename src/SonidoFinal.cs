@@ -161,8 +161,7 @@ public class SonidoFinal : MonoBehaviour
                 ActivityTime = StopwatchScript.currentTime;
                 // The elapsed time is stored in milliseconds with no decimals. For example,
                 // 42.3456 s becomes "42346".
-                float StopWatchTime = ActivityTime * 1000;
-                ActivityTimeString = StopWatchTime.ToString("F0");
+                ActivityTimeString = (ActivityTime * 1000).ToString("F0");
                 StopwatchScript.currentTime = 0;
                 // The total test time is kept in seconds, while this activity's record holds the
                 // millisecond string.
