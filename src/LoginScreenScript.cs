@@ -190,17 +190,14 @@ public class LoginScreenScript : MonoBehaviour
         
         foreach (string file in filesToUpload)
         {
-            string curFile = file;
-            string jsonUpload = File.ReadAllText(Application.persistentDataPath + "/FilesToUpload/" + curFile);
-            fileLocation = Application.persistentDataPath + "/FilesToUpload/" + curFile;
+            string jsonUpload = File.ReadAllText(Application.persistentDataPath + "/FilesToUpload/" + file);
+            fileLocation = Application.persistentDataPath + "/FilesToUpload/" + file;
             print(jsonUpload);
             // PostWwwForm fills in a form body, but the upload handler is replaced, so the raw
             // UTF-8 JSON is what gets sent.
             var www = UnityWebRequest.PostWwwForm(urlToSync,jsonUpload);
             var dataToUpload = Encoding.UTF8.GetBytes(jsonUpload);
-            www.uploadHandler = (UploadHandler)new UploadHandlerRaw(dataToUpload);
-            UploadHandlerRaw uH = new UploadHandlerRaw(dataToUpload);
-            www.uploadHandler = uH;
+            www.uploadHandler = new UploadHandlerRaw(dataToUpload);
             www.downloadHandler = new DownloadHandlerBuffer();
             www.SetRequestHeader("Authorization", "Bearer " + idToken);
             yield return www.SendWebRequest();

@@ -62,7 +62,7 @@ public class WebRequestManager : MonoBehaviour
         yield return postRequest.SendWebRequest();
 
         //Will request a token based off the owner of the email
-        if ((postRequest.result == UnityWebRequest.Result.Success))
+        if (postRequest.result == UnityWebRequest.Result.Success)
         {
             // Token and user lookup run as a separate coroutine, so this method ends before the
             // callback fires.
