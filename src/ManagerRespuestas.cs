@@ -299,17 +299,17 @@ public class ManagerRespuestas : MonoBehaviour
         // from overwriting each other.
         string date = DateTime.Now.ToString("yyyyMMddHHmmss");
 
-        string asString = PlatformChecker.GetDeviceType();
-        DatatoSave session = new DatatoSave(codigo, nombre, fechaTest, testID, asString, listaRespuestas);
+        string deviceType = PlatformChecker.GetDeviceType();
+        DatatoSave session = new DatatoSave(codigo, nombre, fechaTest, testID, deviceType, listaRespuestas);
         // Only ASCII letters and digits survive, so accented names lose those letters; "José
         // Ñuñez" becomes "JosuCez".
-        string specialchardate = RemoveSpecialChars(codigo);
-        string specialcharest = RemoveSpecialChars(nombre);
-        string save = "respuestasAlumno_" + specialchardate + "_" + specialcharest + "_" + date + ".json";
-        string jsonpath = JsonUtility.ToJson(session);
+        string cleanCode = RemoveSpecialChars(codigo);
+        string cleanName = RemoveSpecialChars(nombre);
+        string save = "respuestasAlumno_" + cleanCode + "_" + cleanName + "_" + date + ".json";
+        string json = JsonUtility.ToJson(session);
         // The FilesToUpload folder is not created here and must already exist, or the write
         // throws.
-        File.WriteAllText(Application.persistentDataPath + "/FilesToUpload/" + save, jsonpath);
+        File.WriteAllText(Application.persistentDataPath + "/FilesToUpload/" + save, json);
 
         Debug.Log("SAVED DATA");
     }
@@ -327,18 +327,18 @@ public class ManagerRespuestas : MonoBehaviour
     {
         if (inDemo== false)
         {
-            DirectoryInfo firstInfo = new DirectoryInfo(Path.Combine(Application.persistentDataPath + "/TemporalFiles"));
-            if (!firstInfo.Exists)
+            DirectoryInfo temporalFolder = new DirectoryInfo(Path.Combine(Application.persistentDataPath + "/TemporalFiles"));
+            if (!temporalFolder.Exists)
             {
                 Directory.CreateDirectory(Path.Combine(Application.persistentDataPath + "/TemporalFiles"));
             }
-            string DTypeAsString = PlatformChecker.GetDeviceType();
-            DatatoSave session = new DatatoSave(codigo, nombre, fechaTest, testID, DTypeAsString, listaRespuestas);
+            string deviceType = PlatformChecker.GetDeviceType();
+            DatatoSave session = new DatatoSave(codigo, nombre, fechaTest, testID, deviceType, listaRespuestas);
             string save = "TemporalData.json";
-            string jsonpath = JsonUtility.ToJson(session);
+            string json = JsonUtility.ToJson(session);
             // One fixed file name means only a single unfinished session can exist at a time; each
             // save overwrites it.
-            File.WriteAllText(Application.persistentDataPath + "/TemporalFiles/" + save, jsonpath);
+            File.WriteAllText(Application.persistentDataPath + "/TemporalFiles/" + save, json);
 
             Debug.Log("SAVED DATA TEMPORAL");
         }
@@ -350,10 +350,9 @@ public class ManagerRespuestas : MonoBehaviour
     /// </summary>
     public  void LoadSessionTemporal()
     {
-        DirectoryInfo firstInfo = new DirectoryInfo(Path.Combine(Application.persistentDataPath + "/TemporalFiles"));
         string save = "TemporalData.json";
-        string jsonpath = File.ReadAllText(Application.persistentDataPath + "/TemporalFiles/" + save);
-        DatatoSave data = JsonUtility.FromJson<DatatoSave>(jsonpath);
+        string json = File.ReadAllText(Application.persistentDataPath + "/TemporalFiles/" + save);
+        DatatoSave data = JsonUtility.FromJson<DatatoSave>(json);
         codigo = data.code;
         nombre = data.name;
         fechaTest = data.date;
@@ -363,7 +362,7 @@ public class ManagerRespuestas : MonoBehaviour
     }
     public void DeleteSessionTemporal()
     {
-        DirectoryInfo firstInfo = new DirectoryInfo(Path.Combine(Application.persistentDataPath + "/TemporalFiles"));
+        DirectoryInfo temporalFolder = new DirectoryInfo(Path.Combine(Application.persistentDataPath + "/TemporalFiles"));
         string save = "TemporalData.json";
 
         if (File.Exists(Application.persistentDataPath + "/TemporalFiles/" + save))
@@ -371,11 +370,11 @@ public class ManagerRespuestas : MonoBehaviour
             File.Delete(Application.persistentDataPath + "/TemporalFiles/" + save);
         }
 
-        if (firstInfo.Exists)
+        if (temporalFolder.Exists)
         {
             // DirectoryInfo.Delete without recursion fails if any other file remains in the
             // folder.
-            firstInfo.Delete();
+            temporalFolder.Delete();
         }
 
     }
@@ -482,23 +481,21 @@ public class ManagerRespuestas : MonoBehaviour
 
     public void checkIncompleteTestporCurso()
     {
-        DirectoryInfo firstInfo = new DirectoryInfo(Path.Combine(Application.persistentDataPath + "/TemporalFiles/"));
+        DirectoryInfo temporalFolder = new DirectoryInfo(Path.Combine(Application.persistentDataPath + "/TemporalFiles/"));
         // The temporary folder's presence alone marks an unfinished session; the saved user file
         // must then exist or reading it throws.
-        if (firstInfo.Exists)
+        if (temporalFolder.Exists)
         {
             LoginScript.ReanudarGO.SetActive(true);
             BotonesCursoGO.SetActive(false);
-            UserSavedData UserData= new UserSavedData();
             string userSaveDatajson = File.ReadAllText(Application.persistentDataPath + "/ABCEDETIUserSavedData.json");
-             UserData = JsonUtility.FromJson<UserSavedData>
-            (userSaveDatajson);
+            UserSavedData UserData = JsonUtility.FromJson<UserSavedData>(userSaveDatajson);
             LoginScript.ReanudarAlumnoTipoTest.text = UserData.ModoTest;
             LoginScript.ReanudarAlumnoCodigo.text= UserData.codigo;
             // Restoring the mode here lets ReanudarTest pick the matching course layout.
             ModoClase = UserData.ModoTest;
         }
-        else if (!firstInfo.Exists)
+        else if (!temporalFolder.Exists)
         {
             LoginScript.ReanudarGO.SetActive(false);
             BotonesCursoGO.SetActive(true);
@@ -583,19 +580,17 @@ public class ManagerRespuestas : MonoBehaviour
 
     public void checkIncompleteTestPersonalizado()
     {
-        DirectoryInfo firstInfo = new DirectoryInfo(Path.Combine(Application.persistentDataPath + "/TemporalFiles/"));
-        if (firstInfo.Exists)
+        DirectoryInfo temporalFolder = new DirectoryInfo(Path.Combine(Application.persistentDataPath + "/TemporalFiles/"));
+        if (temporalFolder.Exists)
         {
             LoginScript.ReanudarGO.SetActive(true);
-            UserSavedData UserData = new UserSavedData();
             string userSaveDatajson = File.ReadAllText(Application.persistentDataPath + "/ABCEDETIUserSavedData.json");
-            UserData = JsonUtility.FromJson<UserSavedData>
-           (userSaveDatajson);
+            UserSavedData UserData = JsonUtility.FromJson<UserSavedData>(userSaveDatajson);
             LoginScript.ReanudarAlumnoTipoTest.text = UserData.ModoTest;
             LoginScript.ReanudarAlumnoCodigo.text = UserData.codigo;
             ModoClase = UserData.ModoTest;
         }
-        else if (!firstInfo.Exists)
+        else if (!temporalFolder.Exists)
         {
             LoginScript.ReanudarGO.SetActive(false);
             BotonesCursoPersonalizadoGO.SetActive(true);
@@ -632,21 +627,19 @@ public class ManagerRespuestas : MonoBehaviour
 
     public void checkIncompleteTestCerrarSesion()
     {
-        DirectoryInfo firstInfo = new DirectoryInfo(Path.Combine(Application.persistentDataPath + "/TemporalFiles/"));
+        DirectoryInfo temporalFolder = new DirectoryInfo(Path.Combine(Application.persistentDataPath + "/TemporalFiles/"));
         // Sign-out is held back while an unfinished session exists so the researcher can decide to
         // resume it first.
-        if (firstInfo.Exists)
+        if (temporalFolder.Exists)
         {
             LoginScript.ReanudarCerrarSesionGO.SetActive(true);
-            UserSavedData UserData = new UserSavedData();
             string userSaveDatajson = File.ReadAllText(Application.persistentDataPath + "/ABCEDETIUserSavedData.json");
-            UserData = JsonUtility.FromJson<UserSavedData>
-           (userSaveDatajson);
+            UserSavedData UserData = JsonUtility.FromJson<UserSavedData>(userSaveDatajson);
             LoginScript.ReanudarCerrarSesionAlumnoCodigo.text = UserData.codigo;
             ModoClase = UserData.ModoTest;
             LoginScript.ReanudarCerrarSesionAlumnoTipoTest.text = ModoClase;
         }
-        else if (!firstInfo.Exists)
+        else if (!temporalFolder.Exists)
         {
             LoginScript.CloseSession();
             LoginScript.ReanudarCerrarSesionGO.SetActive(false);

@@ -13,9 +13,9 @@ public class WriteFileManager : MonoBehaviour
     public void SaveToJson(DatatoSave toSave, string filename)
     {
 
-        string content = PlatformChecker.GetDeviceType();
+        string deviceType = PlatformChecker.GetDeviceType();
 
-        string json = JsonUtility.ToJson(new DatatoSave(Manager.codigo,Manager.nombre, Manager.fechaTest,Manager.testID, content, Manager.listaRespuestas));
+        string json = JsonUtility.ToJson(new DatatoSave(Manager.codigo,Manager.nombre, Manager.fechaTest,Manager.testID, deviceType, Manager.listaRespuestas));
         Debug.Log(json);
         DatatoSave loadeddata = JsonUtility.FromJson<DatatoSave>(json);
     }
