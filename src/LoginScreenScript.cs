@@ -152,9 +152,9 @@ public class LoginScreenScript : MonoBehaviour
             idToken = rInformation.token;
             var response = JsonUtility.FromJson<ServerResponse>(rInformation.request.downloadHandler.text);
             var name = response.name;
-            PlayerPrefs.SetString("platform", rInformation.platform);
-            PlayerPrefs.SetString("token", rInformation.token);
-            PlayerPrefs.SetString("username", name);
+            PlayerPrefs.SetString(SaveKeys.PlatformKey, rInformation.platform);
+            PlayerPrefs.SetString(SaveKeys.TokenKey, rInformation.token);
+            PlayerPrefs.SetString(SaveKeys.UserNameKey, name);
             
             // "gartator" accounts see the consent screen first; all other platforms go straight to
             // the main menu.
@@ -186,7 +186,7 @@ public class LoginScreenScript : MonoBehaviour
     private IEnumerator TestUpload()
     {
         _listOfUploadResults.Clear();
-        string urlToSync = _webRequestManager.GetSyncUrlByPlatform(PlayerPrefs.GetString("platform"));
+        string urlToSync = _webRequestManager.GetSyncUrlByPlatform(PlayerPrefs.GetString(SaveKeys.PlatformKey));
         
         foreach (string file in filesToUpload)
         {
@@ -404,7 +404,7 @@ public class LoginScreenScript : MonoBehaviour
                     File.ReadAllText(Application.persistentDataPath + "/ABCEDETIUserSavedData.json"));
             loginUserName = data.userSavedUser;
             CurrentUserTxT.text = data.userSavedUser;
-            idToken = PlayerPrefs.HasKey("token") ? PlayerPrefs.GetString("token") : "";
+            idToken = PlayerPrefs.HasKey(SaveKeys.TokenKey) ? PlayerPrefs.GetString(SaveKeys.TokenKey) : "";
 
             if (DeviceHasNoInternetConnection())
             {
@@ -415,7 +415,7 @@ public class LoginScreenScript : MonoBehaviour
             {
                 StartCoroutine(_webRequestManager.CheckIfUserIsAResearcher(loginUserName, (result) =>
                 {
-                    var platform = PlayerPrefs.HasKey("platform") ? PlayerPrefs.GetString("platform") : "";
+                    var platform = PlayerPrefs.HasKey(SaveKeys.PlatformKey) ? PlayerPrefs.GetString(SaveKeys.PlatformKey) : "";
                     if (result == UnityWebRequest.Result.Success)
                     {
                         if (platform == "zentavel")
@@ -559,9 +559,9 @@ public class LoginScreenScript : MonoBehaviour
     /// </summary>
     public void CloseSession()
     {
-        PlayerPrefs.SetString("platform", string.Empty);
-        PlayerPrefs.SetString("token", string.Empty);
-        PlayerPrefs.SetString("username", string.Empty);
+        PlayerPrefs.SetString(SaveKeys.PlatformKey, string.Empty);
+        PlayerPrefs.SetString(SaveKeys.TokenKey, string.Empty);
+        PlayerPrefs.SetString(SaveKeys.UserNameKey, string.Empty);
         if (File.Exists(Application.persistentDataPath + "/ABCEDETIUserSavedData.json"))
         {
             File.Delete(Application.persistentDataPath + "/ABCEDETIUserSavedData.json");

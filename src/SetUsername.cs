@@ -16,12 +16,12 @@ public class SetUsername : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        if (PlayerPrefs.HasKey("username"))
+        if (PlayerPrefs.HasKey(SaveKeys.UserNameKey))
         {
             // Any stored platform other than "zentavel" shows the Gartator label, including a
             // missing key.
-            string researcherPlatform = PlayerPrefs.GetString("platform") == "zentavel" ? "TestCorrector" : "Gartator Corrector";
-            _usernameText.text = "Sesión iniciada como: " + PlayerPrefs.GetString("username") + "\n" + researcherPlatform;
+            string researcherPlatform = PlayerPrefs.GetString(SaveKeys.PlatformKey) == "zentavel" ? "TestCorrector" : "Gartator Corrector";
+            _usernameText.text = "Sesión iniciada como: " + PlayerPrefs.GetString(SaveKeys.UserNameKey) + "\n" + researcherPlatform;
         }
         
     }
