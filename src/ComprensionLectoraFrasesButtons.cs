@@ -92,8 +92,6 @@ public class ComprensionLectoraFrasesButtons : MonoBehaviour
 
     public void ChangeColor(BaseEventData data)
     {
-        PointerEventData pointerData = (PointerEventData)data;
-
         // The highlight is only drawn while an answer is still accepted and the button is
         // interactable, so choosing no longer changes the selection.
         if (CLFScript.Responder && Boton.interactable)
